@@ -1,0 +1,4 @@
+namespace Quest.Compare.Server.MSSQL.UI.ConnectDlg
+{
+	public delegate void ConnectionEventHandler(object sender, ConnectionEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Quest.Compare.Server.MSSQL.UI
+{
+	public delegate void ObjectActionEventHandler(object sender, ObjectActionEventArgs e);
+}

@@ -1,0 +1,10 @@
+namespace Quest.DBAdmin.Common.Repository
+{
+	/// <summary>
+	/// Summary description for IFullNamedObject.
+	/// </summary>
+	public interface IFullNamedObject: INamedObject
+	{
+		string FullName { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace Quest.DBAdmin.Common.Repository
+{
+	public interface IInstantiated
+	{
+		object GetInstance();
+	}
+}

@@ -1,0 +1,10 @@
+namespace Quest.DBAdmin.Common.Repository
+{
+	/// <summary>
+	/// Summary description for INamedObject.
+	/// </summary>
+	public interface INamedObject
+	{
+		string Name { get; set; }
+	}
+}

@@ -1,0 +1,8 @@
+using System; 
+
+
+namespace Quest.DBAdmin.Common.Sys
+{
+	[Serializable]
+	public delegate void EventHandlerAdv(object sender,EventArgsAdv e);
+}
