@@ -205,7 +205,7 @@ namespace Quest.Compare.Server.MSSQL
                     break;
 
                 case 2:
-                    if( Level == SeverityLevels.Info )
+                    if( Level == SeverityLevels.Information )
                         return;
 
                     break;

@@ -96,7 +96,11 @@ namespace Quest.Compare.Server.MSSQL
 			try 
 			{
 				Application.EnableVisualStyles();
-				Application.Run(new MainForm());
+				// The program runs only behind a valid licence; otherwise it ends here.
+				if (UI.Licence.LicenseChecker.LicenceCheckingStatic(Settings.ProductNumber, true, true, Settings.PluginName, UI.Licence.LicenseChecker.Product.Server))
+					Application.Run(new MainForm());
+				else
+					Settings.Logger.Write("Licence check failed", SeverityLevels.Error);
 			}
 			catch (Exception ex) 
 			{

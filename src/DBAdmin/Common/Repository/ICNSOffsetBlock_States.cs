@@ -23,5 +23,8 @@ namespace Quest.DBAdmin.Common.Repository
 		Region = (uint)0x00000040,
 		StartOffset = (uint)0x00000080,
 		StopOffset = (uint)0x00000100,
+		Shrink = (uint)0x00000200,
+		Observe = (uint)0x00000400,
+		ObserveEnd = (uint)0x00000800,
 	}
 }

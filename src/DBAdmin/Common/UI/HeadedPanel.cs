@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
-using Quest.DBAdmin.SecondaryInterface.PlugIn;
 namespace Quest.DBAdmin.Common.UI
 {
     /// <summary>

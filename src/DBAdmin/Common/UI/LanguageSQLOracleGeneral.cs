@@ -1,5 +1,4 @@
 using ActiproSoftware.SyntaxEditor;
-using ActiproSoftware.Shared;
 
 using Quest.DBAdmin.Common.UI;
 

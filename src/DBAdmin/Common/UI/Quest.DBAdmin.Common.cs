@@ -3,7 +3,6 @@ using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Objects;
-using DevExpress.Utils.Paint;
 using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor;
 using ActiproSoftware.SyntaxEditor.Addons.Dynamic;

@@ -7,7 +7,7 @@ using SysTextReader = System.IO.TextReader;
 using SysTextWriter = System.IO.TextWriter;
 
 using Quest.DBAdmin.Common.Repository;
-using Quest.DBAdmin.Common.UI.SyntaxEditorAdv;
+using static Quest.DBAdmin.Common.UI.SyntaxEditorAdv;
 
 namespace Quest.DBAdmin.Common.UI
 {

@@ -782,7 +782,7 @@ namespace Quest.Compare.Server.MSSQL.UI
                     // The button editor is given only to value cells of rows with a viewer type.
                     // ShowingEditor cancels every other editor, so cells stay read-only although
                     // the tree is editable.
-                    if (obj.ViewerType != PL.Enumerators.ViewerType.None)
+                    if (obj.ViewerType != PL.Enumerators.ViewerType.Default)
                     {
                         e.RepositoryItem = m_editCustom;
                     }
@@ -794,7 +794,7 @@ namespace Quest.Compare.Server.MSSQL.UI
         {
             ConsolidateObject obj = ActiveObject;
             
-            if (obj != null && obj.ViewerType != PL.Enumerators.ViewerType.None)
+            if (obj != null && obj.ViewerType != PL.Enumerators.ViewerType.Default)
             {
                 try
                 {
@@ -824,8 +824,8 @@ namespace Quest.Compare.Server.MSSQL.UI
             ConsolidateObject obj = ActiveObject;
             if (obj != null)
             {
-                if (obj.FirstObject != null && obj.FirstObject.ViewerType != PL.Enumerators.ViewerType.None ||
-                    obj.SecondObject != null && obj.SecondObject.ViewerType != PL.Enumerators.ViewerType.None)
+                if (obj.FirstObject != null && obj.FirstObject.ViewerType != PL.Enumerators.ViewerType.Default ||
+                    obj.SecondObject != null && obj.SecondObject.ViewerType != PL.Enumerators.ViewerType.Default)
                 {
                     e.Cancel = false;
                 }

@@ -9,7 +9,7 @@ using Quest.Compare.Server.MSSQL.PL.Components;
 using Quest.Compare.Server.MSSQL.PL.SyncManager;
 using Quest.Compare.Server.MSSQL.PL.Enumerators;
 using Quest.DBAdmin.Common.UI;
-using Quest.DBAdmin.Common.UI.SyntaxLanguages;
+using static Quest.DBAdmin.Common.UI.SyntaxLanguages;
 
 namespace Quest.Compare.Server.MSSQL.UI
 {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor;
 using SysTextReader = System.IO.TextReader;
 using Quest.DBAdmin.Common.UI;
-using Quest.DBAdmin.Common.UI.SyntaxLanguages;
+using static Quest.DBAdmin.Common.UI.SyntaxLanguages;
 using Quest.Compare.Server.MSSQL.PL;
 using Quest.Compare.Server.MSSQL.PL.Enumerators;
 

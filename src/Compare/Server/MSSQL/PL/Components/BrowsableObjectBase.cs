@@ -6,7 +6,6 @@ using System.Xml;
 using Quest.Compare.Server.MSSQL.PL.Components;
 using Quest.Compare.Server.MSSQL.PL.Enumerators;
 using Quest.Compare.Server.MSSQL.PL.Interfaces;
-using ToadSqlServerProvider;
 
 namespace Quest.Compare.Server.MSSQL.PL.Components
 {

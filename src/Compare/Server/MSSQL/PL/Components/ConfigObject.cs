@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlClient;
-using Quest.Flags;
 using Quest.Compare.Server.MSSQL.PL.Interfaces;
 using Quest.Compare.Server.MSSQL.PL.Enumerators;
 

@@ -74,7 +74,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
             }
 
             // Проверка типа регистрации
-            if (cloneObject.RegistrationType != RegistrationTypes.All &&
+            if (cloneObject.RegistrationType != RegistrationType.All &&
                 (cloneObject.RegistrationType & Settings.Project.RegistrationTypes) == 0)
             {
                 return null;
@@ -83,8 +83,8 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
             // Проверка для теневых объектов
             if (cloneObject.MasterObject != null &&
                 cloneObject.ServerObject == cloneObject &&
-                cloneObject.MasterObject.RegistrationType != RegistrationTypes.All &&
-                (cloneObject.MasterObject.RegistrationType & Settings.Project.IgnoreNotExists) > (RegistrationTypes)0)
+                cloneObject.MasterObject.RegistrationType != RegistrationType.All &&
+                (cloneObject.MasterObject.RegistrationType & Settings.Project.IgnoreNotExists) > (RegistrationType)0)
             {
                 if (firstObject == null || secondObject == null)
                     return null;
@@ -208,12 +208,12 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                 if (syncObject.FirstObject != null && syncObject.SecondObject != null)
                 {
                     // Присутствует в обоих - не выделяется в случае отсутствия синхронизации типа Alter
-                    if ((syncObject.SyncType & SyncType.Alter) == SyncType.NotSync)
+                    if ((syncObject.SyncType & SyncType.Alter) == SyncType.None)
                         syncObject.CanCheck = false;
                 }
                 else
                 {
-                    if ((syncObject.SyncType & (SyncType.Create | SyncType.Drop)) == SyncType.NotSync)
+                    if ((syncObject.SyncType & (SyncType.Create | SyncType.Drop)) == SyncType.None)
                         syncObject.CanCheck = false;
                 }
             }

@@ -3,10 +3,7 @@ using System.Data;
 using System.Windows.Forms;
 using Quest.Compare.Server.MSSQL.PL.Interfaces;
 using Quest.Compare.Server.MSSQL.PL.Enumerators;
-using Quest.Compare.Server.MSSQL.PL.Utils;
 
-using Quest.Compare.Server.MSSQL.DR;
-using Quest.Compare.Server.MSSQL.DR.Interfaces;
 
 
 namespace Quest.Compare.Server.MSSQL.PL.Components

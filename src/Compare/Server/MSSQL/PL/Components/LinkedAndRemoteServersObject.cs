@@ -4,12 +4,8 @@ using System.Drawing.Design;
 using System.Data;
 using System.Data.SqlClient;
 using System.ComponentModel.Design;
-using Quest.Compare.Server.MSSQL.PL.Exporting;
 using Quest.Compare.Server.MSSQL.PL.Enumerators;
 
-using Quest.Compare.General.UiServices;
-using Quest.Compare.Server.MSSQL.PL.Helpers;
-using Quest.Compare.Server.MSSQL.PL.PropertyHelpers;
 
 namespace Quest.Compare.Server.MSSQL.PL.Components
 {

@@ -6,7 +6,6 @@ using System.Collections.Specialized;
 using Quest.Compare.Server.MSSQL.PL.Components;
 using Quest.Compare.Server.MSSQL.PL.Interfaces;
 using Quest.Compare.Server.MSSQL.PL.Enumerators;
-using Quest.Compare.Server.MSSQL.PL.Utils;
 
 using DTS;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using Quest.Compare.Server.MSSQL.PL.Enumerators;
 
 namespace Quest.Compare.Server.MSSQL.PL.Components
 {

@@ -6,13 +6,10 @@ using DevExpress.XtraTreeList.Nodes;
 using Quest.Compare.Server.MSSQL.PL.Interfaces;
 using Quest.Compare.Server.MSSQL.PL.Enumerators;
 using Quest.Compare.Server.MSSQL.PL.Components;
-using Quest.Compare.Server.MSSQL.UI.Forms;
 using Quest.Compare.Server.MSSQL.PL;
 using System.Xml;
 using System.Data;
-using Quest.Compare.Server.MSSQL.UI.Components;
 using System.Collections.Specialized;
-using Quest.Compare.Server.MSSQL.UI.Renderers;
 
 namespace Quest.Compare.Server.MSSQL.PL.Components
 {

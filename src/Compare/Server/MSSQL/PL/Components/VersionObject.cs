@@ -7,7 +7,6 @@ using DTS;
 using Quest.Compare.Server.MSSQL.PL.Components;
 using Quest.Compare.Server.MSSQL.PL.Interfaces;
 using Quest.Compare.Server.MSSQL.PL.Enumerators;
-using Quest.Compare.Server.MSSQL.PL.Utils;
 
 
 namespace Quest.Compare.Server.MSSQL.PL.Components

@@ -140,7 +140,9 @@ namespace Quest.Compare.Server.MSSQL.PL.Enumerators
 		/// <summary>
 		/// All equals 1 | 2 | 4.
 		/// </summary>
-		All = 7
+		All = 7,
+		CompareDepends = 8,
+		DropAndCreateObject = 16
 	}
 
 	[Flags]

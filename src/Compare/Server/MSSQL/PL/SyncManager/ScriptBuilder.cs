@@ -5,10 +5,8 @@ using System.Text;
 using System.Collections;
 using System.Collections.Specialized;
 
-using Quest.Compare.Server.MSSQL.PE;
 using Quest.Compare.Server.MSSQL.PL.Components;
 using Quest.Compare.Server.MSSQL.PL.Interfaces;
-using Quest.Compare.Server.MSSQL.PL.Prefs;
 using Quest.Compare.Server.MSSQL.PL.Enumerators;
 
 namespace Quest.Compare.Server.MSSQL.PL.SyncManager

@@ -9,7 +9,9 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 		/// FirstToSecond is 0 and so is the default direction.
 		/// </summary>
 		FirstToSecond = 0,
-		SecondToFirst = 1
+		SecondToFirst = 1,
+		Plan = FirstToSecond,
+		UAT = SecondToFirst
 	}
 
 	public enum SyncResult
@@ -18,6 +20,8 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 		Progress = 1,
 		Success = 2,
 		Warning = 3,
-		Error = 4
+		Error = 4,
+		Preview = Unknown,
+		Nonproced = Unknown
 	}
 }

@@ -565,11 +565,11 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 		private static Hashtable getOptions(SyncOptions options)
 		{
 			var optionTable = new Hashtable();
-			if((options & SyncOptions.GenerateHeaders) > 0)
+			if((options & SyncOptions.GenerateDescriptiveHeaders) > 0)
                 optionTable.Add("GenerateHeaders".ToLower(), null);
-            if((options & SyncOptions.GenerateDeleteHeaders) > 0)
+            if((options & SyncOptions.GenerateDropHeaders) > 0)
                 optionTable.Add("GenerateDeleteHeaders".ToLower(), null);
-            if((options & SyncOptions.CreateDepends) > 0)
+            if((options & SyncOptions.CreateDependenceObjects) > 0)
                 optionTable.Add("CreateDepends".ToLower(), null);
 			return optionTable;
 		}

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Quest.Compare.Server.MSSQL.PL;
+using Enumerators = Quest.Compare.Server.MSSQL.PL.Enumerators;
 
 namespace Quest.Compare.Server.MSSQL.UI.Dialogs
 {

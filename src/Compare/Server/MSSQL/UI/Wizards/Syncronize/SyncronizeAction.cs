@@ -345,7 +345,7 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
             }
             catch (Exception ex)
             {
-                Settings.LoggerWrite(ex.Message, DBAdmin.Common.SeverityLevels.Error); 
+                Settings.LoggerWrite(ex.Message, SeverityLevels.Error); 
 
             }
         }

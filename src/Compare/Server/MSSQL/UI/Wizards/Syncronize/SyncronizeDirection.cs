@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 
+using Quest.Windows.UI;
 using Quest.Windows.UI.Wizard;
 
 using Quest.Compare.Server.MSSQL.PL.Components;

@@ -7,8 +7,6 @@ using DevExpress;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraTab;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTreeList.Nodes;
 using Quest.Compare.Server.MSSQL.PL.Components;

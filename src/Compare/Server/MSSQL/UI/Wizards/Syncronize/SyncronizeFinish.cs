@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Quest.Windows.UI;
 using Quest.Windows.UI.Wizard;
 using Quest.Compare.Server.MSSQL;
-using Quest.Windows.UI.Wizard.StandardControls;
 using Quest.Compare.Server.MSSQL.PL.SyncManager;
 #endregion
 

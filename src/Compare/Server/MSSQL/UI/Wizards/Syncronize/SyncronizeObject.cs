@@ -1,7 +1,6 @@
 using Quest.Compare.Server.MSSQL.PL.Components;
 using Quest.Compare.Server.MSSQL.PL.Enumerators;
 using Quest.Compare.Server.MSSQL.PL.SyncManager;
-using Quest.Compare.Server.MSSQL.PL.DataProviders;
 namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 {
     /// <summary>

@@ -12,7 +12,6 @@ using Quest.Windows.UI.Wizard;
 
 using PL = Quest.Compare.Server.MSSQL.PL;
 using Quest.Compare.Server.MSSQL.PL.Components;
-using Quest.Compare.Server.MSSQL.PL.Handlers;
 using Quest.Compare.Server.MSSQL.PL.Interfaces;
 using Quest.Compare.Server.MSSQL.PL.SyncManager;
 

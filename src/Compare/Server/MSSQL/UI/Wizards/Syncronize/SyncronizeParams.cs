@@ -58,7 +58,7 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 				{
 					// Objects without a difference, and those with an empty script, add nothing,
 					// so there is no stray GO.
-					if (syncObject.SyncType == DifferenceType.None)
+					if (syncObject.SyncType == SyncType.None)
 						continue;
 					{
 						if (syncObject.SyncScript != string.Empty)
@@ -92,7 +92,7 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 					SyncronizeObject syncObject = (SyncronizeObject)SyncObjects[i];
 					// Before execution every object's rollback is included; afterwards only
 					// objects that have a result and a non-empty rollback.
-					if ((!Executed) || ((syncObject.SyncResult != SyncResult.None) && (syncObject.BackScript != string.Empty)))
+					if ((!Executed) || ((syncObject.SyncResult != SyncResult.Unknown) && (syncObject.BackScript != string.Empty)))
 					{
 						backScript.Append(syncObject.BackScript);
 						backScript.Append("GO" + Environment.NewLine + Environment.NewLine);
@@ -116,7 +116,7 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 		{
 			get
 			{
-				if (Direction == SyncDirection.FromFirstToSecond)
+				if (Direction == SyncDirection.FirstToSecond)
 					return (ServerObject)Root.SecondObject;
 				else
 					return (ServerObject)Root.FirstObject;
@@ -126,7 +126,7 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 		{
 			get 
 			{
-				if (Direction == SyncDirection.FromFirstToSecond)
+				if (Direction == SyncDirection.FirstToSecond)
 					return (ServerObject)Root.FirstObject;
 				else
 					return (ServerObject)Root.SecondObject;

@@ -1,0 +1,2 @@
+##remark Drop alert <%~name%>
+EXEC msdb.dbo.sp_delete_alert @name = <%name%>

@@ -1,0 +1,3 @@
+##remark Create credential <%~name%>
+CREATE CREDENTIAL [<%~name%>] WITH IDENTITY = <%new.credential_identity%>
+##include Credential.Principals.ts

@@ -1,0 +1,2 @@
+##remark Drop credential <%~name%>
+DROP CREDENTIAL [<%~name%>]

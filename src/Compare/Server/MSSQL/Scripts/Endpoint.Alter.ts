@@ -1,0 +1,2 @@
+##include Endpoint.Drop.ts
+##include Endpoint.Create.ts

@@ -1,0 +1,2 @@
+##remark Drop endpoint <%~name%>
+DROP ENDPOINT [<%~name%>]

@@ -1,0 +1,2 @@
+##remark Drop login <%~name%>
+DROP LOGIN [<%~name%>]

@@ -1,0 +1,2 @@
+##remark Alter message <%~name%>
+##include Message.Languages.ts

@@ -1,0 +1,2 @@
+##remark Create message <%~name%>
+##include Message.Languages.ts

@@ -1,0 +1,2 @@
+##remark Drop message <%~name%>
+EXEC master.dbo.sp_dropmessage @msgnum = <%#error#%>, @lang = N'all'

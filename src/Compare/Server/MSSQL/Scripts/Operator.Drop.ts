@@ -1,0 +1,2 @@
+##remark Drop operator <%~name%>
+EXEC msdb.dbo.sp_delete_operator @name = <%name%>

@@ -1,0 +1,2 @@
+##include PackageLocal.Drop.ts
+##include PackageLocal.Create.ts

@@ -1,0 +1,2 @@
+##remark Drop schedule <%~old#name#%>
+EXEC msdb.dbo.sp_delete_schedule @schedule_id = <%old#id#%>, @force_delete = 1

@@ -1,0 +1,4 @@
+##remark Synchronization script start
+SET NOCOUNT ON
+USE master
+GO

@@ -1,0 +1,3 @@
+##remark Synchronization script end
+SET NOCOUNT OFF
+GO

@@ -1,0 +1,2 @@
+##remark Drop server trigger <%~name%>
+DROP TRIGGER [<%~name%>] ON ALL SERVER
