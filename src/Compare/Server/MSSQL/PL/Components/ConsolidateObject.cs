@@ -74,7 +74,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
             }
 
             // Проверка типа регистрации
-            if (cloneObject.RegistrationType != RegistrationType.All &&
+            if (cloneObject.RegistrationType != RegistrationType.Unknown &&
                 (cloneObject.RegistrationType & Settings.Project.RegistrationTypes) == 0)
             {
                 return null;
@@ -83,7 +83,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
             // Проверка для теневых объектов
             if (cloneObject.MasterObject != null &&
                 cloneObject.ServerObject == cloneObject &&
-                cloneObject.MasterObject.RegistrationType != RegistrationType.All &&
+                cloneObject.MasterObject.RegistrationType != RegistrationType.Unknown &&
                 (cloneObject.MasterObject.RegistrationType & Settings.Project.IgnoreNotExists) > (RegistrationType)0)
             {
                 if (firstObject == null || secondObject == null)

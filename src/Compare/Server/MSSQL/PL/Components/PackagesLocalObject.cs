@@ -60,7 +60,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
             {
                 // Releases the COM storage object even when enumeration or package loading throws,
                 // so the DTS server handle is not left to the finalizer.
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(ps);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(ps)) System.Runtime.InteropServices.Marshal.ReleaseComObject(ps);
                 ps = null;
             }
         }
@@ -109,7 +109,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
             }
             finally
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(ps);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(ps)) System.Runtime.InteropServices.Marshal.ReleaseComObject(ps);
                 ps = null;
             }
         }
@@ -238,7 +238,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                 // failed load.
                 pkg2.UnInitialize();
 
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(pkg2);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(pkg2)) System.Runtime.InteropServices.Marshal.ReleaseComObject(pkg2);
                 pkg2 = null;
             }
         }
