@@ -536,13 +536,23 @@ namespace Quest.Compare.Server.MSSQL.UI
 			object[] args = (object[])data;
 			ServerObject server = (ServerObject)args[0];
 			string fileName = (string)args[1];
-			server.ProgressAdapter = adapter;
+			// The save steps of the server carry no text or picture of their own; they keep these.
+			adapter.BeginStep("Save " + Path.GetFileName(fileName), Settings.Images.GetActionImage(ObjectAction.Save));
 			XmlDocument doc = new XmlDocument();
 			XmlElement root = doc.CreateElement("Snapshot");
 			doc.AppendChild(root);
 			XmlElement el = doc.CreateElement("Server1");
 			root.AppendChild(el);
-			server.WriteXML(el);
+			server.ProgressAdapter = adapter;
+			try
+			{
+				server.WriteXML(el);
+			}
+			finally
+			{
+				// The server stays loaded after the dialog has gone.
+				server.ProgressAdapter = null;
+			}
 			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(fileName)));
 			doc.Save(fileName);
 		}
@@ -559,6 +569,7 @@ namespace Quest.Compare.Server.MSSQL.UI
 		/// </summary>
 		public void ShowOptions()
 		{
+			Settings.Project = m_data.Settings;
 			OptionsDialog2 dlg = new OptionsDialog2();
 			if (dlg.ShowDialog(FindForm()) == DialogResult.OK && m_root != null)
 				Compare();
