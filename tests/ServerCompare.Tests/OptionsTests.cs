@@ -45,9 +45,9 @@ namespace ServerCompare.Tests
 				using (TestServer first = new TestServer("ALPHA", "INSERT INTO master.sys.credentials VALUES (65536, N'Backup', N'CORP\\backup', '2008-03-02', '2008-03-02')\n"))
 				using (TestServer second = new TestServer("BETA", "INSERT INTO master.sys.credentials VALUES (65536, N'Backup', N'CORP\\backup', '2009-05-05', '2009-06-01')\n"))
 				using (MainForm form = new MainForm())
-				using (Dialogs dialogs = new Dialogs(dialog => answer != null && answer(dialog)))
+				using (Dialogs dialogs = new Dialogs(dialog => SnapshotTests.Activate(dialog) || (answer != null && answer(dialog))))
 				{
-					form.Show();
+					SnapshotTests.Start(form, dialogs);
 					ServersCompareControl control = (ServersCompareControl)form.Controls[0];
 					control.Data.FirstOptions = first.Options();
 					control.Data.SecondOptions = second.Options();

@@ -43,9 +43,9 @@ namespace ServerCompare.Tests
 			using (TestServer first = new TestServer("ALPHA", SnapshotTests.Login(300, "app", "Orders", "2008-03-02") + SnapshotTests.Login(301, "only_first", "master", "2008-03-02")))
 			using (TestServer second = new TestServer("BETA", SnapshotTests.Login(300, "app", "master", "2008-03-02") + SnapshotTests.Login(302, "only_second", "master", "2008-03-02")))
 			using (MainForm form = new MainForm())
-			using (Dialogs dialogs = new Dialogs(dialog => answer != null && answer(dialog)))
+			using (Dialogs dialogs = new Dialogs(dialog => SnapshotTests.Activate(dialog) || (answer != null && answer(dialog))))
 			{
-				form.Show();
+				SnapshotTests.Start(form, dialogs);
 				ServersCompareControl control = (ServersCompareControl)form.Controls[0];
 				control.Data.FirstOptions = first.Options();
 				control.Data.SecondOptions = second.Options();

@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using Quest.Compare.Server.MSSQL;
+using Quest.Compare.Server.MSSQL.PL.Components;
+using Quest.Compare.Server.MSSQL.UI;
+using Quest.Compare.Server.MSSQL.UI.ConnectDlg;
+using Quest.Compare.Server.MSSQL.UI.Dialogs;
+using Quest.Compare.Server.MSSQL.UI.Licence;
+using Xunit;
+
+namespace ServerCompare.Tests
+{
+	public class HelpTests
+	{
+		/// <summary>Clicks an item of one of the main menus, as a user would.</summary>
+		private static void clickMenu(Control root, string menu, string item)
+		{
+			foreach (Control control in root.Controls)
+			{
+				MenuStrip strip = control as MenuStrip;
+				if (strip != null)
+					foreach (ToolStripItem top in strip.Items)
+						if (top.Text == menu)
+							foreach (ToolStripItem entry in ((ToolStripMenuItem)top).DropDownItems)
+								if (entry.Text == item)
+								{
+									entry.PerformClick();
+									return;
+								}
+				clickMenu(control, menu, item);
+			}
+		}
+
+		/// <summary>Presses a key on a form whose key handling previews its controls' keys.</summary>
+		private static void press(Form form, Keys key)
+		{
+			typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { new KeyEventArgs(key) });
+		}
+
+		private static string logText()
+		{
+			string file = Settings.Logger.LogFileName;
+			return File.Exists(file) ? File.ReadAllText(file, Encoding.Unicode) : string.Empty;
+		}
+
+		[Fact]
+		public void HelpMenuAndDialogsOpenTheirHelpPages()
+		{
+			int logged = logText().Length;
+			Func<Form, bool> answer = null;
+			using (MainForm form = new MainForm())
+			using (Dialogs dialogs = new Dialogs(dialog => SnapshotTests.Activate(dialog) || (answer != null && answer(dialog))))
+			{
+				SnapshotTests.Start(form, dialogs);
+				ServersCompareControl control = (ServersCompareControl)form.Controls[0];
+				clickMenu(control, "&Help", "&Help Topics");
+
+				// F1 in each dialog asks for the dialog's page; the dialog is then left.
+				answer = dialog =>
+				{
+					if (!(dialog is SnapshotDialog || dialog is HistoryDialog || dialog is frmBiConnectDlg))
+						return false;
+					dialog.BeginInvoke((MethodInvoker)delegate
+					{
+						press(dialog, Keys.F1);
+						dialog.Close();
+					});
+					return true;
+				};
+				control.CreateSnapshot();
+				control.ShowHistory();
+				control.Data.FirstOptions = new ConnectionOptions();
+				control.Data.SecondOptions = new ConnectionOptions();
+				control.Connect();
+			}
+
+			// The help file is not installed, so each request is logged with its page.
+			string log = logText().Substring(logged);
+			int at = 0;
+			foreach (string page in new string[] { HelpFile.pageIntroduction, "/Server_Compare/Create_Snapshot.htm",
+				HelpFile.pageSyncHistory, "/Server_Compare/Selecting_Servers_to_Compare.htm" })
+			{
+				at = log.IndexOf("was not found (topic " + page + ")", at);
+				Assert.True(at >= 0, page + " in " + log);
+			}
+		}
+
+		[Fact]
+		public void AboutRegisterAndTrialOpenTheirDialogsAndTheLicenceStillRefuses()
+		{
+			List<string> shown = new List<string>();
+			Func<Form, bool> answer = null;
+			using (MainForm form = new MainForm())
+			using (Dialogs dialogs = new Dialogs(dialog => SnapshotTests.Activate(dialog) || (answer != null && answer(dialog))))
+			{
+				SnapshotTests.Start(form, dialogs);
+				ServersCompareControl control = (ServersCompareControl)form.Controls[0];
+				answer = dialog =>
+				{
+					if (!(dialog is AboutDialog || dialog is TrialInfoDialog || dialog is FormLicence))
+						return false;
+					dialog.BeginInvoke((MethodInvoker)delegate
+					{
+						shown.Add(dialog.GetType().Name);
+						if (dialog is FormLicence)
+						{
+							// A key the licence does not take keeps the dialog open.
+							SnapshotTests.Child<Control>(dialog, "teKey").Text = "ABCDE-12345-FGHIJ";
+							SnapshotTests.Child<Button>(dialog, "button1").PerformClick();
+							shown.Add(dialog.Visible ? "still open" : "closed");
+							SnapshotTests.Child<Button>(dialog, "button2").PerformClick();
+						}
+						else
+							dialog.Close();
+					});
+					return true;
+				};
+				clickMenu(control, "&Help", "&About...");
+				clickMenu(control, "&Help", "&Register...");
+				clickMenu(control, "&Help", "&Trial Information...");
+			}
+			Assert.Equal(new string[] { "AboutDialog", "FormLicence", "still open", "TrialInfoDialog" }, shown);
+			Assert.False(LicenseChecker.LicenceCheckingStatic(Settings.ProductNumber, false, false, Settings.PluginName, LicenseChecker.Product.Server));
+		}
+	}
+}
