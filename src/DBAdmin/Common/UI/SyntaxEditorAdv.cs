@@ -237,15 +237,15 @@ namespace Quest.DBAdmin.Common.UI
 
         /// <summary>
         /// Offsets are clamped to the text. A range whose start is still past its stop is ignored.
-        /// For example, with text length 10 and range 5..15, the range becomes 5..9. Difference and
+        /// The stop is exclusive: with text length 10 and range 5..15, the range becomes 5..10. Difference and
         /// Default share the same colours. Search uses the compiler-error indicator. CurrentBlock
         /// uses fixed colours.
         /// </summary>
         public void HighlightPositions(int nStart, int nStop, HighlightStyle highlightstyle)
         {
-            if (nStop >= base.Text.Length)
+            if (nStop > base.Text.Length)
             {
-                nStop = base.Text.Length - 1;
+                nStop = base.Text.Length;
             }
             if (nStart < 0)
             {
