@@ -1,2 +1,4 @@
-##remark Drop alert <%~name%>
+##if defined generatedeleteheaders
+-- Drop alert <%~name%>
+##endif
 EXEC msdb.dbo.sp_delete_alert @name = <%name%>

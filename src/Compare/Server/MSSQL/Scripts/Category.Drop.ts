@@ -1,2 +1,4 @@
-##remark Drop category <%~name%>
+##if defined generatedeleteheaders
+-- Drop category <%~name%>
+##endif
 EXEC msdb.dbo.sp_delete_category @class = <%old#class#%>, @name = <%name%>

@@ -1,2 +1,4 @@
-##remark Drop credential <%~name%>
+##if defined generatedeleteheaders
+-- Drop credential <%~name%>
+##endif
 DROP CREDENTIAL [<%~name%>]

@@ -2,11 +2,13 @@
 ##foreach new.accounts
 ##if not exists old
 EXEC msdb.dbo.sysmail_add_account_sp @account_name = <%name%>, @email_address = <%new.email_address%>, @display_name = <%new.display_name%>, @replyto_address = <%new.replyto_address%>, @description = <%new.description%>,
-	@mailserver_name = <%new.servername%>, @mailserver_type = <%new.servertype%>, @port = <%new.port%>, @username = <%new.username%>, @use_default_credentials = <%new.use_default_credentials%>, @enable_ssl = <%new.enable_ssl%>
+	@mailserver_name = <%new.servername%>, @mailserver_type = <%new.servertype%>, @port = <%new.port%>, @username = <%new.username%>,
+##include DatabaseMail.Flags.ts
 ##else
 ##if not equal
 EXEC msdb.dbo.sysmail_update_account_sp @account_name = <%name%>, @email_address = <%new.email_address%>, @display_name = <%new.display_name%>, @replyto_address = <%new.replyto_address%>, @description = <%new.description%>,
-	@mailserver_name = <%new.servername%>, @mailserver_type = <%new.servertype%>, @port = <%new.port%>, @username = <%new.username%>, @use_default_credentials = <%new.use_default_credentials%>, @enable_ssl = <%new.enable_ssl%>
+	@mailserver_name = <%new.servername%>, @mailserver_type = <%new.servertype%>, @port = <%new.port%>, @username = <%new.username%>,
+##include DatabaseMail.Flags.ts
 ##endif
 ##endif
 ##endfor

@@ -1,2 +1,4 @@
-##remark Drop endpoint <%~name%>
+##if defined generatedeleteheaders
+-- Drop endpoint <%~name%>
+##endif
 DROP ENDPOINT [<%~name%>]

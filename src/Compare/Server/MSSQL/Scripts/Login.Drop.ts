@@ -1,2 +1,4 @@
-##remark Drop login <%~name%>
+##if defined generatedeleteheaders
+-- Drop login <%~name%>
+##endif
 DROP LOGIN [<%~name%>]

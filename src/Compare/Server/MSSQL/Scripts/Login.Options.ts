@@ -7,7 +7,9 @@ ALTER LOGIN [<%~name%>] WITH CHECK_POLICY = ON, CHECK_EXPIRATION = ON
 ALTER LOGIN [<%~name%>] WITH CHECK_POLICY = ON, CHECK_EXPIRATION = OFF
 ##endif
 ##else
+##if exists old
 ALTER LOGIN [<%~name%>] WITH CHECK_EXPIRATION = OFF, CHECK_POLICY = OFF
+##endif
 ##endif
 ##endif
 ##endif

@@ -1,2 +1,4 @@
-##remark Drop message <%~name%>
+##if defined generatedeleteheaders
+-- Drop message <%~name%>
+##endif
 EXEC master.dbo.sp_dropmessage @msgnum = <%#error#%>, @lang = N'all'

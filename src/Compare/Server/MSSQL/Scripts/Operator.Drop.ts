@@ -1,2 +1,4 @@
-##remark Drop operator <%~name%>
+##if defined generatedeleteheaders
+-- Drop operator <%~name%>
+##endif
 EXEC msdb.dbo.sp_delete_operator @name = <%name%>

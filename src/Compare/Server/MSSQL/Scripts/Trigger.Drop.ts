@@ -1,2 +1,4 @@
-##remark Drop server trigger <%~name%>
+##if defined generatedeleteheaders
+-- Drop server trigger <%~name%>
+##endif
 DROP TRIGGER [<%~name%>] ON ALL SERVER
