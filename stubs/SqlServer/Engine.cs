@@ -62,12 +62,18 @@ namespace SqlServerStandIn
 				.Where(f => !string.Equals(Path.GetFullPath(f), Path.GetFullPath(journalPath), StringComparison.Ordinal)
 					&& !string.Equals(Path.GetFileName(f), "journal.sql", StringComparison.OrdinalIgnoreCase))
 				.OrderBy(f => Path.GetFileName(f), StringComparer.Ordinal);
-			foreach (string file in files)
+			// The catalog (the tables under their SQL Server names) comes first, then the data set.
+			string catalog;
+			using (var reader = new StreamReader(typeof(Engine).Assembly.GetManifestResourceStream("catalog.sql")))
+				catalog = reader.ReadToEnd();
+			var scripts = new[] { new KeyValuePair<string, string>("catalog.sql", catalog) }
+				.Concat(files.Select(f => new KeyValuePair<string, string>(Path.GetFileName(f), File.ReadAllText(f))));
+			foreach (var script in scripts)
 			{
 				var rewriter = new Rewriter(this, "master", "sa");
 				int line = 1, batchLine = 1;
 				var batch = new StringBuilder();
-				foreach (string raw in File.ReadAllText(file).Replace("\r", "").Split('\n').Concat(new[] { "GO" }))
+				foreach (string raw in script.Value.Replace("\r", "").Split('\n').Concat(new[] { "GO" }))
 				{
 					if (raw.Trim().Equals("GO", StringComparison.OrdinalIgnoreCase))
 					{
@@ -78,7 +84,7 @@ namespace SqlServerStandIn
 						}
 						catch (Exception e)
 						{
-							throw new Exception(Path.GetFileName(file) + ", batch at line " + batchLine + ": " + e.Message, e);
+							throw new Exception(script.Key + ", batch at line " + batchLine + ": " + e.Message, e);
 						}
 						finally
 						{

@@ -6,7 +6,7 @@ namespace ServerCompare.Tests
 {
 	/// <summary>
 	/// A stand-in SQL Server started in this process on a free port. Its data set is the
-	/// stand-in's catalog and server facts plus the objects the test writes.
+	/// example server facts plus the objects the test writes.
 	/// </summary>
 	public sealed class TestServer : IDisposable
 	{
@@ -33,7 +33,6 @@ namespace ServerCompare.Tests
 			Folder = Path.Combine(Path.GetTempPath(), "sc-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Folder);
 			string example = ExampleData("prod");
-			File.Copy(Path.Combine(example, "00-catalog.sql"), Path.Combine(Folder, "00-catalog.sql"));
 			File.WriteAllText(Path.Combine(Folder, "10-server.sql"), File.ReadAllText(Path.Combine(example, "10-server.sql")).Replace("PRODSQL", serverName));
 			WriteObjects(objectsSql);
 			m_server = new SqlServerStandIn.Server();

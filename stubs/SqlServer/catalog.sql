@@ -1,6 +1,6 @@
 -- Stand-in for SQL Server's catalog: the tables the program reads, under their SQL Server names.
--- The stand-in runs every *.sql file of this folder in file-name order at start, batch by batch
--- (batches end with a GO line). Conventions:
+-- The stand-in runs it at start, then every *.sql file of the data set's folder in file-name
+-- order, batch by batch (batches end with a GO line). Conventions:
 --   * A procedure's result set is the table of the same name (master.dbo.xp_msver,
 --     msdb.dbo.sp_help_job …). A call is answered with the table's rows, filtered by each
 --     parameter that names one of its columns (@job_id filters job_id; NULL or missing: no filter).
