@@ -82,8 +82,8 @@ namespace Quest.Compare.Server.MSSQL.UI
             this.m_tree.Dock = System.Windows.Forms.DockStyle.Fill;
             this.m_tree.Location = new System.Drawing.Point(0, 0);
             this.m_tree.MenuManager = this.m_toolsManager;
-            this.m_tree.Name = "m_tree";
             this.m_toolsManager.SetPopupContextMenu(this.m_tree, this.m_popupMenu);
+            this.m_tree.Name = "m_tree";
             this.m_tree.BeginUnboundLoad();
             this.m_tree.AppendNode(new object[] {
             null,
