@@ -32,8 +32,7 @@ namespace ServerCompare.Tests
 			using (MainForm form = new MainForm())
 			using (Dialogs dialogs = new Dialogs(null))
 			{
-				form.Show();
-				ServersCompareControl control = (ServersCompareControl)form.Controls[0];
+				ServersCompareControl control = LoadAndCompareTests.Show(form, dialogs);
 				control.Data.FirstOptions = first.Options();
 				control.Data.SecondOptions = second.Options();
 				control.LoadServers();

@@ -20,6 +20,7 @@ namespace Quest.Compare.Server.MSSQL
 		private ServerObject m_secondServer;
 		private ProjectSettings m_settings = new ProjectSettings();
 		private string m_fileName = string.Empty;
+		private bool m_passwordMissing;
 
 		public ConnectionOptions FirstOptions
 		{
@@ -58,6 +59,15 @@ namespace Quest.Compare.Server.MSSQL
 			get { return m_fileName; }
 		}
 
+		/// <summary>
+		/// True when the file was read and a side with SQL Server authentication had no saved
+		/// password, so it has to be asked for before connecting.
+		/// </summary>
+		public bool PasswordMissing
+		{
+			get { return m_passwordMissing; }
+		}
+
 		public void Save(string fileName)
 		{
 			XmlDocument doc = new XmlDocument();
@@ -81,8 +91,8 @@ namespace Quest.Compare.Server.MSSQL
 			if (doc.DocumentElement == null || doc.DocumentElement.Name != RootElement)
 				throw new Exception("'" + fileName + "' is not a project file");
 			ProjectData data = new ProjectData();
-			data.m_firstOptions = readSide(doc.DocumentElement, "First");
-			data.m_secondOptions = readSide(doc.DocumentElement, "Second");
+			data.m_firstOptions = readSide(doc.DocumentElement, "First", ref data.m_passwordMissing);
+			data.m_secondOptions = readSide(doc.DocumentElement, "Second", ref data.m_passwordMissing);
 			XmlElement options = doc.DocumentElement.SelectSingleNode("Options") as XmlElement;
 			if (options != null)
 			{
@@ -113,7 +123,7 @@ namespace Quest.Compare.Server.MSSQL
 			root.AppendChild(el);
 		}
 
-		private static ConnectionOptions readSide(XmlElement root, string name)
+		private static ConnectionOptions readSide(XmlElement root, string name, ref bool passwordMissing)
 		{
 			XmlElement el = root.SelectSingleNode(name) as XmlElement;
 			if (el == null)
@@ -131,6 +141,8 @@ namespace Quest.Compare.Server.MSSQL
 				options.UserName = el.GetAttribute("UserName");
 				if (el.HasAttribute("Password"))
 					options.Password = CryptoHelper.DecryptData(MSSQL.Settings.CryptoKey, el.GetAttribute("Password"));
+				else if (!options.WindowsAuthentication)
+					passwordMissing = true;
 			}
 			return options;
 		}

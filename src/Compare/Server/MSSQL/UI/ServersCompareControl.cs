@@ -278,7 +278,11 @@ namespace Quest.Compare.Server.MSSQL.UI
 			}
 			setProject(data);
 			Settings.AddRecentFile(fileName);
-			loadServers();
+			// Without a saved password the connect dialog asks for it first.
+			if (data.PasswordMissing)
+				Connect();
+			else
+				loadServers();
 		}
 
 		public void SaveProject(string fileName)
@@ -329,16 +333,28 @@ namespace Quest.Compare.Server.MSSQL.UI
 		{
 			frmBiConnectDlg dlg = new frmBiConnectDlg();
 			dlg.HelpActivated += new HelpEventHandlerAdv(helpActivated);
-			if (m_data.FirstOptions != null)
-				dlg.ConnectionOptionFirst = m_data.FirstOptions;
-			if (m_data.SecondOptions != null)
-				dlg.ConnectionOptionSecond = m_data.SecondOptions;
+			// The dialog writes into the options it is given, so it gets copies and Cancel
+			// leaves the project as it was.
+			dlg.ConnectionOptionFirst = copyOptions(m_data.FirstOptions);
+			dlg.ConnectionOptionSecond = copyOptions(m_data.SecondOptions);
 			dlg.Init(true);
 			if (dlg.ShowDialog(FindForm()) != DialogResult.OK)
 				return;
 			m_data.FirstOptions = dlg.ConnectionOptionFirst;
 			m_data.SecondOptions = dlg.ConnectionOptionSecond;
 			loadServers();
+		}
+
+		private static ConnectionOptions copyOptions(ConnectionOptions options)
+		{
+			ConnectionOptions copy = new ConnectionOptions();
+			if (options != null)
+			{
+				copy.ConnectParams = options.ConnectParams;
+				copy.FromSnapshot = options.FromSnapshot;
+				copy.FileName = options.FileName;
+			}
+			return copy;
 		}
 
 		/// <summary>
@@ -449,9 +465,26 @@ namespace Quest.Compare.Server.MSSQL.UI
 			return server.ServerName;
 		}
 
+		/// <summary>
+		/// Reloads the object (for a compared pair, each side that allows it) and rebuilds the
+		/// comparison; the tree keeps its expansion and checks.
+		/// </summary>
 		private void refresh(IBrowsableObject target)
 		{
-			if (target == null)
+			ConsolidateObject pair = target as ConsolidateObject;
+			if (pair != null)
+			{
+				refreshSide(pair.FirstObject);
+				refreshSide(pair.SecondObject);
+			}
+			else
+				refreshSide(target);
+			Compare();
+		}
+
+		private void refreshSide(IBrowsableObject target)
+		{
+			if (target == null || !target.ValidateAction(ObjectAction.Refresh))
 				return;
 			ServerObject server = target as ServerObject;
 			try
@@ -464,15 +497,20 @@ namespace Quest.Compare.Server.MSSQL.UI
 			{
 				showError(ex.Message);
 			}
-			Compare();
 		}
 
 		private static void refreshObject(IProgressAdapter adapter, object data)
 		{
-			IBrowsableObject target = (IBrowsableObject)data;
-			if (target is ServerObject)
-				((ServerObject)target).ProgressAdapter = adapter;
-			target.Refresh();
+			ServerObject server = data as ServerObject;
+			if (server == null)
+				((IBrowsableObject)data).Refresh();
+			else if (server.OpenSnapshot.Length == 0)
+				openServer(adapter, new object[] { server, server.ConnectionString });
+			else
+			{
+				server.ProgressAdapter = adapter;
+				server.Refresh();
+			}
 		}
 
 		private void openWithPassword(IBrowsableObject target)
