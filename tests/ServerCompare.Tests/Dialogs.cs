@@ -43,7 +43,9 @@ namespace ServerCompare.Tests
 				if (text != null)
 				{
 					Messages.Add(text);
-					form.Close();
+					// Closed from its own message loop: a box seen before its loop runs would
+					// otherwise ignore the close and stay open.
+					form.BeginInvoke(new MethodInvoker(form.Close));
 				}
 			}
 		}
