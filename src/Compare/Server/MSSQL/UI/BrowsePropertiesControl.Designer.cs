@@ -126,7 +126,6 @@ namespace Quest.Compare.Server.MSSQL.UI
             this.m_tree.TabIndex = 1;
             this.m_tree.CalcNodeHeight += new DevExpress.XtraTreeList.CalcNodeHeightEventHandler(this.m_tree_CalcNodeHeight);
             this.m_tree.MouseDown += new System.Windows.Forms.MouseEventHandler(this.m_tree_MouseDown);
-            this.m_toolsManager.SetPopupContextMenu(this.m_tree, this.m_popupMenu);
             this.m_tree.CustomDrawNodeCell += new DevExpress.XtraTreeList.CustomDrawNodeCellEventHandler(this.m_tree_CustomDrawNodeCell);
             this.m_tree.GetCustomNodeCellEdit += new DevExpress.XtraTreeList.GetCustomNodeCellEditEventHandler(this.m_tree_GetCustomNodeCellEdit);
             this.m_tree.FocusedNodeChanged += new DevExpress.XtraTreeList.FocusedNodeChangedEventHandler(this.m_tree_FocusedNodeChanged);
