@@ -66,7 +66,7 @@ namespace ServerCompare.Tests
 					Assert.Equal(1, asked);
 					Assert.Empty(dialogs.Messages);
 					Assert.Equal(RegistrationType.Jobs, Settings.Project.IgnoreNotExists);
-					Assert.Equal(CompareResult.Identical, CompareTests.Find(control.RootObject, "Login", "sa").CompareResult);
+					Assert.Equal(CompareResult.Identical, LoadAndCompareTests.Find(control.RootObject, "Login", "sa").CompareResult);
 				}
 
 				// With leave to save them, the passwords are kept encrypted and the project opens at once.

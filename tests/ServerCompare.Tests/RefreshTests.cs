@@ -41,11 +41,11 @@ namespace ServerCompare.Tests
 				control.LoadServers();
 				BrowseGroupsControl groups = LoadAndCompareTests.FindControl<BrowseGroupsControl>(control);
 				TreeList tree = LoadAndCompareTests.FindControl<TreeList>(groups);
-				ConsolidateObject logins = CompareTests.Find(control.RootObject, "Logins", "logins");
-				Assert.Equal(CompareResult.Addition, CompareTests.Find(logins, "Login", "report_reader").CompareResult);
+				ConsolidateObject logins = LoadAndCompareTests.Find(control.RootObject, "Logins", "logins");
+				Assert.Equal(CompareResult.Addition, LoadAndCompareTests.Find(logins, "Login", "report_reader").CompareResult);
 				node(tree.Nodes, logins).Expanded = true;
-				CompareTests.Find(logins, "Login", "audit_writer").Checked = true;
-				Assert.True(CompareTests.Find(logins, "Login", "audit_writer").Checked);
+				LoadAndCompareTests.Find(logins, "Login", "audit_writer").Checked = true;
+				Assert.True(LoadAndCompareTests.Find(logins, "Login", "audit_writer").Checked);
 
 				// The login is created on the second server; refreshing the logins finds it.
 				second.WriteObjects(login);
@@ -54,10 +54,10 @@ namespace ServerCompare.Tests
 				LoadAndCompareTests.ContextCommand(tree, "Refresh");
 
 				Assert.Empty(dialogs.Messages);
-				logins = CompareTests.Find(control.RootObject, "Logins", "logins");
-				Assert.Equal(CompareResult.Identical, CompareTests.Find(logins, "Login", "report_reader").CompareResult);
+				logins = LoadAndCompareTests.Find(control.RootObject, "Logins", "logins");
+				Assert.Equal(CompareResult.Identical, LoadAndCompareTests.Find(logins, "Login", "report_reader").CompareResult);
 				Assert.True(node(tree.Nodes, logins).Expanded, "expanded");
-				Assert.True(CompareTests.Find(logins, "Login", "audit_writer").Checked, "checked");
+				Assert.True(LoadAndCompareTests.Find(logins, "Login", "audit_writer").Checked, "checked");
 			}
 		}
 	}
