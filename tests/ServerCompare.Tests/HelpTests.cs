@@ -53,10 +53,9 @@ namespace ServerCompare.Tests
 			int logged = logText().Length;
 			Func<Form, bool> answer = null;
 			using (MainForm form = new MainForm())
-			using (Dialogs dialogs = new Dialogs(dialog => SnapshotTests.Activate(dialog) || (answer != null && answer(dialog))))
+			using (Dialogs dialogs = new Dialogs(dialog => answer != null && answer(dialog)))
 			{
-				SnapshotTests.Start(form, dialogs);
-				ServersCompareControl control = (ServersCompareControl)form.Controls[0];
+				ServersCompareControl control = LoadAndCompareTests.Show(form, dialogs);
 				clickMenu(control, "&Help", "&Help Topics");
 
 				// F1 in each dialog asks for the dialog's page; the dialog is then left.
@@ -95,10 +94,9 @@ namespace ServerCompare.Tests
 			List<string> shown = new List<string>();
 			Func<Form, bool> answer = null;
 			using (MainForm form = new MainForm())
-			using (Dialogs dialogs = new Dialogs(dialog => SnapshotTests.Activate(dialog) || (answer != null && answer(dialog))))
+			using (Dialogs dialogs = new Dialogs(dialog => answer != null && answer(dialog)))
 			{
-				SnapshotTests.Start(form, dialogs);
-				ServersCompareControl control = (ServersCompareControl)form.Controls[0];
+				ServersCompareControl control = LoadAndCompareTests.Show(form, dialogs);
 				answer = dialog =>
 				{
 					if (!(dialog is AboutDialog || dialog is TrialInfoDialog || dialog is FormLicence))

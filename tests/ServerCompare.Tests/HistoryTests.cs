@@ -32,10 +32,9 @@ namespace ServerCompare.Tests
 			try
 			{
 				using (MainForm form = new MainForm())
-				using (Dialogs dialogs = new Dialogs(dialog => SnapshotTests.Activate(dialog) || (answer != null && answer(dialog))))
+				using (Dialogs dialogs = new Dialogs(dialog => answer != null && answer(dialog)))
 				{
-					SnapshotTests.Start(form, dialogs);
-					ServersCompareControl control = (ServersCompareControl)form.Controls[0];
+					ServersCompareControl control = LoadAndCompareTests.Show(form, dialogs);
 					answer = dialog =>
 					{
 						if (dialog is SyncLogDialog)

@@ -45,17 +45,16 @@ namespace ServerCompare.Tests
 				using (TestServer first = new TestServer("ALPHA", "INSERT INTO master.sys.credentials VALUES (65536, N'Backup', N'CORP\\backup', '2008-03-02', '2008-03-02')\n"))
 				using (TestServer second = new TestServer("BETA", "INSERT INTO master.sys.credentials VALUES (65536, N'Backup', N'CORP\\backup', '2009-05-05', '2009-06-01')\n"))
 				using (MainForm form = new MainForm())
-				using (Dialogs dialogs = new Dialogs(dialog => SnapshotTests.Activate(dialog) || (answer != null && answer(dialog))))
+				using (Dialogs dialogs = new Dialogs(dialog => answer != null && answer(dialog)))
 				{
-					SnapshotTests.Start(form, dialogs);
-					ServersCompareControl control = (ServersCompareControl)form.Controls[0];
+					ServersCompareControl control = LoadAndCompareTests.Show(form, dialogs);
 					control.Data.FirstOptions = first.Options();
 					control.Data.SecondOptions = second.Options();
 					control.Data.Settings.IgnorePropertyTypes |= PropertyType.CreateModifyDate;
 					control.Data.Settings.RegistrationTypes = RegistrationType.All;
 					Settings.Project = control.Data.Settings;
 					control.LoadServers();
-					Assert.Equal(CompareResult.Identical, CompareTests.Find(control.RootObject, "Credential", "Backup").CompareResult);
+					Assert.Equal(CompareResult.Identical, LoadAndCompareTests.Find(control.RootObject, "Credential", "Backup").CompareResult);
 					Assert.NotNull(control.RootObject.FindChild("configuration"));
 
 					answer = dialog =>
@@ -71,7 +70,7 @@ namespace ServerCompare.Tests
 					};
 					control.ShowOptions();
 
-					Assert.Equal(CompareResult.Different, CompareTests.Find(control.RootObject, "Credential", "Backup").CompareResult);
+					Assert.Equal(CompareResult.Different, LoadAndCompareTests.Find(control.RootObject, "Credential", "Backup").CompareResult);
 					Assert.Null(control.RootObject.FindChild("configuration"));
 					Assert.Equal(0, (int)(control.Data.Settings.IgnorePropertyTypes & PropertyType.CreateModifyDate));
 					// A new project and the next start take them too.

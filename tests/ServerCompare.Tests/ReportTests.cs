@@ -40,13 +40,12 @@ namespace ServerCompare.Tests
 		public void ReportCountsTheComparedObjects()
 		{
 			Func<Form, bool> answer = null;
-			using (TestServer first = new TestServer("ALPHA", SnapshotTests.Login(300, "app", "Orders", "2008-03-02") + SnapshotTests.Login(301, "only_first", "master", "2008-03-02")))
-			using (TestServer second = new TestServer("BETA", SnapshotTests.Login(300, "app", "master", "2008-03-02") + SnapshotTests.Login(302, "only_second", "master", "2008-03-02")))
+			using (TestServer first = new TestServer("ALPHA", LoadAndCompareTests.Login("only_first", "0x0A01") + LoadAndCompareTests.Job("Nightly Load", "EXEC dbo.LoadOrders 1")))
+			using (TestServer second = new TestServer("BETA", LoadAndCompareTests.Login("only_second", "0x0A02") + LoadAndCompareTests.Job("Nightly Load", "EXEC dbo.LoadOrders 2")))
 			using (MainForm form = new MainForm())
-			using (Dialogs dialogs = new Dialogs(dialog => SnapshotTests.Activate(dialog) || (answer != null && answer(dialog))))
+			using (Dialogs dialogs = new Dialogs(dialog => answer != null && answer(dialog)))
 			{
-				SnapshotTests.Start(form, dialogs);
-				ServersCompareControl control = (ServersCompareControl)form.Controls[0];
+				ServersCompareControl control = LoadAndCompareTests.Show(form, dialogs);
 				control.Data.FirstOptions = first.Options();
 				control.Data.SecondOptions = second.Options();
 				control.LoadServers();
@@ -63,8 +62,8 @@ namespace ServerCompare.Tests
 				control.PrintReport();
 				Assert.Single(previews);
 
-				// The report the command previews: logins sa (identical), app (different), only_first and
-				// only_second; nothing else differs between the two servers.
+				// The report the command previews: logins sa (identical), only_first and only_second, and
+				// the job, which differs; nothing else differs between the two servers.
 				CNSMSPrintReport report = new CNSMSPrintReport();
 				report.FillReport(control.RootObject, false);
 				Assert.Equal("alpha", find(report, "xrlSourceDatabase").Text);
@@ -73,15 +72,16 @@ namespace ServerCompare.Tests
 				Assert.Equal("1", find(report, "xrlAdditional").Text);
 				Assert.Equal("1", find(report, "xrlMissing").Text);
 				XRTable table = (XRTable)find(report, "xrTable1");
-				List<string> logins = null;
+				List<string> rows = new List<string>();
 				foreach (XRTableRow row in table.Rows)
-					if (row.Cells.Count > 0 && row.Cells[0].Text == "Logins")
-					{
-						logins = new List<string>();
-						foreach (XRTableCell cell in row.Cells)
-							logins.Add(cell.Text);
-					}
-				Assert.Equal(new string[] { "Logins", "1", "1", "1", "1", "4" }, logins);
+				{
+					List<string> cells = new List<string>();
+					foreach (XRTableCell cell in row.Cells)
+						cells.Add(cell.Text);
+					rows.Add(string.Join(" ", cells.ToArray()));
+				}
+				Assert.Contains("Logins 0 1 1 1 3", rows);
+				Assert.Contains("Jobs 1 0 0 0 1", rows);
 			}
 		}
 	}
