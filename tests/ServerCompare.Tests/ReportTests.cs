@@ -56,7 +56,7 @@ namespace ServerCompare.Tests
 					if (dialog.Text != "Print Preview")
 						return false;
 					previews.Add(dialog.Text);
-					dialog.Close();
+					dialog.BeginInvoke(new MethodInvoker(dialog.Close));
 					return true;
 				};
 				control.PrintReport();
