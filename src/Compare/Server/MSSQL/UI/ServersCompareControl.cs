@@ -282,7 +282,7 @@ namespace Quest.Compare.Server.MSSQL.UI
 			if (data.PasswordMissing)
 				Connect();
 			else
-				loadServers();
+				LoadServers();
 		}
 
 		public void SaveProject(string fileName)
@@ -342,7 +342,7 @@ namespace Quest.Compare.Server.MSSQL.UI
 				return;
 			m_data.FirstOptions = dlg.ConnectionOptionFirst;
 			m_data.SecondOptions = dlg.ConnectionOptionSecond;
-			loadServers();
+			LoadServers();
 		}
 
 		private static ConnectionOptions copyOptions(ConnectionOptions options)
@@ -361,11 +361,6 @@ namespace Quest.Compare.Server.MSSQL.UI
 		/// Loads both sides of the project (a failed side stays empty) and compares them.
 		/// </summary>
 		public void LoadServers()
-		{
-			loadServers();
-		}
-
-		private void loadServers()
 		{
 			m_data.FirstServer = loadServer(m_data.FirstOptions, "Server 1");
 			m_data.SecondServer = loadServer(m_data.SecondOptions, "Server 2");
@@ -654,7 +649,7 @@ namespace Quest.Compare.Server.MSSQL.UI
 			else if (item == m_itemConnect)
 				Connect();
 			else if (item == m_itemRefresh)
-				loadServers();
+				LoadServers();
 			else if (item == m_itemSynchronize)
 				Synchronize();
 			else if (item == m_itemSnapshot)
