@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
@@ -14,6 +16,34 @@ namespace ServerCompare.Tests
 {
 	public class HistoryTests
 	{
+		/// <summary>
+		/// Waits for the script viewer started on the file (through notepad.exe or SqlWb.exe on PATH) and ends it;
+		/// returns the viewer's arguments, or null when none started.
+		/// </summary>
+		public static string EndViewer(string file)
+		{
+			for (DateTime until = DateTime.Now.AddSeconds(20); DateTime.Now < until; Thread.Sleep(200))
+				foreach (string dir in Directory.GetDirectories("/proc"))
+				{
+					int pid;
+					string[] args;
+					try
+					{
+						args = File.ReadAllText(dir + "/cmdline").Split('\0');
+					}
+					catch (IOException)
+					{
+						continue;
+					}
+					int viewer = Array.FindIndex(args, a => a.EndsWith("ScriptViewer.exe"));
+					if (viewer < 0 || Array.IndexOf(args, file) < 0 || !int.TryParse(Path.GetFileName(dir), out pid))
+						continue;
+					Process.GetProcessById(pid).Kill();
+					return string.Join(" ", args, viewer + 1, args.Length - viewer - 2);
+				}
+			return null;
+		}
+
 		[Fact]
 		public void HistoryListsARunWithItsScriptsAndLog()
 		{
@@ -62,6 +92,8 @@ namespace ServerCompare.Tests
 							foreach (string button in new string[] { "m_btnSyncScript", "m_btnBackScript", "m_btnSyncLog" })
 								if (SnapshotTests.Child<Button>(dialog, button).Enabled)
 									seen.Add(button);
+							SnapshotTests.Child<Button>(dialog, "m_btnSyncScript").PerformClick();
+							SnapshotTests.Child<Button>(dialog, "m_btnBackScript").PerformClick();
 							SnapshotTests.Child<Button>(dialog, "m_btnSyncLog").PerformClick();
 							dialog.Close();
 						});
@@ -69,6 +101,9 @@ namespace ServerCompare.Tests
 					};
 					control.ShowHistory();
 				}
+				// View Script and View Undo Script each open the viewer on the run's file.
+				seen.Add(EndViewer(run.SyncFileName));
+				seen.Add(EndViewer(run.BackFileName));
 			}
 			finally
 			{
@@ -77,7 +112,7 @@ namespace ServerCompare.Tests
 			Assert.Equal(new string[] {
 				"2010-05-03T14:07:09 " + source + " TARGET$SQL1",
 				"m_btnSyncScript", "m_btnBackScript", "m_btnSyncLog",
-				"Create Logins app: Command(s) completed successfully." }, seen);
+				"Create Logins app: Command(s) completed successfully.", run.SyncFileName, run.BackFileName }, seen);
 		}
 	}
 }
