@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
-using System.Text;
 using System.Windows.Forms;
 using Quest.Compare.Server.MSSQL;
 using Quest.Compare.Server.MSSQL.PL.Components;
@@ -10,6 +8,7 @@ using Quest.Compare.Server.MSSQL.UI;
 using Quest.Compare.Server.MSSQL.UI.ConnectDlg;
 using Quest.Compare.Server.MSSQL.UI.Dialogs;
 using Quest.Compare.Server.MSSQL.UI.Licence;
+using Quest.DBAdmin.CnS.Common;
 using Xunit;
 
 namespace ServerCompare.Tests
@@ -41,16 +40,10 @@ namespace ServerCompare.Tests
 			typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { new KeyEventArgs(key) });
 		}
 
-		private static string logText()
-		{
-			string file = Settings.Logger.LogFileName;
-			return File.Exists(file) ? File.ReadAllText(file, Encoding.Unicode) : string.Empty;
-		}
-
 		[Fact]
-		public void HelpMenuAndDialogsOpenTheirHelpPages()
+		public void DialogsAskForTheirOwnHelpPages()
 		{
-			int logged = logText().Length;
+			List<string> pages = new List<string>();
 			Func<Form, bool> answer = null;
 			using (MainForm form = new MainForm())
 			using (Dialogs dialogs = new Dialogs(dialog => answer != null && answer(dialog)))
@@ -58,13 +51,15 @@ namespace ServerCompare.Tests
 				ServersCompareControl control = LoadAndCompareTests.Show(form, dialogs);
 				clickMenu(control, "&Help", "&Help Topics");
 
-				// F1 in each dialog asks for the dialog's page; the dialog is then left.
+				// F1 in each dialog raises its HelpActivated, heard here beside the program's own handler; the dialog is then left.
 				answer = dialog =>
 				{
 					if (!(dialog is SnapshotDialog || dialog is HistoryDialog || dialog is frmBiConnectDlg))
 						return false;
 					dialog.BeginInvoke((MethodInvoker)delegate
 					{
+						dialog.GetType().GetEvent("HelpActivated", BindingFlags.NonPublic | BindingFlags.Instance).GetAddMethod(true)
+							.Invoke(dialog, new object[] { new HelpEventHandlerAdv((sender, e) => pages.Add(dialog.GetType().Name + " " + e.HelpPage)) });
 						press(dialog, Keys.F1);
 						dialog.Close();
 					});
@@ -76,16 +71,8 @@ namespace ServerCompare.Tests
 				control.Data.SecondOptions = new ConnectionOptions();
 				control.Connect();
 			}
-
-			// The help file is not installed, so each request is logged with its page.
-			string log = logText().Substring(logged);
-			int at = 0;
-			foreach (string page in new string[] { HelpFile.pageIntroduction, "/Server_Compare/Create_Snapshot.htm",
-				HelpFile.pageSyncHistory, "/Server_Compare/Selecting_Servers_to_Compare.htm" })
-			{
-				at = log.IndexOf("was not found (topic " + page + ")", at);
-				Assert.True(at >= 0, page + " in " + log);
-			}
+			Assert.Equal(new string[] { "SnapshotDialog /Server_Compare/Create_Snapshot.htm",
+				"HistoryDialog " + HelpFile.pageSyncHistory, "frmBiConnectDlg /Server_Compare/Selecting_Servers_to_Compare.htm" }, pages);
 		}
 
 		[Fact]

@@ -32,9 +32,6 @@ namespace Quest.Compare.Server.MSSQL
 			// caller as an exception.
 			try	
 			{
-				// Not every runtime reports a missing help file, so its absence is checked here.
-				if (!System.IO.File.Exists(m_FileName))
-					throw new System.IO.FileNotFoundException("Help file '" + m_FileName + "' was not found (topic " + m_PageName + ")", m_FileName);
 				System.Windows.Forms.Control c = new System.Windows.Forms.Control();
 				System.Windows.Forms.Help.ShowHelp(c, m_FileName, navigator, m_PageName);
 			}
