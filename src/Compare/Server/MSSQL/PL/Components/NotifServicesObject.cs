@@ -716,7 +716,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 				protocol.IconType = BrowsableObjectIcons.Properties;
 
 				protocol.AddChildProperty1("ProtocolName", "ProtocolName", row);
-				protocol.AddChildProperty1("ClassName", "ClaccName", row);
+				protocol.AddChildProperty1("ClassName", "ClassName", row);
 				protocol.AddChildProperty1("AssemblyName", "AssemblyName", row);
 
 				protocols.ChildObjects.Add(protocol);
