@@ -72,7 +72,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                 // Filters the single members table per role instead of querying once per role.
                 // Members are ordered by name.
                 DataRow[] mems = members.Select("ServerRole='" + roleName + "'", "MemberName");
-                GroupObject users = new GroupObject(this, "Members");
+                GroupObject users = new GroupObject(role, "Members");
                 users.Caption = "Members";
                 users.IconType = BrowsableObjectIcons.User;
                 // Member names follow the server's case sensitivity, unlike the role names.
