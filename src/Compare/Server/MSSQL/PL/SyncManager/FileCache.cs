@@ -133,7 +133,7 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
                         var buffer = new byte[resource.Length];
                         resource.Read(buffer, 0, (int)resource.Length);
 
-                        string text = Encoding.UTF8.GetString(buffer);
+                        string text = new StreamReader(new MemoryStream(buffer), Encoding.UTF8, true).ReadToEnd();
                         // Line endings are normalised to \n before splitting, so CRLF and LF
                         // templates give the same lines.
                         lines.AddRange(text.Replace("\r", "").Split('\n'));
