@@ -1131,8 +1131,8 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 			string	left;
 			string	right;
 
-			// left to right order
-			if ( and_expr_pos >= 0 && (or_expr_pos < 0 || and_expr_pos < or_expr_pos) )
+			// and binds tighter than or
+			if ( or_expr_pos < 0 )
 			{
 				left = param.Substring(0, and_expr_pos).Trim();
 				right = param.Substring(and_expr_pos+5).Trim();
@@ -1145,7 +1145,7 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 			{
 				left = param.Substring(0, or_expr_pos).Trim();
 				right = param.Substring(or_expr_pos+4).Trim();
-				return parseIfCondition(left, syncObject, options) || parseIfParam(right, syncObject, options);
+				return parseIfParam(left, syncObject, options) || parseIfParam(right, syncObject, options);
 			}
 		}
 
