@@ -344,6 +344,7 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 			// This guard stops repeat entries and ends recursion when dependences form a cycle.
 			if(objectList.Contains(root))
 				return;
+			objectList.Add(root);
 
 			// Validation is skipped here, so objects with errors are still collected.
 			// ValidateToSynchronize reports them later.
@@ -373,8 +374,8 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 			}
 
 			// Add root element
-			if(!objectList.Contains(root))
-				objectList.Add(root);
+			objectList.Remove(root);
+			objectList.Add(root);
 		}
 
 		//---------------------------------------------------------------------
