@@ -104,6 +104,7 @@ namespace Quest.Compare.Server.MSSQL.UI
 			this.m_tree.TreeLineStyle = DevExpress.XtraTreeList.LineStyle.Percent50;
 			this.m_tree.CalcNodeHeight += new DevExpress.XtraTreeList.CalcNodeHeightEventHandler(this.m_tree_CalcNodeHeight);
 			this.m_tree.DoubleClick += new System.EventHandler(this.m_tree_DoubleClick);
+			this.m_tree.FocusedNodeChanged += new DevExpress.XtraTreeList.FocusedNodeChangedEventHandler(this.m_tree_FocusedNodeChanged);
 			this.m_tree.GetCustomNodeCellStyle += new DevExpress.XtraTreeList.GetCustomNodeCellStyleEventHandler(this.m_tree_GetCustomNodeCellStyle);
 			// 
 			// m_columnState
