@@ -849,12 +849,12 @@ namespace Quest.Compare.Server.MSSQL.UI
             if ((info.Column == m_columnValueFirst))
             {
                 m_tree.FocusedColumn = info.Column;
-                invalidatePopup(ActiveObject.FirstObject);
+                invalidatePopup(ActiveObject != null ? ActiveObject.FirstObject : null);
             }
             else if (info.Column == m_columnValueSecond)
             {
                 m_tree.FocusedColumn = info.Column;
-                invalidatePopup(ActiveObject.SecondObject);
+                invalidatePopup(ActiveObject != null ? ActiveObject.SecondObject : null);
             }
             else
             {
