@@ -27,6 +27,7 @@ namespace Quest.Compare.Server.MSSQL.UI.Dialogs
 		{
 			if( disposing )
 			{
+				Quest.DBAdmin.Common.Sys.ThemeHelper.Instance.ThemeChanged -= new Quest.DBAdmin.Common.Sys.ThemeHandler(Instance_ThemeChanged);
 				if (components != null) 
 				{
 					components.Dispose();
