@@ -105,6 +105,7 @@ namespace Quest.Compare.Server.MSSQL.UI
 			this.m_tree.TabIndex = 0;
 			this.m_tree.TreeLineStyle = DevExpress.XtraTreeList.LineStyle.Solid;
 			this.m_tree.DoubleClick += new System.EventHandler(this.m_tree_DoubleClick);
+			this.m_tree.FocusedNodeChanged += new DevExpress.XtraTreeList.FocusedNodeChangedEventHandler(this.m_tree_FocusedNodeChanged);
 			this.m_tree.GetCustomNodeCellStyle += new DevExpress.XtraTreeList.GetCustomNodeCellStyleEventHandler(this.m_tree_GetCustomNodeCellStyle);
 
 			this.m_columnState.ColumnEdit = this.m_editorPicture;
