@@ -314,6 +314,8 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 			else if(m_canceled)
 			{
 				writeMessage(SyncLog.GetMessageStop(System.DateTime.Now, Settings.GetResString("SynchronizeExecuteCanceled")));
+				if(wizard.Params.SyncResult == SyncResult.Progress)
+					wizard.Params.SyncResult = SyncResult.Warning;
 			}
 			else
 			{
