@@ -359,12 +359,13 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 				return;
 			// The worker is held while the confirmation box is open and resumed whatever the
 			// answer.
-			m_thread.Suspend();
+			System.Threading.Thread thread = m_thread;
+			thread.Suspend();
 			if (MessageBox.Show(wizard, Settings.GetResString("SynchronizeScriptCancelQuery"), wizard.Title, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 			{
 				m_canceled = true;
 			}
-			m_thread.Resume();
+			thread.Resume();
 		}
 
 		#endregion
