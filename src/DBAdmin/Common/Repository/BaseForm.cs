@@ -41,6 +41,7 @@ namespace Quest.DBAdmin.Common.Repository
 		{
 			if ( disposing )
 			{
+				LookAndFeelEx.Instance.StyleChanged -= new EventHandler(Instance_StyleChanged);
 				if (components != null) 
 				{
 					components.Dispose();
