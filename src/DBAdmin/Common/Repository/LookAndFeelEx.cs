@@ -122,8 +122,8 @@ namespace Quest.DBAdmin.Common.Repository
 		{
 			int retval = 0;
 
-			// Each buffer length equals the size passed with it to the native call.
-			byte[] name = new byte[256], color = new byte[256], size = new byte[256];
+			// Each buffer holds two bytes for every character count passed with it to the native call.
+			byte[] name = new byte[512], color = new byte[512], size = new byte[512];
 
 			try 
 			{
