@@ -30,7 +30,7 @@ namespace Quest.DBAdmin.Common.Sys
             else
                 sPath = Path.GetDirectoryName(assembly.Location);
 
-            SerializeObjects(sPath, ienumerable);
+            SerializeObjects(Path.ChangeExtension(sPath + @"\", "bin"), ienumerable);
 
         }
 
@@ -56,7 +56,7 @@ namespace Quest.DBAdmin.Common.Sys
             else
                 sPath = Path.GetDirectoryName(assembly.Location);
 
-            return DeserializeObjects(sPath);
+            return DeserializeObjects(Path.ChangeExtension(sPath + @"\", "bin"));
         }
 
 
