@@ -26,9 +26,11 @@ namespace Quest.DBAdmin.Common.Sys
 				throw new ApplicationException("Wrong registry key '" + Key + "'");
 			if (k2.ValueCount == 0)
 				throw new ApplicationException("Wrong value name '" + ValueName + "'");
-			object Value = k2.GetValue(ValueName).ToString();	
+			object Value = k2.GetValue(ValueName);
 			k2.Close();
-			return Value;
+			if (Value == null)
+				throw new ApplicationException("Wrong value name '" + ValueName + "'");
+			return Value.ToString();
 		}
 
 		/// <summary>
