@@ -31,16 +31,15 @@ namespace Quest.DBAdmin.Common.Sys
 				int nOrder =	0;
 				if( nIndex >= 0 )
 				{
-					// Steps forward from the first match until nOrderNumber matches have been
-					// counted; the loop ends past the matched entry, so the key returned is the
-					// one after it.
+					// Steps forward from the first match until nOrderNumber further matches have been
+					// counted; the loop ends on the matched entry, so the key returned is its key.
 					while( nIndex < Count && ( nOrder < nOrderNumber ) )
 					{
-						if( oValue.Equals( GetByIndex( nIndex )	) )
+						nIndex++;
+						if( nIndex < Count && oValue.Equals( GetByIndex( nIndex )	) )
 						{
 							nOrder++;
 						}
-						nIndex++;
 					}
 				}
 				// When the value is missing, IndexOfValue gives -1 and null is returned.
@@ -137,9 +136,8 @@ namespace Quest.DBAdmin.Common.Sys
 			if( isortedlistadv.Contains( oKey ) )
 			{
 				int nReturn = isortedlistadv.IndexOfKey( oKey );
-				// The range check lets nReturn equal nStopIndex, so a key right after the range
-				// still counts as inside.
-				if( nReturn < nIndexStart || nReturn > nStopIndex )
+				// The range end is exclusive, so a key at nStopIndex counts as outside.
+				if( nReturn < nIndexStart || nReturn >= nStopIndex )
 				{
 					// Keys outside the range come back as -(index + 1), so 0 is never ambiguous
 					// with a miss; e.g. index 4 gives -5.
