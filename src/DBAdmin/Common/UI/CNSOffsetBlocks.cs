@@ -135,9 +135,11 @@ namespace Quest.DBAdmin.Common.UI
 		/// </returns>
 		public virtual ICNSOffsetBlock GetBlockOfOffset( int nEndOffset )
 		{
-			// Throws when the offset is not a key, because IndexOfKey returns -1 and GetByIndex
-			// rejects it.
-			return (ICNSOffsetBlock) GetByIndex( IndexOfKey( nEndOffset ) );
+			// An offset that is not a key gives null, because IndexOfKey returns -1 for it.
+			int nIndex = IndexOfKey( nEndOffset );
+			if( nIndex < 0 )
+				return null;
+			return (ICNSOffsetBlock) GetByIndex( nIndex );
 		}
 
 
