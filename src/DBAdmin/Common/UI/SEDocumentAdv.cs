@@ -26,10 +26,6 @@ namespace Quest.DBAdmin.Common.UI
 		/// Minimum capacity used whenever the update cache is created or reset.
 		/// </summary>
 		int								m_nInitCashLength = 0;
-		/// <summary>
-		/// Chooses at EndUpdate whether the cache replaces the document text or is appended to it.
-		/// </summary>
-		bool							m_bSetText = false;	// true if SetText explicitly was called
 
 		/// <summary>
 		/// Nesting depth of BeginUpdate. The cache is active only while this is positive.
@@ -348,7 +344,7 @@ namespace Quest.DBAdmin.Common.UI
 			}
 			// A range that is all whitespace, or that has no tokens before it, trims to an empty
 			// block at nStart.
-			if (tokenIndex < 0 || token.EndOffset <= nStart)
+			if (token == null || token.IsWhitespace || token.EndOffset <= nStart)
 			{
 				nTrimmedStart = nTrimmedEnd = nStart;
 				return 0;
@@ -596,7 +592,6 @@ namespace Quest.DBAdmin.Common.UI
 			else
 			{
 				// The document is left untouched until the outermost EndUpdate.
-				m_bSetText = true;
 				// Avoid "up borders" - reset text to as if new cache created + have at least minimum cache length
 				int		nBorder = base.Length;
 				// Keep the capacity at least as large as the larger of the current document length
@@ -641,7 +636,6 @@ namespace Quest.DBAdmin.Common.UI
 			// when used nested, cache works only on the first pair of BeginUpdate-EndUpdate 
 			if (m_nUpdateLockCount == 0)
 			{
-				m_bSetText = false;
 				// to avoid push borders - at least the length of text, at least cashe minimum length
 				int		nBorder = GetTextLength();
 				int		nNewCacheLength = nBorder > m_nInitCashLength ? nBorder : m_nInitCashLength;
@@ -668,13 +662,10 @@ namespace Quest.DBAdmin.Common.UI
 			// every extra call.
 			if (UpdateLockCount <= 0)
 			{
-				// When SetText ran under the lock, the cache holds the full replacement text and
-				// overwrites the document. Otherwise the cache is handed to AddText, which appends
-				// it to the document text.
-				if (m_bSetText)
-					SetText(m_sbuilderCashe.ToString());
-				else
-					AddText(m_sbuilderCashe.ToString());
+				// The cache holds the whole text: the replacement set under the lock, or the
+				// document text the lock started with plus the added text. Either overwrites the
+				// document.
+				SetText(m_sbuilderCashe.ToString());
 				// The cache is dropped only after the lock count has reached zero, because GetText
 				// and GetTextLength read it whenever the count is positive.
 				m_sbuilderCashe = null;
