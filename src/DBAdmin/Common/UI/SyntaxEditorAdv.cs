@@ -142,6 +142,7 @@ namespace Quest.DBAdmin.Common.UI
             {
                 flag &= this.SetIndicatorMargin(false);
             }
+            this.m_nSettingsMask |= settings;
             return flag;
         }
 
@@ -498,6 +499,7 @@ namespace Quest.DBAdmin.Common.UI
             {
                 flag &= this.SetIndicatorMargin(true);
             }
+            this.m_nSettingsMask &= ~settings;
             return flag;
         }
 
@@ -848,7 +850,14 @@ namespace Quest.DBAdmin.Common.UI
             }
             set
             {
-                this.AddParameter(value ? SyntaxEditorAdv.Parameters.LineNumberMargin : SyntaxEditorAdv.Parameters.None, false, null, null);
+                if (value)
+                {
+                    this.AddParameter(SyntaxEditorAdv.Parameters.LineNumberMargin, false, null, null);
+                }
+                else
+                {
+                    this.RemoveParameter(SyntaxEditorAdv.Parameters.LineNumberMargin, false, base.LineNumberMarginWidth, null);
+                }
             }
         }
 
