@@ -392,6 +392,7 @@ namespace Quest.DBAdmin.Common.UI
                     language = Language.Plain;
                     break;
                 case "SQL":
+                case "SQL (General)":
                     language = Language.SQL;
                     break;
                 case "SQL Common (SQLServer)":
@@ -400,11 +401,20 @@ namespace Quest.DBAdmin.Common.UI
                 case "SQL (SQLServer)":
                     language = Language.SQL_MS;
                     break;
+                case "SQL Common (MySQL)":
+                    language = Language.SQL_My_General;
+                    break;
                 case "SQL (MySQL)":
                     language = Language.SQL_My;
                     break;
+                case "SQL Common (DB2)":
+                    language = Language.SQL_DB2_General;
+                    break;
                 case "SQL (DB2)":
                     language = Language.SQL_DB2;
+                    break;
+                case "SQL Common (Oracle)":
+                    language = Language.SQL_ORACLE_General;
                     break;
                 case "SQL (ORACLE)":
                     language = Language.SQL_ORACLE;
