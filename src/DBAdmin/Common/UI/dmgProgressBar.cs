@@ -27,6 +27,7 @@ namespace Quest.DBAdmin.Common.UI
 		public ProgressControl progressCtrl;
 		private string m_stepName = string.Empty;
 		private System.Drawing.Image m_stepImage = null;
+		private System.Threading.ManualResetEvent m_running = new System.Threading.ManualResetEvent(true);
 
 		public dmgProgressBar()
 		{
@@ -130,25 +131,28 @@ namespace Quest.DBAdmin.Common.UI
 			lock(this)
 			{
 				// While the worker runs, closing is always refused; the dialog closes only through
-				// threadStop once m_thread is null. The worker is suspended while the question is
-				// shown. Yes sets Canceled for the delegate to poll, and aborts the thread only
+				// threadStop once m_thread is null. The worker pauses at its next step update while
+				// the question is shown. Yes sets Canceled for the delegate to poll, and aborts the thread only
 				// when AbortOnCancel is set.
 				if (m_thread != null)
 				{
 					if (!m_isCanceled)
 					{
-						m_thread.Suspend();
+						// The worker may finish while the question is shown, and threadStop then
+						// clears m_thread.
+						System.Threading.Thread thread = m_thread;
+						m_running.Reset();
 						DialogResult res = MessageBox.Show(this, "Are you sure, you want to cancel?", "Cancel", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 						if (res == DialogResult.Yes)
 						{
 							m_isCanceled = true;
+							m_running.Set();
 							this.BeginStep("Canceling...", null);
-							m_thread.Resume();
 							if (m_abortOnCancel)
-								m_thread.Abort();
+								thread.Abort();
 						}
 						else
-							m_thread.Resume();
+							m_running.Set();
 					}
 					e.Cancel = true;
 				}
@@ -265,11 +269,13 @@ namespace Quest.DBAdmin.Common.UI
 				m_stepImage = StepImage;
 			// Called from the worker; Invoke runs the update on the UI thread and blocks the
 			// worker until it is applied.
+			m_running.WaitOne();
 			this.Invoke(new System.Threading.ThreadStart(beginStep), null);
 		}
 
 		public void EndStep(bool stepOk)
 		{
+			m_running.WaitOne();
 			this.Invoke(new System.Threading.ThreadStart(endStep), null);
 		}
 
