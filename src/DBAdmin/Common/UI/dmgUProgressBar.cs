@@ -23,6 +23,7 @@ namespace Quest.DBAdmin.Common.UI
         /// Set by ShowInOtherThread and replaced on each call.
         /// </summary>
         private System.Threading.Thread m_tread = null;
+        private System.Threading.ManualResetEvent m_loaded = new System.Threading.ManualResetEvent(false);
 
         protected ExecuteWithProgressDelegate m_executor = null;
         protected bool m_isCanceled = false;
@@ -60,12 +61,18 @@ namespace Quest.DBAdmin.Common.UI
         /// </summary>
         public void CloseThread()
         {
-            Close();
+            m_loaded.WaitOne();
+            Invoke(new MethodInvoker(Close));
             m_tread.Join();
         }
         private void ShowProressBar()
         {
             ShowDialog();
+        }
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            m_loaded.Set();
         }
         #endregion
         #region Clean up any resources being used.
