@@ -34,6 +34,8 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 
 		// Progress info variables
 		private Thread			m_thread = null;
+		// Reset while the cancel question is shown; the worker waits on it at its next step.
+		private ManualResetEvent	m_running = new ManualResetEvent(true);
 		private bool			m_canceled = false;
 		private bool			m_canCancel = false;
 		private	int				m_index = -1;
@@ -361,10 +363,12 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 				foreach(SyncronizeObject syncObject in wizard.Params.SyncObjects) 
 				{
 					m_stepObject = syncObject;
+					m_running.WaitOne();
 					this.Invoke(new ThreadStart(this.beginStep));
 					this.executeCommands(cmd, syncObject.SyncScriptExec);
 					wizard.Params.BackObjects.Add(syncObject);
 					// Write to log file right after object is processed
+					m_running.WaitOne();
 					this.Invoke(new ThreadStart(this.endStep));
 					// Read after endStep so the log holds every message collected while this
 					// object's script ran; m_stepObject is then cleared so later messages go to
@@ -694,8 +698,8 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 			// run to the end.
 			if(!m_canCancel)
 				return;
-			// Pause execution
-			m_thread.Suspend();
+			// Pause execution at the worker's next step
+			m_running.Reset();
 			if(MessageBox.Show((IWin32Window)wizard,
 				Settings.GetResString("SynchronizeExecuteCancelQuery"), 
 				Settings.AppName, 
@@ -705,7 +709,7 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 				m_canceled = true;
 			}
 			// resume execution
-			m_thread.Resume();
+			m_running.Set();
 		}
 
 		#endregion Events

@@ -20,6 +20,8 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 		private System.Windows.Forms.Label m_lblProgress;
 
 		private System.Threading.Thread m_thread;
+		// Reset while the cancel question is shown; the worker waits on it at its next step.
+		private System.Threading.ManualResetEvent m_running = new System.Threading.ManualResetEvent(true);
 		private bool m_canceled;
 		private int m_index = -1;
 		private string m_stepInfo = String.Empty;
@@ -270,6 +272,7 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 			foreach (SyncronizeObject item in this.wizard.Params.SyncObjects)
 			{
 				m_stepObject = item;
+				m_running.WaitOne();
 				this.Invoke(new ThreadStart(this.beginStep));
 				try
 				{
@@ -280,6 +283,7 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 				{
 					// Progress advances even when script generation throws; the exception then
 					// ends the loop and is recorded by generateScript.
+					m_running.WaitOne();
 					this.Invoke(new ThreadStart(this.endStep));
 					m_stepObject = null;
 				}
@@ -357,15 +361,14 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 			e.Cancel = true;
 			if (m_thread == null)
 				return;
-			// The worker is held while the confirmation box is open and resumed whatever the
-			// answer.
-			System.Threading.Thread thread = m_thread;
-			thread.Suspend();
+			// The worker pauses at its next step while the confirmation box is open and goes on
+			// whatever the answer.
+			m_running.Reset();
 			if (MessageBox.Show(wizard, Settings.GetResString("SynchronizeScriptCancelQuery"), wizard.Title, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 			{
 				m_canceled = true;
 			}
-			thread.Resume();
+			m_running.Set();
 		}
 
 		#endregion
