@@ -112,8 +112,8 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 			{
 				if (wizard.Params.Executed)
 				{
+					int totalProcessed = 0;
 					int totalErrors = 0;
-					int totalSyncronized = 0;
 					int totalWarnings = 0;
 
 					// Заполнение результирующих данных для вывода
@@ -121,11 +121,11 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 					{
 						if (sObj.SyncResult != SyncResult.Nonproced)
 						{
-							totalErrors ++;
+							totalProcessed ++;
 
 							if (sObj.SyncResult == SyncResult.Error)
 							{
-								totalSyncronized ++;
+								totalErrors ++;
 							}
 							else if(sObj.SyncResult == SyncResult.Warning)
 							{
@@ -138,9 +138,9 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 
 					m_lblResults.Text = Settings.GetResString("SynchronizeFinishResults");
 					m_lblTotal.Text = Settings.GetResString("SynchronizeFinishResultsTotal")
-						+ ' ' + totalErrors.ToString();
+						+ ' ' + totalProcessed.ToString();
 					m_lblErrors.Text = Settings.GetResString("SynchronizeFinishResultsErrors")
-						+ @" " + totalSyncronized.ToString();
+						+ @" " + totalErrors.ToString();
 					m_lblWarnings.Text = Settings.GetResString("SynchronizeFinishResultsWarnings")
 						+ @" " + totalWarnings.ToString();
 
