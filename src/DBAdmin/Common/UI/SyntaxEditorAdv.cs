@@ -71,13 +71,13 @@ namespace Quest.DBAdmin.Common.UI
         /// </summary>
         public bool AddParameter(SyntaxEditorAdv.Parameters parameter, bool bAssign, object oParamFirst, object oParamSecond)
         {
-            bool flag = false;
+            bool bApplied = false;
             if ((parameter & SyntaxEditorAdv.Parameters.LineNumberMargin) != SyntaxEditorAdv.Parameters.None)
             {
                 // Null keeps the current width, so the margin can be toggled without resizing and
                 // the width check in SetLineNumberMargin still passes.
                 int width = (oParamFirst == null) ? base.LineNumberMarginWidth : ((int) oParamFirst);
-                flag = this.SetLineNumberMargin(parameter, bAssign, width);
+                bApplied = this.SetLineNumberMargin(parameter, bAssign, width);
             }
             else if ((parameter & SyntaxEditorAdv.Parameters.AssemblyName) != SyntaxEditorAdv.Parameters.None)
             {
@@ -93,13 +93,13 @@ namespace Quest.DBAdmin.Common.UI
                 {
                     asmblname = (AssemblyName) oParamFirst;
                 }
-                flag = this.SetAssemblyName(parameter, bAssign, asmblname);
+                bApplied = this.SetAssemblyName(parameter, bAssign, asmblname);
             }
-            if (flag)
+            if (bApplied)
             {
                 this.m_nParameters |= parameter;
             }
-            return flag;
+            return bApplied;
         }
 
         /// <summary>
@@ -109,41 +109,41 @@ namespace Quest.DBAdmin.Common.UI
         /// </summary>
         public bool AddSettings(SyntaxEditorAdv.Settings settings)
         {
-            bool flag = true;
+            bool bApplied = true;
             if ((settings & SyntaxEditorAdv.Settings.ReadOnly) != SyntaxEditorAdv.Settings.None)
             {
-                flag &= this.SetReadOnly(true);
+                bApplied &= this.SetReadOnly(true);
             }
             if ((settings & SyntaxEditorAdv.Settings.AutoOutlining) != SyntaxEditorAdv.Settings.None)
             {
-                flag &= this.SetOutlining(OutliningMode.Automatic);
+                bApplied &= this.SetOutlining(OutliningMode.Automatic);
             }
             if ((settings & SyntaxEditorAdv.Settings.WordWrapToken) != SyntaxEditorAdv.Settings.None)
             {
-                flag &= this.SetWordWrap(WordWrapType.Token);
+                bApplied &= this.SetWordWrap(WordWrapType.Token);
             }
             if ((settings & SyntaxEditorAdv.Settings.WordWrapCharacter) != SyntaxEditorAdv.Settings.None)
             {
-                flag &= this.SetWordWrap(WordWrapType.Character);
+                bApplied &= this.SetWordWrap(WordWrapType.Character);
             }
             if ((settings & SyntaxEditorAdv.Settings.SplitDualHorizontal) != SyntaxEditorAdv.Settings.None)
             {
-                flag &= this.SetSplitType(SyntaxEditorAdv.Settings.SplitDualHorizontal);
+                bApplied &= this.SetSplitType(SyntaxEditorAdv.Settings.SplitDualHorizontal);
             }
             if ((settings & SyntaxEditorAdv.Settings.SplitDualVertical) != SyntaxEditorAdv.Settings.None)
             {
-                flag &= this.SetSplitType(SyntaxEditorAdv.Settings.SplitDualVertical);
+                bApplied &= this.SetSplitType(SyntaxEditorAdv.Settings.SplitDualVertical);
             }
             if ((settings & SyntaxEditorAdv.Settings.SplitFourWay) != SyntaxEditorAdv.Settings.None)
             {
-                flag &= this.SetSplitType(SyntaxEditorAdv.Settings.SplitFourWay);
+                bApplied &= this.SetSplitType(SyntaxEditorAdv.Settings.SplitFourWay);
             }
             if ((settings & SyntaxEditorAdv.Settings.IndicatorMarginOff) != SyntaxEditorAdv.Settings.None)
             {
-                flag &= this.SetIndicatorMargin(false);
+                bApplied &= this.SetIndicatorMargin(false);
             }
             this.m_nSettingsMask |= settings;
-            return flag;
+            return bApplied;
         }
 
         /// <summary>
@@ -154,12 +154,12 @@ namespace Quest.DBAdmin.Common.UI
         {
             oParamFirst = null;
             oParamSecond = null;
-            SyntaxEditorAdv.Parameters none = SyntaxEditorAdv.Parameters.None;
+            SyntaxEditorAdv.Parameters recorded = SyntaxEditorAdv.Parameters.None;
             if ((parameter & SyntaxEditorAdv.Parameters.LineNumberMargin) != SyntaxEditorAdv.Parameters.None)
             {
                 if ((this.m_nParameters & SyntaxEditorAdv.Parameters.LineNumberMargin) != SyntaxEditorAdv.Parameters.None)
                 {
-                    none = SyntaxEditorAdv.Parameters.LineNumberMargin;
+                    recorded = SyntaxEditorAdv.Parameters.LineNumberMargin;
                 }
                 oParamFirst = base.LineNumberMarginWidth;
             }
@@ -167,11 +167,11 @@ namespace Quest.DBAdmin.Common.UI
             {
                 if ((this.m_nParameters & SyntaxEditorAdv.Parameters.AssemblyName) != SyntaxEditorAdv.Parameters.None)
                 {
-                    none = SyntaxEditorAdv.Parameters.AssemblyName;
+                    recorded = SyntaxEditorAdv.Parameters.AssemblyName;
                 }
                 oParamFirst = this.m_asmblname;
             }
-            return none;
+            return recorded;
         }
 
         public SyntaxEditorAdv.Settings GetSettings()
@@ -378,10 +378,10 @@ namespace Quest.DBAdmin.Common.UI
                 string fullName = ((m_asmblname == null)
                                        ? "Quest.Compare.General.UI.SyntaxEditorAdv.Undefined_Assembly"
                                        : m_asmblname.FullName);
-                string str2 = ((tag.LinkedAssembly == null)
+                string tagFullName = ((tag.LinkedAssembly == null)
                                    ? "Quest.Compare.General.UI.SyntaxEditorAdv.Undefined_Assembly"
                                    : tag.LinkedAssembly.FullName);
-                if (fullName == str2)
+                if (fullName == tagFullName)
                 {
                     this.m_syntaxHighlightChanging = true;
                     try
@@ -452,24 +452,24 @@ namespace Quest.DBAdmin.Common.UI
         /// </summary>
         public bool RemoveParameter(SyntaxEditorAdv.Parameters parameter, bool bAssign, object oParamFirst, object oParamSecond)
         {
-            bool flag = false;
+            bool bApplied = false;
             if ((parameter & SyntaxEditorAdv.Parameters.LineNumberMargin) != SyntaxEditorAdv.Parameters.None)
             {
-                flag = this.SetLineNumberMargin(SyntaxEditorAdv.Parameters.None, bAssign, (int) oParamFirst);
-                if (flag)
+                bApplied = this.SetLineNumberMargin(SyntaxEditorAdv.Parameters.None, bAssign, (int) oParamFirst);
+                if (bApplied)
                 {
                     this.m_nParameters = (SyntaxEditorAdv.Parameters)(((uint) this.m_nParameters) & 0xfffffffe);
                 }
             }
             else if ((parameter & SyntaxEditorAdv.Parameters.AssemblyName) != SyntaxEditorAdv.Parameters.None)
             {
-                flag = this.SetAssemblyName(SyntaxEditorAdv.Parameters.None, bAssign, (AssemblyName) oParamFirst);
-                if (flag)
+                bApplied = this.SetAssemblyName(SyntaxEditorAdv.Parameters.None, bAssign, (AssemblyName) oParamFirst);
+                if (bApplied)
                 {
                     this.m_nParameters = (SyntaxEditorAdv.Parameters)(((uint) this.m_nParameters) & 0xfffffffd);
                 }
             }
-            return flag;
+            return bApplied;
         }
 
         /// <summary>
@@ -478,29 +478,29 @@ namespace Quest.DBAdmin.Common.UI
         /// </summary>
         public bool RemoveSettings(SyntaxEditorAdv.Settings settings)
         {
-            bool flag = true;
+            bool bApplied = true;
             if ((settings & SyntaxEditorAdv.Settings.ReadOnly) != SyntaxEditorAdv.Settings.None)
             {
-                flag &= this.SetReadOnly(false);
+                bApplied &= this.SetReadOnly(false);
             }
             if ((settings & SyntaxEditorAdv.Settings.AutoOutlining) != SyntaxEditorAdv.Settings.None)
             {
-                flag &= this.SetOutlining(OutliningMode.None);
+                bApplied &= this.SetOutlining(OutliningMode.None);
             }
             if ((settings & (SyntaxEditorAdv.Settings.WordWrapToken | SyntaxEditorAdv.Settings.WordWrapCharacter)) != SyntaxEditorAdv.Settings.None)
             {
-                flag &= this.SetWordWrap(WordWrapType.None);
+                bApplied &= this.SetWordWrap(WordWrapType.None);
             }
             if ((settings & (SyntaxEditorAdv.Settings.SplitFourWay | SyntaxEditorAdv.Settings.SplitDualVertical | SyntaxEditorAdv.Settings.SplitDualHorizontal)) != SyntaxEditorAdv.Settings.None)
             {
-                flag &= this.SetSplitType(SyntaxEditorAdv.Settings.None);
+                bApplied &= this.SetSplitType(SyntaxEditorAdv.Settings.None);
             }
             if ((settings & SyntaxEditorAdv.Settings.IndicatorMarginOff) != SyntaxEditorAdv.Settings.None)
             {
-                flag &= this.SetIndicatorMargin(true);
+                bApplied &= this.SetIndicatorMargin(true);
             }
             this.m_nSettingsMask &= ~settings;
-            return flag;
+            return bApplied;
         }
 
         public void ResetSyntaxLanguage()
@@ -549,8 +549,8 @@ namespace Quest.DBAdmin.Common.UI
             {
                 name = assembly.GetName();
             }
-            bool flag = false;
-            int num = bHighlightFlag ? 1 : 0;
+            bool bChanged = false;
+            int nParameter = bHighlightFlag ? 1 : 0;
             AssemblyParameter tag = null;
             if (syntaxHighlightCollection.Contains(name.FullName))
             {
@@ -558,17 +558,17 @@ namespace Quest.DBAdmin.Common.UI
             }
             if (tag == null)
             {
-                tag = new AssemblyParameter(num, assembly, null);
+                tag = new AssemblyParameter(nParameter, assembly, null);
                 syntaxHighlightCollection.Add(name.FullName, tag);
-                flag = true;
+                bChanged = true;
             }
             else
-            if (tag.Parameter != num)
+            if (tag.Parameter != nParameter)
             {
-                tag.Parameter = num;
-                flag = true;
+                tag.Parameter = nParameter;
+                bChanged = true;
             }
-            if (flag && (EnableSyntaxHighlightChanged != null))
+            if (bChanged && (EnableSyntaxHighlightChanged != null))
             {
                 EnableSyntaxHighlightChanged(null, new EventArgsAdv(tag));
             }
@@ -635,10 +635,8 @@ namespace Quest.DBAdmin.Common.UI
 
         private bool SetReadOnly(bool bReadOnly)
         {
-            object obj2 = null;
             this.Document.ReadOnly = bReadOnly;
-            obj2 = this.Document.ReadOnly;
-            return ((obj2 != null) && (((bool) obj2) == bReadOnly));
+            return (this.Document.ReadOnly == bReadOnly);
         }
 
         /// <summary>
@@ -709,31 +707,29 @@ namespace Quest.DBAdmin.Common.UI
 
         private bool SetOutlining(OutliningMode outliningmode)
         {
-            object obj2 = null;
             this.Document.Outlining.Mode = outliningmode;
-            obj2 = this.Document.Outlining.Mode;
-            return ((obj2 != null) && (((OutliningMode) obj2) == outliningmode));
+            return (this.Document.Outlining.Mode == outliningmode);
         }
 
         private bool SetSplitType(SyntaxEditorAdv.Settings settings)
         {
-            SyntaxEditorSplitType none = SyntaxEditorSplitType.None;
+            SyntaxEditorSplitType splitType = SyntaxEditorSplitType.None;
             if ((settings & SyntaxEditorAdv.Settings.SplitDualHorizontal) != SyntaxEditorAdv.Settings.None)
             {
-                none = SyntaxEditorSplitType.DualHorizontal;
+                splitType = SyntaxEditorSplitType.DualHorizontal;
             }
             else
             if ((settings & SyntaxEditorAdv.Settings.SplitDualVertical) != SyntaxEditorAdv.Settings.None)
             {
-                none = SyntaxEditorSplitType.DualVertical;
+                splitType = SyntaxEditorSplitType.DualVertical;
             }
             else
             if ((settings & SyntaxEditorAdv.Settings.SplitFourWay) != SyntaxEditorAdv.Settings.None)
             {
-                none = SyntaxEditorSplitType.FourWay;
+                splitType = SyntaxEditorSplitType.FourWay;
             }
-            base.SplitType = none;
-            return (base.SplitType == none);
+            base.SplitType = splitType;
+            return (base.SplitType == splitType);
         }
 
         private bool SetIndicatorMargin(bool bIndicatorMarginVisible)
@@ -844,9 +840,9 @@ namespace Quest.DBAdmin.Common.UI
         {
             get
             {
-                object obj3;
-                object obj2;
-                return (SyntaxEditorAdv.Parameters.LineNumberMargin == this.GetParameter(SyntaxEditorAdv.Parameters.LineNumberMargin, out obj3, out obj2));
+                object oParamFirst;
+                object oParamSecond;
+                return (SyntaxEditorAdv.Parameters.LineNumberMargin == this.GetParameter(SyntaxEditorAdv.Parameters.LineNumberMargin, out oParamFirst, out oParamSecond));
             }
             set
             {
