@@ -87,7 +87,7 @@ namespace Quest.DBAdmin.Common.UI
                 if (oParamFirst == null)
                 {
                     asmblname = new AssemblyName();
-                    asmblname.Name = "Quest.Compare.General.UI.SyntaxEditorAdv.Undefined_Assembly";
+                    asmblname.Name = UndefinedAsseblyName;
                 }
                 else
                 {
@@ -376,10 +376,10 @@ namespace Quest.DBAdmin.Common.UI
             {
                 AssemblyParameter tag = (AssemblyParameter) ((EventArgsAdv) e).Tag;
                 string fullName = ((m_asmblname == null)
-                                       ? "Quest.Compare.General.UI.SyntaxEditorAdv.Undefined_Assembly"
+                                       ? UndefinedAsseblyName
                                        : m_asmblname.FullName);
                 string tagFullName = ((tag.LinkedAssembly == null)
-                                   ? "Quest.Compare.General.UI.SyntaxEditorAdv.Undefined_Assembly"
+                                   ? UndefinedAsseblyName
                                    : tag.LinkedAssembly.FullName);
                 if (fullName == tagFullName)
                 {
@@ -448,7 +448,7 @@ namespace Quest.DBAdmin.Common.UI
 
         /// <summary>
         /// For LineNumberMargin, oParamFirst must be a boxed int. Passing None hides the margin.
-        /// The masks clear bit 1 and bit 2 respectively.
+        /// The recorded flag is cleared only when the setter reports that the change took effect.
         /// </summary>
         public bool RemoveParameter(SyntaxEditorAdv.Parameters parameter, bool bAssign, object oParamFirst, object oParamSecond)
         {
@@ -458,7 +458,7 @@ namespace Quest.DBAdmin.Common.UI
                 bApplied = this.SetLineNumberMargin(SyntaxEditorAdv.Parameters.None, bAssign, (int) oParamFirst);
                 if (bApplied)
                 {
-                    this.m_nParameters = (SyntaxEditorAdv.Parameters)(((uint) this.m_nParameters) & 0xfffffffe);
+                    this.m_nParameters &= ~SyntaxEditorAdv.Parameters.LineNumberMargin;
                 }
             }
             else if ((parameter & SyntaxEditorAdv.Parameters.AssemblyName) != SyntaxEditorAdv.Parameters.None)
@@ -466,7 +466,7 @@ namespace Quest.DBAdmin.Common.UI
                 bApplied = this.SetAssemblyName(SyntaxEditorAdv.Parameters.None, bAssign, (AssemblyName) oParamFirst);
                 if (bApplied)
                 {
-                    this.m_nParameters = (SyntaxEditorAdv.Parameters)(((uint) this.m_nParameters) & 0xfffffffd);
+                    this.m_nParameters &= ~SyntaxEditorAdv.Parameters.AssemblyName;
                 }
             }
             return bApplied;
@@ -543,7 +543,7 @@ namespace Quest.DBAdmin.Common.UI
             if (assembly == null)
             {
                 name = new AssemblyName();
-                name.Name = "Quest.Compare.General.UI.SyntaxEditorAdv.Undefined_Assembly";
+                name.Name = UndefinedAsseblyName;
             }
             else
             {
@@ -618,13 +618,13 @@ namespace Quest.DBAdmin.Common.UI
         }
 
         /// <summary>
-        /// The margin is visible only when the document has text and bit 1 of parameter is set. The
+        /// The margin is visible only when the document has text and parameter has LineNumberMargin. The
         /// width must equal nWidth even when bAssign is false, so callers pass the current width to
         /// toggle.
         /// </summary>
         protected virtual bool SetLineNumberMargin(SyntaxEditorAdv.Parameters parameter, bool bAssign, int nWidth)
         {
-            bool showLineNumberMargin = (this.Document != null) && (this.Document.Length > 0) && ((((uint) parameter) & 1) != 0);
+            bool showLineNumberMargin = (this.Document != null) && (this.Document.Length > 0) && ((parameter & SyntaxEditorAdv.Parameters.LineNumberMargin) != SyntaxEditorAdv.Parameters.None);
             base.LineNumberMarginVisible = showLineNumberMargin;
             if (bAssign)
             {
@@ -646,7 +646,7 @@ namespace Quest.DBAdmin.Common.UI
         public void SetSyntaxLanguage(SyntaxLanguages.Language language, bool bSemanticParsing)
         {
             Hashtable syntaxHighlightCollection = GetSyntaxHighlightCollection();
-            string key = (this.m_asmblname == null) ? "Quest.Compare.General.UI.SyntaxEditorAdv.Undefined_Assembly" : this.m_asmblname.FullName;
+            string key = (this.m_asmblname == null) ? UndefinedAsseblyName : this.m_asmblname.FullName;
             AssemblyParameter parameter = UndefinedAssemblyHighlight;
             if (syntaxHighlightCollection.Contains(key))
             {
@@ -667,7 +667,7 @@ namespace Quest.DBAdmin.Common.UI
         public void SetSyntaxLanguage(SyntaxLanguages.Language language, bool bSemanticParsing, Stream ToadLanguageStream)
         {
             Hashtable syntaxHighlightCollection = GetSyntaxHighlightCollection();
-            string key = (this.m_asmblname == null) ? "Quest.Compare.General.UI.SyntaxEditorAdv.Undefined_Assembly" : this.m_asmblname.FullName;
+            string key = (this.m_asmblname == null) ? UndefinedAsseblyName : this.m_asmblname.FullName;
             AssemblyParameter parameter = UndefinedAssemblyHighlight;
             if (syntaxHighlightCollection.Contains(key))
             {
