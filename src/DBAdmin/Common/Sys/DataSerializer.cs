@@ -71,58 +71,58 @@ namespace Quest.DBAdmin.Common.Sys
 		{
 			DataColumnCollection columns = dt.Columns;
 			int count = columns.Count;
-			TypeCode[] array = new TypeCode[count];
-			bool[] array2 = new bool[count];
+			TypeCode[] typeCodes = new TypeCode[count];
+			bool[] allowNulls = new bool[count];
 			bw.Write(dt.TableName);
 			bw.Write(count);
 			for (int i = 0; i < count; i++)
 			{
 				DataColumn dataColumn = columns[i];
 				TypeCode typeCode = Type.GetTypeCode(dataColumn.DataType);
-				array[i] = typeCode;
+				typeCodes[i] = typeCode;
 				bw.Write(dataColumn.ColumnName);
 				bw.Write((int)typeCode);
-				array2[i] = dataColumn.AllowDBNull;
+				allowNulls[i] = dataColumn.AllowDBNull;
 			}
-			BitArray bitArray = new BitArray(array2);
+			BitArray bitArray = new BitArray(allowNulls);
 			// One bit per column, rounded up to whole bytes. For example, 10 columns take (10 + 7)
 			// / 8 = 2 bytes. Every bitmap in the table uses this same size.
-			byte[] array3 = new byte[(count + 7) / 8];
-			bitArray.CopyTo(array3, 0);
-			bw.Write(array3);
+			byte[] bitmap = new byte[(count + 7) / 8];
+			bitArray.CopyTo(bitmap, 0);
+			bw.Write(bitmap);
 			bw.Write(dt.Rows.Count);
 			foreach (DataRow row in dt.Rows)
 			{
-				byte b = 0;
-				int num;
-				int num2;
+				byte state = 0;
+				int firstVersion;
+				int lastVersion;
 				// State bytes are 0 Unchanged, 1 Deleted, 2 Added, 3 Modified. Unchanged and
 				// Deleted write only the original version, Added only the current one, and
 				// Modified writes both, original first. Detached rows throw.
 				switch (row.RowState)
 				{
 				case DataRowState.Unchanged:
-					num = (num2 = 0);
-					b = 0;
+					firstVersion = (lastVersion = 0);
+					state = 0;
 					break;
 				case DataRowState.Deleted:
-					num = (num2 = 0);
-					b = 1;
+					firstVersion = (lastVersion = 0);
+					state = 1;
 					break;
 				case DataRowState.Added:
-					num = (num2 = 1);
-					b = 2;
+					firstVersion = (lastVersion = 1);
+					state = 2;
 					break;
 				case DataRowState.Modified:
-					num = 0;
-					num2 = 1;
-					b = 3;
+					firstVersion = 0;
+					lastVersion = 1;
+					state = 3;
 					break;
 				default:
 					throw new ApplicationException("Intolerable row state: " + row.RowState);
 				}
-				bw.Write(b);
-				for (int i = num; i <= num2; i++)
+				bw.Write(state);
+				for (int i = firstVersion; i <= lastVersion; i++)
 				{
 					DataRowVersion version = arrVersion[i];
 					// The bitmap is reused from the AllowDBNull header, so it must be cleared
@@ -135,8 +135,8 @@ namespace Quest.DBAdmin.Common.Sys
 							bitArray.Set(j, true);
 						}
 					}
-					bitArray.CopyTo(array3, 0);
-					bw.Write(array3);
+					bitArray.CopyTo(bitmap, 0);
+					bw.Write(bitmap);
 					for (int j = 0; j < count; j++)
 					{
 						object obj = row[j, version];
@@ -144,7 +144,7 @@ namespace Quest.DBAdmin.Common.Sys
 						// reader must consult the bitmap before reading each value.
 						if (!(obj == DBNull.Value))
 						{
-							switch (array[j])
+							switch (typeCodes[j])
 							{
 							case TypeCode.Boolean:
 								bw.Write((bool)obj);
@@ -249,9 +249,9 @@ namespace Quest.DBAdmin.Common.Sys
 							if (obj is Array)
 							{
 								bw.Write((long)((Array)obj).Length);
-								for (long num3 = 0L; num3 < ((Array)obj).Length; num3++)
+								for (long index = 0L; index < ((Array)obj).Length; index++)
 								{
-									bw.Write((byte)((Array)obj).GetValue(num3));
+									bw.Write((byte)((Array)obj).GetValue(index));
 								}
 							}
 						}
@@ -271,8 +271,8 @@ namespace Quest.DBAdmin.Common.Sys
 		{
 			BinaryReader binaryReader = new BinaryReader(stream);
 			DataSet dataSet = new DataSet(binaryReader.ReadString());
-			int num = binaryReader.ReadInt32();
-			for (int i = 0; i < num; i++)
+			int tableCount = binaryReader.ReadInt32();
+			for (int i = 0; i < tableCount; i++)
 			{
 				DataTable table = DeserializeTable(binaryReader);
 				dataSet.Tables.Add(table);
@@ -288,14 +288,14 @@ namespace Quest.DBAdmin.Common.Sys
 			DataColumn column;
 			DataTable dataTable = new DataTable(br.ReadString());
 			dataTable.BeginLoadData();
-			int num = br.ReadInt32();
+			int columnCount = br.ReadInt32();
 			// Each column needs at least five bytes in the stream: a one-byte string length prefix
 			// plus the four-byte type code. A count the remaining stream cannot hold is rejected
 			// before any arrays are allocated.
-			CheckCount(br, num, 5);
-			dataTable.MinimumCapacity = num;
-			TypeCode[] array = new TypeCode[num];
-			for (int i = 0; i < num; i++)
+			CheckCount(br, columnCount, 5);
+			dataTable.MinimumCapacity = columnCount;
+			TypeCode[] typeCodes = new TypeCode[columnCount];
+			for (int i = 0; i < columnCount; i++)
 			{
 				string columnName = br.ReadString();
 				TypeCode typeCode = (TypeCode)br.ReadInt32();
@@ -304,72 +304,72 @@ namespace Quest.DBAdmin.Common.Sys
 				{
 					throw new InvalidDataException("Unknown type code: " + (int)typeCode);
 				}
-				array[i] = typeCode;
+				typeCodes[i] = typeCode;
 				Type type = _Types[(int)typeCode];
 				column = new DataColumn(columnName, type);
 				dataTable.Columns.Add(column);
 			}
-			int num2 = (num + 7) / 8;
-			byte[] buffer = new byte[num2];
-			br.Read(buffer, 0, num2);
+			int bitmapSize = (columnCount + 7) / 8;
+			byte[] buffer = new byte[bitmapSize];
+			br.Read(buffer, 0, bitmapSize);
 			BitArray bitArray = new BitArray(buffer);
 			// The bitmap was padded to whole bytes, so it is trimmed to one entry per column
 			// before being copied into the bool array.
-			bitArray.Length = num;
-			bool[] array2 = new bool[num];
-			bitArray.CopyTo(array2, 0);
-			int num3 = br.ReadInt32();
+			bitArray.Length = columnCount;
+			bool[] allowNulls = new bool[columnCount];
+			bitArray.CopyTo(allowNulls, 0);
+			int rowCount = br.ReadInt32();
 			DataRowCollection rows = dataTable.Rows;
-			for (int j = 0; j < num3; j++)
+			for (int j = 0; j < rowCount; j++)
 			{
-				byte b = br.ReadByte();
-				int num4;
-				int num5;
+				byte state = br.ReadByte();
+				int firstVersion;
+				int lastVersion;
 				DataRowState rowState;
-				switch (b)
+				switch (state)
 				{
 				case 0:
-					num4 = 0;
-					num5 = 0;
+					firstVersion = 0;
+					lastVersion = 0;
 					rowState = DataRowState.Unchanged;
 					break;
 				case 1:
-					num4 = 0;
-					num5 = 0;
+					firstVersion = 0;
+					lastVersion = 0;
 					rowState = DataRowState.Deleted;
 					break;
 				case 2:
-					num4 = 1;
-					num5 = 1;
+					firstVersion = 1;
+					lastVersion = 1;
 					rowState = DataRowState.Added;
 					break;
 				case 3:
-					num4 = 0;
-					num5 = 1;
+					firstVersion = 0;
+					lastVersion = 1;
 					rowState = DataRowState.Modified;
 					break;
 				default:
-					throw new ApplicationException("Intolerable flag state: " + b);
+					throw new ApplicationException("Intolerable flag state: " + state);
 				}
 				DataRow dataRow = dataTable.NewRow();
 				// The row is added to the table before values are set, so that AcceptChanges on
 				// the first version commits it as Unchanged.
 				rows.Add(dataRow);
 				dataRow.BeginEdit();
-				for (int num6 = num4; num6 <= num5; num6++)
+				for (int version = firstVersion; version <= lastVersion; version++)
 				{
 					// Each version has its own null bitmap, the same size as the one in the
 					// header.
-					br.Read(buffer, 0, num2);
+					br.Read(buffer, 0, bitmapSize);
 					bitArray = new BitArray(buffer);
-					for (int k = 0; k < num; k++)
+					for (int k = 0; k < columnCount; k++)
 					{
 						if (bitArray.Get(k))
 						{
 							dataRow[k] = DBNull.Value;
 							continue;
 						}
-						switch (array[k])
+						switch (typeCodes[k])
 						{
 						case TypeCode.Boolean:
 							dataRow[k] = br.ReadBoolean();
@@ -468,16 +468,15 @@ namespace Quest.DBAdmin.Common.Sys
 						}
 						// Fallback for types outside the known set: a long length followed by that
 						// many raw bytes, stored as a byte array.
-						byte[] array3 = ReadByteArray(br, br.ReadInt64());
-						dataRow[k] = array3;
+						dataRow[k] = ReadByteArray(br, br.ReadInt64());
 					}
 					// After the original version is loaded, AcceptChanges turns it into the row's
 					// original values. For Modified rows, a new edit is then opened so the current
 					// version is loaded as a change on top.
-					if (num6 == 0)
+					if (version == 0)
 					{
 						dataRow.AcceptChanges();
-						if (num5 > 0)
+						if (lastVersion > 0)
 						{
 							dataRow.BeginEdit();
 						}
