@@ -64,7 +64,7 @@ namespace Quest.DBAdmin.Common.Sys
 
         public static bool GetCurrentThemeName(ref string theme, ref string color, ref string size)
         {
-            bool flag;
+            bool succeeded;
             try
             {
                 // The buffers are zero-filled 256-char arrays with 255 passed as the limit.
@@ -76,15 +76,15 @@ namespace Quest.DBAdmin.Common.Sys
                 theme = new string(pszThemeFileName, 0, 0x100).Trim(new char[1]);
                 color = new string(pszColorBuff, 0, 0x100).Trim(new char[1]);
                 size = new string(pszSizeBuff, 0, 0x100).Trim(new char[1]);
-                flag = true;
+                succeeded = true;
             }
             catch
             {
                 // Any failure of the native call reports false and leaves theme, color and size as
                 // passed in.
-                flag = false;
+                succeeded = false;
             }
-            return flag;
+            return succeeded;
         }
 		
         /// <summary>

@@ -13,23 +13,23 @@ namespace Quest.DBAdmin.Common.UI
         public static void DrawRectangleRounded(Graphics g, Rectangle bounds, Pen pen)
         {
             bounds.Height -= 1;
-            int num = 8;
-            if (bounds.Width < num)
+            int diameter = 8;
+            if (bounds.Width < diameter)
             {
-                num = bounds.Width;
+                diameter = bounds.Width;
             }
-            if (bounds.Height < num)
+            if (bounds.Height < diameter)
             {
-                num = bounds.Height;
+                diameter = bounds.Height;
             }
-            if (num >= 8)
+            if (diameter >= 8)
             {
                 using (GraphicsPath path = new GraphicsPath())
                 {
-                    path.AddArc(bounds.X, bounds.Y, num - 1, num - 1, -180f, 90f);
-                    path.AddArc((bounds.X + bounds.Width) + 1 - num, bounds.Y, num - 1, num - 1, -90f, 90f);
-                    path.AddArc((bounds.X + bounds.Width) + 1 - num, (bounds.Y + bounds.Height) + 1 - num, num - 1, num - 1, 0f, 90f);
-                    path.AddArc(bounds.X, (bounds.Y + bounds.Height) + 1 - num, num - 1, num - 1, 90f, 90f);
+                    path.AddArc(bounds.X, bounds.Y, diameter - 1, diameter - 1, -180f, 90f);
+                    path.AddArc((bounds.X + bounds.Width) + 1 - diameter, bounds.Y, diameter - 1, diameter - 1, -90f, 90f);
+                    path.AddArc((bounds.X + bounds.Width) + 1 - diameter, (bounds.Y + bounds.Height) + 1 - diameter, diameter - 1, diameter - 1, 0f, 90f);
+                    path.AddArc(bounds.X, (bounds.Y + bounds.Height) + 1 - diameter, diameter - 1, diameter - 1, 90f, 90f);
                     path.CloseFigure();
                     g.DrawPath(pen, path);
                 }
