@@ -56,11 +56,11 @@ namespace Quest.DBAdmin.Common.Sys
 			set
 			{
 				m_LogPath = value;
-				//4. entry: Assembly.GetEntryAssembly() returns Null in installed version launched 
+				//Assembly.GetEntryAssembly() returns Null in installed version launched 
 				//from Start menu
-				Assembly TrueAssembly = Assembly.GetEntryAssembly();
-				if (TrueAssembly != null)
-				    m_LogFileName = m_LogPath + Assembly.GetEntryAssembly().GetName().Name + ".log";
+				Assembly entryAssembly = Assembly.GetEntryAssembly();
+				if (entryAssembly != null)
+				    m_LogFileName = m_LogPath + entryAssembly.GetName().Name + ".log";
 				else
 					m_LogFileName = m_LogPath + Application.ProductName.Replace(" ","") + ".log";
 			}

@@ -21,13 +21,13 @@ namespace Quest.DBAdmin.Common.Sys
 		/// </summary>
 		public static object GetValue(string Key, string ValueName)
 		{
-			RegistryKey k2 = ConvertStringToRegistryKey(baseKey(Key)).OpenSubKey(subKey(Key));
-			if (k2 == null)
+			RegistryKey k = ConvertStringToRegistryKey(baseKey(Key)).OpenSubKey(subKey(Key));
+			if (k == null)
 				throw new ApplicationException("Wrong registry key '" + Key + "'");
-			if (k2.ValueCount == 0)
+			if (k.ValueCount == 0)
 				throw new ApplicationException("Wrong value name '" + ValueName + "'");
-			object Value = k2.GetValue(ValueName);
-			k2.Close();
+			object Value = k.GetValue(ValueName);
+			k.Close();
 			if (Value == null)
 				throw new ApplicationException("Wrong value name '" + ValueName + "'");
 			return Value.ToString();
@@ -39,18 +39,18 @@ namespace Quest.DBAdmin.Common.Sys
 		/// </summary>
 		public static void SetValue(string Key, string ValueName, object Value, bool CreateKey)
 		{
-			RegistryKey k1 = ConvertStringToRegistryKey(baseKey(Key));
-			RegistryKey k2 = ConvertStringToRegistryKey(baseKey(Key)).OpenSubKey(subKey(Key),true);
+			RegistryKey kBase = ConvertStringToRegistryKey(baseKey(Key));
+			RegistryKey kSub = ConvertStringToRegistryKey(baseKey(Key)).OpenSubKey(subKey(Key),true);
 
-			if (k2 == null)
+			if (kSub == null)
 				if (CreateKey)
 				{
-					k1.CreateSubKey(subKey(Key));
-					k1.Close();
-					k2 = ConvertStringToRegistryKey(baseKey(Key)).OpenSubKey(subKey(Key), true);
+					kBase.CreateSubKey(subKey(Key));
+					kBase.Close();
+					kSub = ConvertStringToRegistryKey(baseKey(Key)).OpenSubKey(subKey(Key), true);
 				}
-			k2.SetValue(ValueName, Value);
-			k2.Close();
+			kSub.SetValue(ValueName, Value);
+			kSub.Close();
 		}
 
 		public static void SetValue(string Key, string ValueName, object Value)
@@ -138,8 +138,8 @@ namespace Quest.DBAdmin.Common.Sys
 		private static string subKey(string Key)
 		{
 			// Returns everything after the first backslash: "HKEY_USERS\A\B" gives "A\B".
-			string bKey = Key.Trim().Substring(0, Key.IndexOf("\\"));
-			return Key.Trim().Substring(bKey.Length+1);
+			string sBaseKey = Key.Trim().Substring(0, Key.IndexOf("\\"));
+			return Key.Trim().Substring(sBaseKey.Length+1);
 		}
 
 		private static RegistryKey ConvertStringToRegistryKey(string BaseKey)

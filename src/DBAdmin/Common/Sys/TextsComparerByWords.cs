@@ -227,7 +227,7 @@ namespace Quest.DBAdmin.Common.Sys
 			if ( m_htblDictionary == null )
 				m_htblDictionary  = new Hashtable(mc.Count*2);
 
-			int nNumberOfDifferent		= m_htblDictionary.Count-1;
+			int nLastID		= m_htblDictionary.Count-1;
 			int nPos					= -1;
 			txtadaptor.m_abyteID		= new byte[mc.Count * TypeHelper.TypeSizeof.Int32Size];
 			txtadaptor.m_anStart		= new int[mc.Count];
@@ -238,8 +238,8 @@ namespace Quest.DBAdmin.Common.Sys
 				Object objectID = m_htblDictionary[m.Value];
 				if (objectID == null)
 				{
-					m_htblDictionary.Add(m.Value, ++nNumberOfDifferent);
-					nID = nNumberOfDifferent;
+					m_htblDictionary.Add(m.Value, ++nLastID);
+					nID = nLastID;
 				}
 				else
 				{

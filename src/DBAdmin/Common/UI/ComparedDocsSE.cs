@@ -154,15 +154,15 @@ namespace Quest.DBAdmin.Common.UI
         {
             // Both documents are locked before the counts are compared, so on mismatch both have
             // already been incremented when the exception is thrown.
-            int nDocFirst = ((ITextDocument)this.DocFirst).BeginUpdate();
-            int nDocSecond = ((ITextDocument)this.DocSecond).BeginUpdate();
+            int nLockCountFirst = ((ITextDocument)this.DocFirst).BeginUpdate();
+            int nLockCountSecond = ((ITextDocument)this.DocSecond).BeginUpdate();
             // The two documents must keep equal lock counts; e.g. 1 and 2 means they were locked
             // separately, and the exception is raised.
-            if (nDocFirst != nDocSecond)
+            if (nLockCountFirst != nLockCountSecond)
                 throw new System.ApplicationException("Quest.DBAdmin.Common.UI.ComparedDocsSE.BeginUpdate: Documents locks counts error.");
             // Uses the documents' counts; the base-class counter m_nUpdateLockCount is not changed
             // here.
-            return nDocFirst;
+            return nLockCountFirst;
         }
 
         /// <summary>
@@ -173,11 +173,11 @@ namespace Quest.DBAdmin.Common.UI
         {
             // Both documents are unlocked before comparing, so a mismatch exception still leaves
             // both decremented.
-            int nDocFirst = ((ITextDocument)this.DocFirst).EndUpdate();
-            int nDocSecond = ((ITextDocument)this.DocSecond).EndUpdate();
-            if (nDocFirst != nDocSecond)
+            int nLockCountFirst = ((ITextDocument)this.DocFirst).EndUpdate();
+            int nLockCountSecond = ((ITextDocument)this.DocSecond).EndUpdate();
+            if (nLockCountFirst != nLockCountSecond)
                 throw new System.ApplicationException("Quest.DBAdmin.Common.UI.ComparedDocsSE.EndUpdate: Documents locks counts error.");
-            return nDocFirst;
+            return nLockCountFirst;
         }
    }
 }

@@ -81,8 +81,6 @@ namespace Quest.DBAdmin.Common.UI
             Manager = manager;
             m_label = new System.Windows.Forms.Label();
 
-            Point buttonLocation = new Point(1, 3);
-
             if (manager == null)
                 return;
 
@@ -187,8 +185,8 @@ namespace Quest.DBAdmin.Common.UI
 
         public void Draw(PaintEventArgs e)
         {
-            GraphicsInfoArgs ZZ = new GraphicsInfoArgs(new DevExpress.Utils.Drawing.GraphicsCache(e), e.ClipRectangle);
-            this.CreatePainter().Draw(ZZ, this.CreateViewInfoCore());
+            GraphicsInfoArgs args = new GraphicsInfoArgs(new DevExpress.Utils.Drawing.GraphicsCache(e), e.ClipRectangle);
+            this.CreatePainter().Draw(args, this.CreateViewInfoCore());
         }
     }
 }

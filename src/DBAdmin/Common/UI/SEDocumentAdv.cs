@@ -229,21 +229,21 @@ namespace Quest.DBAdmin.Common.UI
 		{
 			// Loop from the beginning of the stream
 			TokenStream		tokenStream = doc.GetTokenStream(0);
-			int				nTokenIndex2 = -1;
+			int				nCurrentIndex = -1;
 			IToken			tokenCurrent;
 			while (!(tokenCurrent = tokenStream.Read()).IsDocumentEnd)
 			{
 				if (!tokenCurrent.IsWhitespace)
 				{
 					// matching indexes
-					++nTokenIndex2;
-					if (nTokenIndex2 == nTokenIndex)
+					++nCurrentIndex;
+					if (nCurrentIndex == nTokenIndex)
 						return tokenCurrent;
 				}
 			}
 			// last "non-whitespace" token
-			++nTokenIndex2;
-			if (nTokenIndex2 == nTokenIndex)
+			++nCurrentIndex;
+			if (nCurrentIndex == nTokenIndex)
 				return tokenCurrent;
 			return null;
 		}

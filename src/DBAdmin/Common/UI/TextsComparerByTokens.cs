@@ -64,7 +64,7 @@ namespace Quest.DBAdmin.Common.UI
             // New ids continue after the existing entries. With an empty dictionary, the tokens "a
             // b a" get ids 0, 1, 0.
             int nCode = m_htblDictionary.Count - 1;
-            int nCount = -1;
+            int nPos = -1;
 
             // Each id takes Int32Size bytes. For 3 tokens that is 12 bytes, with token i at offset
             // i*4.
@@ -90,12 +90,12 @@ namespace Quest.DBAdmin.Common.UI
                     }
                     else
                         nID = (int)objID;
-                    ++nCount;
-                    ConvertHelper.Int32ToByteArray(nID, ref txtadaptor.m_abyteID, nCount * TypeHelper.TypeSizeof.Int32Size);
+                    ++nPos;
+                    ConvertHelper.Int32ToByteArray(nID, ref txtadaptor.m_abyteID, nPos * TypeHelper.TypeSizeof.Int32Size);
                     // Offsets and lengths are kept so differences found by id can be mapped back
                     // to document text.
-                    txtadaptor.m_anStart[nCount] = token.StartOffset;
-                    txtadaptor.m_anLength[nCount] = token.Length;
+                    txtadaptor.m_anStart[nPos] = token.StartOffset;
+                    txtadaptor.m_anLength[nPos] = token.Length;
                 }
         }
     }
