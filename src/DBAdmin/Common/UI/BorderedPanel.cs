@@ -31,8 +31,7 @@ namespace Quest.DBAdmin.Common.UI
         private void MyInitializeComponents()
         {
             // Shrinks the client width by 4 from its current value at construction.
-            System.Drawing.Size size = new System.Drawing.Size(this.Width - 4, this.Height);
-            this.ClientSize = size;
+            this.ClientSize = new System.Drawing.Size(this.Width - 4, this.Height);
         }
 
         protected override void OnPaint(PaintEventArgs e)

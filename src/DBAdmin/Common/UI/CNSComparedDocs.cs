@@ -496,9 +496,9 @@ namespace Quest.DBAdmin.Common.UI
 
 			ICNSOffsetBlock iOffsetBlock = null;
 			// Only calls carrying the Region flag record anything; others return null.
-			if( ( ioffsetblocks_States & ICNSOffsetBlock_States.Region ) == 0x0000 )
+			if( ( ioffsetblocks_States & ICNSOffsetBlock_States.Region ) == ICNSOffsetBlock_States.None )
 				return null;
-			if( ( ioffsetblocks_States & ICNSOffsetBlock_States.StartOffset ) != 0x0000 )
+			if( ( ioffsetblocks_States & ICNSOffsetBlock_States.StartOffset ) != ICNSOffsetBlock_States.None )
 			{
 				// StopOffset is removed so the opening entry is stored as a start marker only.
 				ICNSOffsetBlock_States ioffsetblocks_StatesTmp = ( ioffsetblocks_States & ~ICNSOffsetBlock_States.StopOffset );  //  remove
@@ -513,7 +513,7 @@ namespace Quest.DBAdmin.Common.UI
 					( ( ioffsetblocks_States & ( ICNSOffsetBlock_States.Shrink | ICNSOffsetBlock_States.Observe | ICNSOffsetBlock_States.ObserveEnd ) ) != 0 ) )
 					iCorrespondRegs.AddBlock( iOffsetBlock );
 			}
-			if( ( ioffsetblocks_States & ICNSOffsetBlock_States.StopOffset ) != 0x0000 )
+			if( ( ioffsetblocks_States & ICNSOffsetBlock_States.StopOffset ) != ICNSOffsetBlock_States.None )
 			{
 				// A stop is recorded only while a region is open on that document; otherwise
 				// nothing is added and the start result, if any, is returned.
