@@ -134,13 +134,13 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 			// result
 			if(obj == null)
 				return SyncType.None;
-			var o1 = obj.FirstObject;
-			var o2 = obj.SecondObject;
-			if(o1 == null && o2 == null)
+			var first = obj.FirstObject;
+			var second = obj.SecondObject;
+			if(first == null && second == null)
 				return SyncType.None;
-			if(validate && o1 != null && o1.HasError)
+			if(validate && first != null && first.HasError)
 				return SyncType.None;
-			if(validate && o2 != null && o2.HasError)
+			if(validate && second != null && second.HasError)
 				return SyncType.None;
 
 			// scripts
@@ -148,26 +148,26 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 			{
 				// Alter is checked first, so an object present on both sides never becomes a
 				// Create or a Drop.
-				if(o1 != null && o2 != null && (!validate || CanAlter(obj)))
+				if(first != null && second != null && (!validate || CanAlter(obj)))
 					return SyncType.Alter;
 
-				if(o1 != null && o2 == null && (!validate || CanCreate(obj)))
+				if(first != null && second == null && (!validate || CanCreate(obj)))
 					return  SyncType.Create;
 
-				if(o1 == null && o2 != null && (!validate || CanDrop(obj)))
+				if(first == null && second != null && (!validate || CanDrop(obj)))
 					return SyncType.Drop;
 
 				return SyncType.None;
 			}
 			else
 			{
-				if(o1 != null && o2 != null && (!validate || CanAlter(obj)))
+				if(first != null && second != null && (!validate || CanAlter(obj)))
 					return SyncType.Alter;
 				
-				if(o1 == null && o2 != null && (!validate || CanCreate(obj)))
+				if(first == null && second != null && (!validate || CanCreate(obj)))
 					return  SyncType.Create;
 
-				if(o1 != null && o2 == null && (!validate || CanDrop(obj)))
+				if(first != null && second == null && (!validate || CanDrop(obj)))
 					return SyncType.Drop;
 
 				return SyncType.None;
@@ -354,7 +354,7 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 			if((options & SyncOptions.CompareDepends) > 0 && 
 				(actionType == SyncType.Create || actionType == SyncType.Alter))
 			{
-				ConsolidateObject tmp;
+				ConsolidateObject dependObject;
 				DependenceInfo[] depends;
 				if(direction == SyncDirection.Plan)
 					depends = root.FirstObject.GetDependences();
@@ -366,10 +366,10 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 				// that can be checked are pulled in.
 				foreach(DependenceInfo depend in depends)
 				{
-					tmp = (root.Root as ConsolidateObject).FindMember(depend.DependenceObject);
-					if(tmp != null && 
-						GetSyncronizeType(tmp, direction) == SyncType.Create && tmp.CanCheck)
-						addSynchronizeObject(objectList, tmp, direction, options);
+					dependObject = (root.Root as ConsolidateObject).FindMember(depend.DependenceObject);
+					if(dependObject != null && 
+						GetSyncronizeType(dependObject, direction) == SyncType.Create && dependObject.CanCheck)
+						addSynchronizeObject(objectList, dependObject, direction, options);
 				}
 			}
 
@@ -394,21 +394,21 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 			SyncType actionType = GetSyncronizeType(syncObject, direction);
 
 			// source and target objects
-			ServerObject master, sourceObject;
+			ServerObject srcServer, dstServer;
 			IBrowsableObject element, script;
 			// In Plan direction the first side supplies the script and the second side is the
 			// existing element. UAT swaps both these sides and the server roles.
 			if(direction == SyncDirection.Plan)
 			{
-				sourceObject = (syncObject.Root as ConsolidateObject).SecondObject as ServerObject;
-				master		 = (syncObject.Root as ConsolidateObject).FirstObject as ServerObject;
+				dstServer = (syncObject.Root as ConsolidateObject).SecondObject as ServerObject;
+				srcServer		 = (syncObject.Root as ConsolidateObject).FirstObject as ServerObject;
 				script		 = syncObject.FirstObject;
 				element		 = syncObject.SecondObject;
 			}
 			else
 			{
-				sourceObject = (syncObject.Root as ConsolidateObject).FirstObject as ServerObject;
-				master		 = (syncObject.Root as ConsolidateObject).SecondObject as ServerObject;
+				dstServer = (syncObject.Root as ConsolidateObject).FirstObject as ServerObject;
+				srcServer		 = (syncObject.Root as ConsolidateObject).SecondObject as ServerObject;
 				script		 = syncObject.SecondObject;
 				element		 = syncObject.FirstObject;
 			}
@@ -419,16 +419,16 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 
 			// Case checks run only when the two servers differ in case sensitivity. On matching
 			// collations, names that differ only by case cannot clash.
-			if(sourceObject.CaseSensitive != master.CaseSensitive)
+			if(dstServer.CaseSensitive != srcServer.CaseSensitive)
 			{
 				// test case sensitive objects
 				if(actionType != SyncType.Drop && testCaseSensitiveExists(syncObject))
 					state.AddStateInfo(ObjectState.Error, Settings.GetResString("SynchronizeObjects_ObjectCaseSensitive"));
 
-				// This applies only when the source server ignores case. Two objects of the same
+				// This applies only when the target server ignores case. Two objects of the same
 				// type whose names are equal ignoring case would then collide. The loop reports
 				// such a clash once and stops.
-				if(syncList != null && sourceObject.CaseSensitive == false)
+				if(syncList != null && dstServer.CaseSensitive == false)
 				{
 					// test case sensitive object names
 					foreach(ConsolidateObject obj in syncList)
@@ -450,7 +450,7 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 
                 if (actionType == SyncType.Create || actionType == SyncType.Alter)
                 {
-                    ConsolidateObject tmp;
+                    ConsolidateObject dependObject;
                     DependenceInfo[] depends;
                     if (direction == SyncDirection.Plan)
                         depends = syncObject.FirstObject.GetDependences();
@@ -459,16 +459,16 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 
                     foreach (DependenceInfo depend in depends)
                     {
-                        tmp = (syncObject.Root as ConsolidateObject).FindMember(depend.DependenceObject);
+                        dependObject = (syncObject.Root as ConsolidateObject).FindMember(depend.DependenceObject);
                         // A missing dependence is reported only if it would be created, is absent
-                        // from syncList, and its master type is supported by the source server
+                        // from syncList, and its master type is supported by the target server
                         // version. It is an error unless it can be ignored, in which case it is a
                         // warning.
-                        if (tmp != null &&
-                            GetSyncronizeType(tmp, direction, false) == SyncType.Create &&
-                            Array.IndexOf(syncList, tmp) < 0 &&
-                            sourceObject.Version >= depend.DependenceObject.MasterObject.SupportFromVersion &&
-                            sourceObject.Version <= depend.DependenceObject.MasterObject.SupportToVersion)
+                        if (dependObject != null &&
+                            GetSyncronizeType(dependObject, direction, false) == SyncType.Create &&
+                            Array.IndexOf(syncList, dependObject) < 0 &&
+                            dstServer.Version >= depend.DependenceObject.MasterObject.SupportFromVersion &&
+                            dstServer.Version <= depend.DependenceObject.MasterObject.SupportToVersion)
                         {
                             if (!depend.CanIgnore)
                                 state.AddStateInfo(ObjectState.Error, depend.Description);
@@ -491,26 +491,26 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 						// Call object methods for test and drop create elements
 						if(script.MasterObject is IMasterObject)
 						{
-							(element.MasterObject as IMasterObject).TestDrop  (syncList, master, sourceObject, element, state);
-							(script.MasterObject  as IMasterObject).TestCreate(syncList, master, sourceObject, script,  state);
+							(element.MasterObject as IMasterObject).TestDrop  (syncList, srcServer, dstServer, element, state);
+							(script.MasterObject  as IMasterObject).TestCreate(syncList, srcServer, dstServer, script,  state);
 						}
 					}
 					else
 					{
 						// Call object methods for test and alter
 						if(script.MasterObject is IMasterObject)
-							(script.MasterObject as IMasterObject).TestAlter(syncList, master, sourceObject, element, script, state);
+							(script.MasterObject as IMasterObject).TestAlter(syncList, srcServer, dstServer, element, script, state);
 					}
 					break;
 				case SyncType.Create:
 					// Call object methods for test and create
 					if(script.MasterObject is IMasterObject)
-						(script.MasterObject as IMasterObject).TestCreate(syncList, master, sourceObject, script, state);
+						(script.MasterObject as IMasterObject).TestCreate(syncList, srcServer, dstServer, script, state);
 					break;
 				case SyncType.Drop:
 					// Call object methods for test and drop
 					if(element.MasterObject is IMasterObject)
-						(element.MasterObject as IMasterObject).TestDrop(syncList, master, sourceObject, element, state);
+						(element.MasterObject as IMasterObject).TestDrop(syncList, srcServer, dstServer, element, state);
 					break;
 			}
 
@@ -530,8 +530,8 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 				for(int index=0; index<obj.ChildObjects.Count; index++)
 				{
 					string name = obj.ChildObjects[index].Name.ToLower();
-					for(int recursive=index+1; recursive<obj.ChildObjects.Count; recursive++)
-						if(obj.ChildObjects[recursive].Name.ToLower() == name) 
+					for(int other=index+1; other<obj.ChildObjects.Count; other++)
+						if(obj.ChildObjects[other].Name.ToLower() == name) 
 							return true;
 					if(testCaseSensitiveExists(obj.ChildObjects[index] as ConsolidateObject)) 
 						return true;
