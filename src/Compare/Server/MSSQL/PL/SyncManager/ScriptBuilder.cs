@@ -100,7 +100,7 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 			// region.
 			if (m_regions.Count > 0)
 			{
-				string caption = (string)m_regions.Pop();
+				m_regions.Pop();
 				AppendLine(c_region_end);
 			}
 		}
@@ -864,7 +864,6 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 			bool	addQoutes = true;
 
 			bool	forceMultiline = false;
-			bool	forceToSingle = false;
 			bool	forcePlain = false;
 			bool	protectPassword = false;
 
@@ -920,8 +919,7 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 			}
 			else if ( value is Enum )
 			{
-				int	intvalue = (int)value;
-				result = intvalue.ToString();
+				result = ((int)value).ToString();
 			}
 			else if ( value is Guid )
 			{
@@ -999,7 +997,7 @@ namespace Quest.Compare.Server.MSSQL.PL.SyncManager
 			if (protectPassword)
 			{
 				if (SyncManager.PreviewMode)
-					return "<Input password here>";
+					return SyncManager.PasswordHideString;
 				else
 					return SyncManager.PasswordRegister(result);
 			}
