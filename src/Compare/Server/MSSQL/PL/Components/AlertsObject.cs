@@ -64,7 +64,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                 notifications.IconType = BrowsableObjectIcons.Operator;
 				notifications.ChildObjects.CaseSensitive = this.Server.CaseSensitive;
 
-				alert.ChildObjects.Add((IBrowsableObject)notifications);
+				alert.ChildObjects.Add(notifications);
 				
 				try
 				{
@@ -155,41 +155,41 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
         /// </summary>
         public override DependenceInfo[] GetDependences(IBrowsableObject child)
 		{
-			System.Collections.ArrayList info = new System.Collections.ArrayList();
-			IBrowsableObject f = child.ChildObjects["Operators"];
-			IBrowsableObject op = this.Server.ChildObjects["Operators"];
-			if((f != null)&&(op != null))
+			System.Collections.ArrayList dependences = new System.Collections.ArrayList();
+			IBrowsableObject alertOperators = child.ChildObjects["Operators"];
+			IBrowsableObject serverOperators = this.Server.ChildObjects["Operators"];
+			if((alertOperators != null)&&(serverOperators != null))
 			{
-				foreach(IBrowsableObject o in f.ChildObjects)
+				foreach(IBrowsableObject o in alertOperators.ChildObjects)
 				{
-					IBrowsableObject a = op.ChildObjects[o.Name];
-					if(a != null)
+					IBrowsableObject operatorObject = serverOperators.ChildObjects[o.Name];
+					if(operatorObject != null)
 					{
 						DependenceInfo dep = new DependenceInfo();
-						dep.DependenceObject = a;
+						dep.DependenceObject = operatorObject;
 						// Operator dependencies are the only ones marked as ignorable; all the
 						// others set CanIgnore to false.
 						dep.CanIgnore = true;
-						dep.Description = string.Format(Settings.GetResString("OperatorWarningDescription"), a.Caption);
-						info.Add(dep);
+						dep.Description = string.Format(Settings.GetResString("OperatorWarningDescription"), operatorObject.Caption);
+						dependences.Add(dep);
 					}
 				}
 			}
 
-            string ase = GetPropertyValue(child, "database_name");
-			if(ase != string.Empty)
+            string databaseName = GetPropertyValue(child, "database_name");
+			if(databaseName != string.Empty)
 			{
 				IBrowsableObject dbf = this.Server.ChildObjects["Databases"];
 				if(dbf != null)
 				{
-					IBrowsableObject db = dbf.ChildObjects[ase];
+					IBrowsableObject db = dbf.ChildObjects[databaseName];
 					if(db != null)
 					{
 						DependenceInfo dep = new DependenceInfo();
 						dep.DependenceObject = db;
 						dep.CanIgnore = false;
 						dep.Description = string.Format(Settings.GetResString("DbwasNotFound"), db.Caption);
-						info.Add(dep);
+						dependences.Add(dep);
 					}
 				}
 			}
@@ -213,7 +213,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 							dep.DependenceObject = umd;
 							dep.CanIgnore = false;
 							dep.Description = string.Format(Settings.GetResString("UDMWasNotFound"), umd.Caption);
-							info.Add(dep);
+							dependences.Add(dep);
 						}
 					}
 				}
@@ -232,7 +232,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 						dep.DependenceObject = jb;
 						dep.CanIgnore = false;
 						dep.Description = string.Format(Settings.GetResString("JobWasNotFound"), jb.Caption);
-						info.Add(dep);
+						dependences.Add(dep);
 					}
 				}
 			}
@@ -252,12 +252,12 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 						dep.DependenceObject = ac;
 						dep.CanIgnore = false;
 						dep.Description = string.Format(Settings.GetResString("CategoryWasNotFound"), ac.Caption);
-						info.Add(dep);
+						dependences.Add(dep);
 					}
 				}
 			}
 
-			return (DependenceInfo[])info.ToArray(typeof(DependenceInfo));
+			return (DependenceInfo[])dependences.ToArray(typeof(DependenceInfo));
 		}
 
 		/// <summary>
@@ -272,7 +272,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 		        string s = string.Empty;
 
 		        int i = Convert.ToInt32(value);
-		        if ((i & (int) 1) != 0)
+		        if ((i & 1) != 0)
 		        {
 		            if (s != string.Empty)
 		                s += ", ";
@@ -280,7 +280,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 		            s += "Email";
 		        }
 
-		        if ((i & (int) 2) != 0)
+		        if ((i & 2) != 0)
 		        {
 		            if (s != string.Empty)
 		                s += ", ";
@@ -288,7 +288,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 		            s += "Pager";
 		        }
 
-		        if ((i & (int) 4) != 0)
+		        if ((i & 4) != 0)
 		        {
 		            if (s != string.Empty)
 		                s += ", ";

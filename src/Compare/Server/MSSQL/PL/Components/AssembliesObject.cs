@@ -75,17 +75,17 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                 // Row filter of the form "assembly_id=5" picks only this assembly's references;
                 // assemblyId is an int, so the filter text needs no quoting.
                 DataView reference = new DataView(refers, "assembly_id=" + assemblyId, String.Empty, DataViewRowState.CurrentRows);
-                foreach (DataRowView reff in reference)
+                foreach (DataRowView referenceRow in reference)
                 {
-                    int referencedId = Convert.ToInt32(reff["referenced_assembly_id"]);
+                    int referencedId = Convert.ToInt32(referenceRow["referenced_assembly_id"]);
                     int indx = assemblies.DefaultView.Find(referencedId);
                     // A reference to an id missing from the assemblies table is skipped, not shown
                     // as an unknown name.
                     if (indx >= 0)
                     {
                         string referencedName = assemblies.DefaultView[indx]["name"].ToString().Trim();
-                        GroupItemObject reff1 = references.AddChildProperty(referencedName, referencedName, referencedName);
-                        reff1.IconType = BrowsableObjectIcons.Properties;
+                        GroupItemObject referenceItem = references.AddChildProperty(referencedName, referencedName, referencedName);
+                        referenceItem.IconType = BrowsableObjectIcons.Properties;
                     }
                 }
 

@@ -99,9 +99,9 @@ WHERE p.flags in (2)";
 				// Row filter built from an int, so the expression is always a plain numeric
 				// comparison.
 				DataView dv = new DataView(proxysubsystemTable, "proxy_id=" + proxyId, "", DataViewRowState.CurrentRows);
-				foreach (DataRowView drv1 in dv)
+				foreach (DataRowView subsystemRow in dv)
 				{
-					int subsystemsId = Convert.ToInt32(drv1["subsystem_id"]);
+					int subsystemsId = Convert.ToInt32(subsystemRow["subsystem_id"]);
 					addSubsystem(subSystemsGroup, subsystemsTable.DefaultView, subsystemsId);
 				}
 				proxy.ChildObjects.Add(subSystemsGroup);
@@ -111,13 +111,13 @@ WHERE p.flags in (2)";
 				logins.ChildObjects.CaseSensitive = false;
 				logins.ChildObjects.SortNeed = true;
 				dv = new DataView(loginTable, "proxy_id=" + proxyId, "", DataViewRowState.CurrentRows);
-				foreach (DataRowView drv2 in dv)
+				foreach (DataRowView principalRow in dv)
 				{
-					string loginname = drv2["name"].ToString();
+					string loginname = principalRow["name"].ToString();
 					// создаем объект свойство
 					GroupItemObject property = logins.AddChildProperty(loginname, loginname, loginname);
 					property.IconType = BrowsableObjectIcons.Principal;
-					property.SetProperty("Type", drv2["type"].ToString());
+					property.SetProperty("Type", principalRow["type"].ToString());
 				}
 				proxy.ChildObjects.Add(logins);
 				// создаем свойства

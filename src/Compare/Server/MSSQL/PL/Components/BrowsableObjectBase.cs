@@ -640,7 +640,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
             // The connection is opened here only if none is open, and it is then closed in the
             // finally block. An existing open connection is reused and left open. Any failure,
             // including one during connect, becomes this object's error instead of propagating.
-            bool CloseAfterException =
+            bool connectHere =
                 (this.Server.Connection == null) ||
                 (this.Server.Connection.State == ConnectionState.Closed);
 
@@ -648,13 +648,13 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
             {
                 try
                 {
-                    if (CloseAfterException)
+                    if (connectHere)
                         this.Server.Connect(this.Server.ConnectionString);
                     Open(true);
                 }
                 finally
                 {
-                    if (CloseAfterException)
+                    if (connectHere)
                         this.Server.Disconnect();
                 }
             }
@@ -719,29 +719,29 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
             int pos = name.IndexOf('.');
 
             IBrowsableObject result;
-            string childName1;
-            string childName2;
+            string headName;
+            string restPath;
             if (pos >= 0)
             {
-                childName1 = name.Substring(0, pos);
-                childName2 = name.Substring(pos + 1);
+                headName = name.Substring(0, pos);
+                restPath = name.Substring(pos + 1);
             }
             else
             {
-                childName1 = name;
-                childName2 = string.Empty;
+                headName = name;
+                restPath = string.Empty;
             }
 
-            if (childName1 == string.Empty)
+            if (headName == string.Empty)
                 result = this;
             else if (HasChildObjects)
-                result = ChildObjects[childName1];
+                result = ChildObjects[headName];
             else result = null;
 
-            if (result == null || childName2 == string.Empty)
+            if (result == null || restPath == string.Empty)
                 return result;
 
-            return result.FindChild(childName2);
+            return result.FindChild(restPath);
         }
 
         /// <summary>

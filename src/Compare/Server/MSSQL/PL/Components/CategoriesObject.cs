@@ -213,8 +213,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                         // collation.
                         if (this.GetPropertyValue(job, "category") == oldObject.Name && ConsolidateObject.FindInArray(syncList, job.Type, job.Name) == null)
                         {
-                            string str = "This category is used by job '" + job.Name + "'";
-                            state.AddStateInfo(ObjectState.Warning, str); 
+                            state.AddStateInfo(ObjectState.Warning, "This category is used by job '" + job.Name + "'"); 
                         }
                     }
                 }
@@ -225,12 +224,11 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                 IBrowsableObject parent = dstServer.FindChild("Operators");
                 if (parent != null)
                 {
-                    foreach (IBrowsableObject job in parent.ChildObjects)
+                    foreach (IBrowsableObject operatorObject in parent.ChildObjects)
                     {
-                        if (this.GetPropertyValue(job, "category_name") == oldObject.Name && ConsolidateObject.FindInArray(syncList, job.Type, job.Name) == null)
+                        if (this.GetPropertyValue(operatorObject, "category_name") == oldObject.Name && ConsolidateObject.FindInArray(syncList, operatorObject.Type, operatorObject.Name) == null)
                         {
-                            string str = "This category is used by operator '" + job.Name + "'";
-                            state.AddStateInfo(ObjectState.Warning, str); 
+                            state.AddStateInfo(ObjectState.Warning, "This category is used by operator '" + operatorObject.Name + "'"); 
                         }
                     }
                 }
@@ -241,12 +239,11 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                 IBrowsableObject parent = dstServer.FindChild("Alerts");
                 if (parent != null)
                 {
-                    foreach (IBrowsableObject job in parent.ChildObjects)
+                    foreach (IBrowsableObject alert in parent.ChildObjects)
                     {
-                        if (this.GetPropertyValue(job, "category_name") == oldObject.Name && ConsolidateObject.FindInArray(syncList, job.Type, job.Name) == null)
+                        if (this.GetPropertyValue(alert, "category_name") == oldObject.Name && ConsolidateObject.FindInArray(syncList, alert.Type, alert.Name) == null)
                         {
-                            string str = "This category is used by alert '" + job.Name + "'";
-                            state.AddStateInfo(ObjectState.Warning, str); 
+                            state.AddStateInfo(ObjectState.Warning, "This category is used by alert '" + alert.Name + "'"); 
                         }
                     }
                 }

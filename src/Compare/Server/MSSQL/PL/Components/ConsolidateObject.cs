@@ -84,7 +84,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
             if (cloneObject.MasterObject != null &&
                 cloneObject.ServerObject == cloneObject &&
                 cloneObject.MasterObject.RegistrationType != RegistrationType.Unknown &&
-                (cloneObject.MasterObject.RegistrationType & Settings.Project.IgnoreNotExists) > (RegistrationType)0)
+                (cloneObject.MasterObject.RegistrationType & Settings.Project.IgnoreNotExists) > RegistrationType.Unknown)
             {
                 if (firstObject == null || secondObject == null)
                     return null;
@@ -299,13 +299,13 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                         rightList = itemsFromSecond;
                     }
 
-                    bool HasError;
+                    bool alreadyPaired;
                     // Добавим контейнер
                     foreach ( IBrowsableObject item in leftList)
                     {
                         if (item.HasChildObjects)
                         {
-                            HasError = false;
+                            alreadyPaired = false;
                             // Поищем в списке клонов
                             IBrowsableObject itemFind = rightList[item.Name, true];
                             // A right-side item already paired with an earlier left item is not
@@ -315,7 +315,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                             // side.
                             if (browsedList.Contains(itemFind))
                             {
-                                HasError = true;
+                                alreadyPaired = true;
                                 itemFind = null;
                             }
 
@@ -330,7 +330,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                             {
                                 if (itemFind != null)
                                     browsedList.Add(itemFind);
-                                if (HasError)
+                                if (alreadyPaired)
                                     syncChild.CanCheck = false;
                                 syncObject.ChildObjects.Add(syncChild);
                             }
@@ -362,12 +362,12 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                     {
                         if (!item.HasChildObjects)
                         {
-                            HasError = false;
+                            alreadyPaired = false;
                             // Поищем в списке клонов
                             IBrowsableObject itemFind = rightList[item.Name, true];
                             if (browsedList.Contains(itemFind))
                             {
-                                HasError = true;
+                                alreadyPaired = true;
                                 itemFind = null;
                             }
 
@@ -380,7 +380,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                             {
                                 if (itemFind != null)
                                     browsedList.Add(itemFind);
-                                if (HasError)
+                                if (alreadyPaired)
                                     syncChild.CanCheck = false;
                                 syncObject.ChildObjects.Add(syncChild);
                             }

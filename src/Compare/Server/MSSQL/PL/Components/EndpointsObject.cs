@@ -147,98 +147,98 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 
                 #region database mirroring
 
-                GroupObject gg = new GroupObject(this,"Mirroring");
-                gg.Caption = "Database Mirroring";
-                gg.SupportFromVersion = this.SupportFromVersion;
-                gg.ChildObjects.CaseSensitive = this.Server.CaseSensitive;
-                gg.ChildObjects.SortNeed = true;
-                gg.IconType = BrowsableObjectIcons.Properties;
-                gg.CanCheck = true;
+                GroupObject mirroringGroup = new GroupObject(this,"Mirroring");
+                mirroringGroup.Caption = "Database Mirroring";
+                mirroringGroup.SupportFromVersion = this.SupportFromVersion;
+                mirroringGroup.ChildObjects.CaseSensitive = this.Server.CaseSensitive;
+                mirroringGroup.ChildObjects.SortNeed = true;
+                mirroringGroup.IconType = BrowsableObjectIcons.Properties;
+                mirroringGroup.CanCheck = true;
 
                 // Each group takes its rows from the single sys.endpoints result, filtered by
                 // type_desc. A type with no endpoints still produces an empty group node.
                 DataView dv = new DataView(dt,"type_desc='DATABASE_MIRRORING'", "",DataViewRowState.CurrentRows);
-                int id;
-                GroupObject g;
+                int mirroringId;
+                GroupObject mirroringEndpoint;
                 foreach(DataRowView row in dv)
                 {
-                    id = Convert.ToInt32(row["endpoint_id"]);
-                    g = createEndpoint(gg, row);
+                    mirroringId = Convert.ToInt32(row["endpoint_id"]);
+                    mirroringEndpoint = createEndpoint(mirroringGroup, row);
                     // Mirroring settings are attached directly to the endpoint node. The
                     // protocol-specific values go under its Protocol child.
-                    loadMirrProperties(g, m_mirr.DefaultView, id);
+                    loadMirrProperties(mirroringEndpoint, m_mirr.DefaultView, mirroringId);
                 }
 
-                ChildObjects.Add(gg);
+                ChildObjects.Add(mirroringGroup);
 
                 #endregion
                 
                 #region service broker
 
-                GroupObject sb = new GroupObject(this,"ServiceBroker");
-                sb.Caption = "Service Broker";
-                sb.SupportFromVersion = this.SupportFromVersion;
-                sb.ChildObjects.CaseSensitive = this.Server.CaseSensitive;
-                sb.ChildObjects.SortNeed = true;
-                sb.IconType = BrowsableObjectIcons.Properties;
-                sb.CanCheck = true;
+                GroupObject brokerGroup = new GroupObject(this,"ServiceBroker");
+                brokerGroup.Caption = "Service Broker";
+                brokerGroup.SupportFromVersion = this.SupportFromVersion;
+                brokerGroup.ChildObjects.CaseSensitive = this.Server.CaseSensitive;
+                brokerGroup.ChildObjects.SortNeed = true;
+                brokerGroup.IconType = BrowsableObjectIcons.Properties;
+                brokerGroup.CanCheck = true;
                 dv = new DataView(dt,"type_desc='SERVICE_BROKER'", "",DataViewRowState.CurrentRows);
-                int ii;
-                GroupObject gr;
+                int brokerId;
+                GroupObject brokerEndpoint;
                 foreach(DataRowView row in dv)
                 {
-                    ii = Convert.ToInt32(row["endpoint_id"]);
-                    gr = createEndpoint(sb, row);
-                    loadSrvbProperties(gr, m_srvb.DefaultView, ii);
+                    brokerId = Convert.ToInt32(row["endpoint_id"]);
+                    brokerEndpoint = createEndpoint(brokerGroup, row);
+                    loadSrvbProperties(brokerEndpoint, m_srvb.DefaultView, brokerId);
                 }
 
-                ChildObjects.Add(sb);
+                ChildObjects.Add(brokerGroup);
 
                 #endregion
 
                 #region soap
 
-                GroupObject sp = new GroupObject(this,"SOAP");
-                sp.SupportFromVersion = this.SupportFromVersion;
-                sp.ChildObjects.CaseSensitive = this.Server.CaseSensitive;
-                sp.ChildObjects.SortNeed = true;
-                sp.IconType = BrowsableObjectIcons.Properties;
-                sp.CanCheck = true;
+                GroupObject soapGroup = new GroupObject(this,"SOAP");
+                soapGroup.SupportFromVersion = this.SupportFromVersion;
+                soapGroup.ChildObjects.CaseSensitive = this.Server.CaseSensitive;
+                soapGroup.ChildObjects.SortNeed = true;
+                soapGroup.IconType = BrowsableObjectIcons.Properties;
+                soapGroup.CanCheck = true;
                 dv = new DataView(dt,"type_desc='SOAP'", "",DataViewRowState.CurrentRows);
-                int iid;
-                GroupObject grp;
+                int soapId;
+                GroupObject soapEndpoint;
                 foreach(DataRowView row in dv)
                 {
-                    iid = Convert.ToInt32(row["endpoint_id"]);
-                    grp = createEndpoint(sp, row);
+                    soapId = Convert.ToInt32(row["endpoint_id"]);
+                    soapEndpoint = createEndpoint(soapGroup, row);
                     // Methods are added before the SOAP settings, but loadWebMethods inserts its
                     // node at index 0, so the Methods node ends up first among the endpoint's
                     // children either way.
-                    loadWebMethods(grp, m_web.DefaultView, iid);
-                    loadSoapProperties(grp, m_soap.DefaultView, iid);
+                    loadWebMethods(soapEndpoint, m_web.DefaultView, soapId);
+                    loadSoapProperties(soapEndpoint, m_soap.DefaultView, soapId);
                 }
 
-                ChildObjects.Add(sp);
+                ChildObjects.Add(soapGroup);
 
                 #endregion
 
                 #region TSQL
 
-                GroupObject tt = new GroupObject(this,"TSQL");
-                tt.SupportFromVersion = this.SupportFromVersion;
-                tt.ChildObjects.CaseSensitive = this.Server.CaseSensitive;
-                tt.ChildObjects.SortNeed = true;
-                tt.IconType = BrowsableObjectIcons.Properties;
-                tt.CanCheck = true;
+                GroupObject tsqlGroup = new GroupObject(this,"TSQL");
+                tsqlGroup.SupportFromVersion = this.SupportFromVersion;
+                tsqlGroup.ChildObjects.CaseSensitive = this.Server.CaseSensitive;
+                tsqlGroup.ChildObjects.SortNeed = true;
+                tsqlGroup.IconType = BrowsableObjectIcons.Properties;
+                tsqlGroup.CanCheck = true;
                 dv = new DataView(dt,"type_desc='TSQL'", "",DataViewRowState.CurrentRows);
                 // TSQL endpoints get only the common protocol, owner and state properties. No
                 // type-specific table is read for them.
                 foreach(DataRowView row in dv)
                 {
-                    createEndpoint(tt, row);
+                    createEndpoint(tsqlGroup, row);
                 }
 
-                ChildObjects.Add(tt);
+                ChildObjects.Add(tsqlGroup);
 
                 #endregion
 
@@ -558,25 +558,25 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                 string ns = row["namespace"].ToString().Trim();
                 string fullname;
 
-                string returnvalue;
+                string quotedFullName;
                 if ( ns != string.Empty ) 
                 {
                     // The node name joins namespace and alias with a dot. FullName quotes each
                     // part separately. For example, ns "urn" and alias "m" give "urn.m" and
                     // "'urn'.'m'".
                     fullname = ns + "." + name;
-                    returnvalue = "'" + ns + "'" + "." + "'" + name + "'" ;
+                    quotedFullName = "'" + ns + "'" + "." + "'" + name + "'" ;
                 }
                 else
                 {
                     fullname = name;
-                    returnvalue = "'" + name + "'";
+                    quotedFullName = "'" + name + "'";
                 }
 
 
                 GroupObject go = new GroupObject(meth,fullname);
                 go.IconType = BrowsableObjectIcons.Properties;
-                go.SetProperty("FullName", returnvalue);
+                go.SetProperty("FullName", quotedFullName);
 
                 go.AddChildProperty1("object_name","ObjectName",row);
                 go.AddChildProperty1("result_schema_desc","ResultSchema",row);
@@ -610,8 +610,8 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 
             // Codes 4 to 10 embed the certificate name. Codes 8 to 10 put the certificate before
             // the Windows mode, and 5 to 7 put it after, so the two orders remain distinct values.
-            int i = Convert.ToInt32(row["connection_auth"]);
-            switch (i)
+            int code = Convert.ToInt32(row["connection_auth"]);
+            switch (code)
             {
                 case 1: 
                     parent.SetProperty("AUTHENTICATION", "WINDOWS NTLM");
@@ -647,8 +647,8 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 
             // Code 0 means DISABLED. Codes 5 to 8 list two algorithms, and their order differs
             // between the paired codes, so "RC4 AES" and "AES RC4" are kept as separate values.
-            i = Convert.ToInt32( row["encryption_algorithm"]);
-            switch (i)
+            code = Convert.ToInt32( row["encryption_algorithm"]);
+            switch (code)
             {
                 case 0: 
                     parent.SetProperty("ENCRYPTION", "DISABLED");
@@ -701,8 +701,8 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 
             // Same mapping as the service broker case: codes 4 to 10 include the certificate name,
             // and codes outside 1 to 10 leave AUTHENTICATION unset.
-            int i = Convert.ToInt32(row["connection_auth"]);
-            switch (i)
+            int code = Convert.ToInt32(row["connection_auth"]);
+            switch (code)
             {
                 case 1: 
                     parent.SetProperty("AUTHENTICATION", "WINDOWS NTLM");
@@ -738,8 +738,8 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 
             // Same encryption mapping as the service broker case. Codes outside 0 to 8 leave
             // ENCRYPTION unset.
-            i = Convert.ToInt32( row["encryption_algorithm"]);
-            switch (i)
+            code = Convert.ToInt32( row["encryption_algorithm"]);
+            switch (code)
             {
                 case 0: 
                     parent.SetProperty("ENCRYPTION", "DISABLED");

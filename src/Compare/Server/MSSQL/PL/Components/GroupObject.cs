@@ -56,7 +56,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 			}
 
 			(ctrl.ItemData as PropertyValue).CaseSensitive = caseSensitive;
-			ChildObjects.Add(ctrl as BrowsableObjectBase);
+			ChildObjects.Add(ctrl);
 
 			return ctrl;
 		}
@@ -93,8 +93,8 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 
 			(ctrl.ItemData as PropertyValue).CaseSensitive = caseSensitive;
 
-			((BrowsableObjectBase)ctrl).ErrorIfNotExists = true;
-			ChildObjects.Add(ctrl as BrowsableObjectBase);
+			ctrl.ErrorIfNotExists = true;
+			ChildObjects.Add(ctrl);
 			return ctrl;
 		}
 
@@ -216,14 +216,14 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 				string str = string.Empty;
 				if ((int)value != 0)
 				{
-					string date = value.ToString();
-					while (date.Length < 6)
+					string time = value.ToString();
+					while (time.Length < 6)
 					{
-						date = '0' + date;
+						time = '0' + time;
 					}
-					int hour = int.Parse(date.Substring(0, 2));
-					int minute = int.Parse(date.Substring(2, 2));
-					int second = int.Parse(date.Substring(4));
+					int hour = int.Parse(time.Substring(0, 2));
+					int minute = int.Parse(time.Substring(2, 2));
+					int second = int.Parse(time.Substring(4));
 					str = new DateTime(2000, 1, 1, hour, minute, second, 0).ToLongTimeString();
 				}
 

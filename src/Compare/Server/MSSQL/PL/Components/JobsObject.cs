@@ -322,11 +322,11 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                     stepProp.ItemData = new PropertyValue(stepId, stepValue);
                 }
 
-                foreach (GroupItemObject stepProp in nextRunSchedules)
+                foreach (GroupItemObject nextRunProp in nextRunSchedules)
                 {
                     // If the job has no next run schedule, or the id is not one of this job's
                     // schedules, the lookup yields null and the property is given no name.
-                    stepProp.ItemData = new PropertyValue(schedules[(stepProp.ItemData as PropertyValue).Value]);
+                    nextRunProp.ItemData = new PropertyValue(schedules[(nextRunProp.ItemData as PropertyValue).Value]);
                 }
             }
         }
@@ -428,13 +428,13 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                         value = GetPropertyValue(step, "proxy_name");
                         if (value != string.Empty)
                         {
-                            IBrowsableObject database = proxies.ChildObjects[value];
-                            if (database != null)
+                            IBrowsableObject proxy = proxies.ChildObjects[value];
+                            if (proxy != null)
                             {
                                 DependenceInfo dependence = new DependenceInfo();
-                                dependence.DependenceObject = database;
+                                dependence.DependenceObject = proxy;
                                 dependence.CanIgnore = true;
-                                dependence.Description = "Proxy '" + database.Caption + "' (step " + step.Caption +
+                                dependence.Description = "Proxy '" + proxy.Caption + "' (step " + step.Caption +
                                                          ") was not found on targer server.";
                                 dependences.Add(dependence);
                             }
@@ -474,11 +474,11 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                     {
                         int id = Convert.ToInt32(jobSchedule.GetProperty("id"));
                         GroupObject schedule = null;
-                        foreach (GroupObject schedule1 in schedules.ChildObjects)
+                        foreach (GroupObject serverSchedule in schedules.ChildObjects)
                         {
-                            if (Convert.ToInt32(schedule1.GetProperty("id")) == id)
+                            if (Convert.ToInt32(serverSchedule.GetProperty("id")) == id)
                             {
-                                schedule = schedule1;
+                                schedule = serverSchedule;
                                 break;
                             }
                         }
@@ -740,25 +740,25 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
         {
             try
             {
-                string stepValue=string.Empty;
+                string actionName=string.Empty;
                 switch((byte)value)
                 {
                     case 1:
-                        stepValue="Quit the job reporting success";
+                        actionName="Quit the job reporting success";
                         break;
                     case 2:
-                        stepValue="Quit the job reporting failure";
+                        actionName="Quit the job reporting failure";
                         break;
                     case 3:
-                        stepValue="Go to the next step";
+                        actionName="Go to the next step";
                         break;
                     case 4:
-                        stepValue="Go to step";
+                        actionName="Go to step";
                         break;
                 }
-                if(stepValue!=string.Empty)
+                if(actionName!=string.Empty)
                 {
-                    return value+" ("+stepValue+")";
+                    return value+" ("+actionName+")";
                 }
                 return value.ToString();
             }
@@ -778,66 +778,66 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
         {
             try
             {
-                string outcomeValue=string.Empty;
+                string freqTypeNames=string.Empty;
                 if((((int)value)&0x1)!=0)
                 {
-                    if(outcomeValue!=string.Empty)
+                    if(freqTypeNames!=string.Empty)
                     {
-                        outcomeValue+=", ";
+                        freqTypeNames+=", ";
                     }
-                    outcomeValue+="Once";
+                    freqTypeNames+="Once";
                 }
                 if((((int)value)&0x4)!=0)
                 {
-                    if(outcomeValue!=string.Empty)
+                    if(freqTypeNames!=string.Empty)
                     {
-                        outcomeValue+=", ";
+                        freqTypeNames+=", ";
                     }
-                    outcomeValue+="Daily";
+                    freqTypeNames+="Daily";
                 }
                 if((((int)value)&0x8)!=0)
                 {
-                    if(outcomeValue!=string.Empty)
+                    if(freqTypeNames!=string.Empty)
                     {
-                        outcomeValue+=", ";
+                        freqTypeNames+=", ";
                     }
-                    outcomeValue+="Weekly";
+                    freqTypeNames+="Weekly";
                 }
                 if((((int)value)&0x10)!=0)
                 {
-                    if(outcomeValue!=string.Empty)
+                    if(freqTypeNames!=string.Empty)
                     {
-                        outcomeValue+=", ";
+                        freqTypeNames+=", ";
                     }
-                    outcomeValue+="Monthly";
+                    freqTypeNames+="Monthly";
                 }
                 if((((int)value)&0x20)!=0)
                 {
-                    if(outcomeValue!=string.Empty)
+                    if(freqTypeNames!=string.Empty)
                     {
-                        outcomeValue+=", ";
+                        freqTypeNames+=", ";
                     }
-                    outcomeValue+="MonthlyRelative";
+                    freqTypeNames+="MonthlyRelative";
                 }
                 if((((int)value)&0x40)!=0)
                 {
-                    if(outcomeValue!=string.Empty)
+                    if(freqTypeNames!=string.Empty)
                     {
-                        outcomeValue+=", ";
+                        freqTypeNames+=", ";
                     }
-                    outcomeValue+="Autostart";
+                    freqTypeNames+="Autostart";
                 }
                 if((((int)value)&0x80)!=0)
                 {
-                    if(outcomeValue!=string.Empty)
+                    if(freqTypeNames!=string.Empty)
                     {
-                        outcomeValue+=", ";
+                        freqTypeNames+=", ";
                     }
-                    outcomeValue+="Idle";
+                    freqTypeNames+="Idle";
                 }
-                if(outcomeValue!=string.Empty)
+                if(freqTypeNames!=string.Empty)
                 {
-                    return value+" ("+outcomeValue+")";
+                    return value+" ("+freqTypeNames+")";
                 }
                 return value.ToString();
             }
@@ -855,50 +855,50 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
         {
             try
             {
-                string outcomeValue=string.Empty;
+                string intervalNames=string.Empty;
                 if((((int)value)&0x1)!=0)
                 {
-                    if(outcomeValue!=string.Empty)
+                    if(intervalNames!=string.Empty)
                     {
-                        outcomeValue+=", ";
+                        intervalNames+=", ";
                     }
-                    outcomeValue+="First";
+                    intervalNames+="First";
                 }
                 if((((int)value)&0x2)!=0)
                 {
-                    if(outcomeValue!=string.Empty)
+                    if(intervalNames!=string.Empty)
                     {
-                        outcomeValue+=", ";
+                        intervalNames+=", ";
                     }
-                    outcomeValue+="Second";
+                    intervalNames+="Second";
                 }
                 if((((int)value)&0x4)!=0)
                 {
-                    if(outcomeValue!=string.Empty)
+                    if(intervalNames!=string.Empty)
                     {
-                        outcomeValue+=", ";
+                        intervalNames+=", ";
                     }
-                    outcomeValue+="Third";
+                    intervalNames+="Third";
                 }
                 if((((int)value)&0x8)!=0)
                 {
-                    if(outcomeValue!=string.Empty)
+                    if(intervalNames!=string.Empty)
                     {
-                        outcomeValue+=", ";
+                        intervalNames+=", ";
                     }
-                    outcomeValue+="Fourth";
+                    intervalNames+="Fourth";
                 }
                 if((((int)value)&0x10)!=0)
                 {
-                    if(outcomeValue!=string.Empty)
+                    if(intervalNames!=string.Empty)
                     {
-                        outcomeValue+=", ";
+                        intervalNames+=", ";
                     }
-                    outcomeValue+="Last";
+                    intervalNames+="Last";
                 }
-                if(outcomeValue!=string.Empty)
+                if(intervalNames!=string.Empty)
                 {
-                    return value+" ("+outcomeValue+")";
+                    return value+" ("+intervalNames+")";
                 }
                 return value.ToString();
             }
@@ -916,34 +916,34 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
         {
             try
             {
-                string outcomeValue=string.Empty;
+                string subdayTypeNames=string.Empty;
                 if((((int)value)&0x1)!=0)
                 {
-                    if(outcomeValue!=string.Empty)
+                    if(subdayTypeNames!=string.Empty)
                     {
-                        outcomeValue+=", ";
+                        subdayTypeNames+=", ";
                     }
-                    outcomeValue+="At the specified time";
+                    subdayTypeNames+="At the specified time";
                 }
                 if((((int)value)&0x4)!=0)
                 {
-                    if(outcomeValue!=string.Empty)
+                    if(subdayTypeNames!=string.Empty)
                     {
-                        outcomeValue+=", ";
+                        subdayTypeNames+=", ";
                     }
-                    outcomeValue+="Minutes";
+                    subdayTypeNames+="Minutes";
                 }
                 if((((int)value)&0x8)!=0)
                 {
-                    if(outcomeValue!=string.Empty)
+                    if(subdayTypeNames!=string.Empty)
                     {
-                        outcomeValue+=", ";
+                        subdayTypeNames+=", ";
                     }
-                    outcomeValue+="Hours";
+                    subdayTypeNames+="Hours";
                 }
-                if(outcomeValue!=string.Empty)
+                if(subdayTypeNames!=string.Empty)
                 {
-                    return value+" ("+outcomeValue+")";
+                    return value+" ("+subdayTypeNames+")";
                 }
                 return value.ToString();
             }

@@ -67,16 +67,16 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 
 			dtLinks.DefaultView.Sort = "name";
 			// Sorting by srvid lets Find look up the sysservers row that matches each
-			// sp_helpserver id. If no row matches, drProduct stays null.
+			// sp_helpserver id. If no row matches, drServer stays null.
 			dtServers.DefaultView.Sort = "srvid";
 
 			foreach (DataRowView dr in dtLinks.DefaultView)
 			{
 				int index = dtServers.DefaultView.Find(dr["id"]);
-				DataRowView drProduct = null;
+				DataRowView drServer = null;
 				if (index >= 0)
 				{
-					drProduct = dtServers.DefaultView[index];
+					drServer = dtServers.DefaultView[index];
 				}
 
 				string linkedServerName = dr["name"].ToString().Trim();
@@ -97,36 +97,36 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 
 				// On version 9 and later, when the sysservers row is present, options come from
 				// its flag columns, and only the flags that are set become child nodes.
-				if (Server.Version >= 9 && drProduct != null)
+				if (Server.Version >= 9 && drServer != null)
 				{
-					if (Convert.ToBoolean(drProduct["rpc"]))
+					if (Convert.ToBoolean(drServer["rpc"]))
 						groupOptions.AddChildProperty("rpc", "rpc", "rpc");
 
-					if (Convert.ToBoolean(drProduct["pub"]))
+					if (Convert.ToBoolean(drServer["pub"]))
 						groupOptions.AddChildProperty("pub", "pub", "pub");
 
-					if (Convert.ToBoolean(drProduct["sub"]))
+					if (Convert.ToBoolean(drServer["sub"]))
 						groupOptions.AddChildProperty("sub", "sub", "sub");
 
-					if (Convert.ToBoolean(drProduct["dist"]))
+					if (Convert.ToBoolean(drServer["dist"]))
 						groupOptions.AddChildProperty("dist", "dist", "dist");
 
-					if (Convert.ToBoolean(drProduct["dpub"]))
+					if (Convert.ToBoolean(drServer["dpub"]))
 						groupOptions.AddChildProperty("dpub", "dpub", "dpub");
 
-					if (Convert.ToBoolean(drProduct["rpcout"]))
+					if (Convert.ToBoolean(drServer["rpcout"]))
 						groupOptions.AddChildProperty("rpc out", "rpc out", "rpc out");
 
-					if (Convert.ToBoolean(drProduct["dataaccess"]))
+					if (Convert.ToBoolean(drServer["dataaccess"]))
 						groupOptions.AddChildProperty("data access", "data access", "data access");
 
-					if (Convert.ToBoolean(drProduct["collationcompatible"]))
+					if (Convert.ToBoolean(drServer["collationcompatible"]))
 						groupOptions.AddChildProperty("collation compatible", "collation compatible", "collation compatible");
 
-					if (Convert.ToBoolean(drProduct["useremotecollation"]))
+					if (Convert.ToBoolean(drServer["useremotecollation"]))
 						groupOptions.AddChildProperty("use remote collation", "use remote collation", "use remote collation");
 
-					if (Convert.ToBoolean(drProduct["lazyschemavalidation"]))
+					if (Convert.ToBoolean(drServer["lazyschemavalidation"]))
 						groupOptions.AddChildProperty("lazy schema validation", "lazy schema validation", "lazy schema validation");
 				}
 				else
@@ -154,9 +154,9 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 				groupLinkedServer.AddChildProperty1("connect_timeout", "ConnectTimeout", dr);
 				groupLinkedServer.AddChildProperty1("query_timeout", "QueryTimeout", dr);
 
-				if (drProduct != null)
+				if (drServer != null)
 				{
-					uint srvstatus = Convert.ToUInt32(drProduct["srvstatus"]);
+					uint srvstatus = Convert.ToUInt32(drServer["srvstatus"]);
 
 					// Bit 32 of srvstatus marks a linked server; without it the server is reported
 					// as remote.
@@ -169,18 +169,18 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 						groupLinkedServer.AddChildProperty("server_type", "ServerType", "Remote");
 					}
 
-					groupLinkedServer.AddChildProperty1("srvproduct", "ProductName", drProduct);
-					groupLinkedServer.AddChildProperty1("providername", "ProviderName", drProduct);
-					groupLinkedServer.AddChildProperty1("datasource", "DataSource", drProduct);
-					groupLinkedServer.AddChildProperty1("location", "Location", drProduct);
-					groupLinkedServer.AddChildProperty1("providerstring", "ProviderString", drProduct);
+					groupLinkedServer.AddChildProperty1("srvproduct", "ProductName", drServer);
+					groupLinkedServer.AddChildProperty1("providername", "ProviderName", drServer);
+					groupLinkedServer.AddChildProperty1("datasource", "DataSource", drServer);
+					groupLinkedServer.AddChildProperty1("location", "Location", drServer);
+					groupLinkedServer.AddChildProperty1("providerstring", "ProviderString", drServer);
 
 					// The schema date is marked as a create/modify date, which sets it apart from
 					// the regular properties.
-					groupLinkedServer.AddChildProperty1("schemadate", "SchemaDate", drProduct, null, PropertyType.CreateModifyDate);
+					groupLinkedServer.AddChildProperty1("schemadate", "SchemaDate", drServer, null, PropertyType.CreateModifyDate);
 
 
-					groupLinkedServer.AddChildProperty1("catalog", "Catalog", drProduct);
+					groupLinkedServer.AddChildProperty1("catalog", "Catalog", drServer);
 				}
 			}
 		}

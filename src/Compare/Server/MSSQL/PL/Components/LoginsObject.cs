@@ -318,16 +318,16 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 					int langId = 0;
 					if (langName == string.Empty)
 					{
-						IBrowsableObject langIdObject = this.Server.FindChild("Configuration.RunValues");
-						if (langIdObject != null)
+						IBrowsableObject runValues = this.Server.FindChild("Configuration.RunValues");
+						if (runValues != null)
 						{
-							IBrowsableObject child2 = langIdObject.ChildObjects["default language"];
-							if (child2 != null)
+							IBrowsableObject defaultLangItem = runValues.ChildObjects["default language"];
+							if (defaultLangItem != null)
 							{
 								// Sometimes the data is not of type PropertyValue.
-								if (child2.ItemData is PropertyValue)
+								if (defaultLangItem.ItemData is PropertyValue)
 								{
-									langId = Convert.ToInt32((child2.ItemData as PropertyValue).Value);
+									langId = Convert.ToInt32((defaultLangItem.ItemData as PropertyValue).Value);
 								}
 							}
 						}
@@ -337,27 +337,27 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 					{
 						foreach (IBrowsableObject lang in langs.ChildObjects)
 						{
-							bool yap = false;
+							bool langFound = false;
 							// A langId of 0 means match by name; otherwise match the langid
 							// property against the server default language id.
 							if (langId == 0)
 							{
-								object value1 = lang.GetProperty("langname");
+								object langValue = lang.GetProperty("langname");
 								string lanObjName = string.Empty;
-								if (value1 != null) lanObjName = value1.ToString();
+								if (langValue != null) lanObjName = langValue.ToString();
 								string lanBrwName = lang.Name;
 								if ((lanObjName != string.Empty && lanObjName == langName) ||
 									(lanBrwName != string.Empty && lanBrwName == langName))
-									yap = true;
+									langFound = true;
 							}
 							else
 							{
-								object value1 = lang.GetProperty("langid");
+								object langValue = lang.GetProperty("langid");
 								int lanObjId = 0;
-								if (value1 != null) lanObjId = Convert.ToInt32(value1);
-								if (lanObjId == langId) yap = true;
+								if (langValue != null) lanObjId = Convert.ToInt32(langValue);
+								if (lanObjId == langId) langFound = true;
 							}
-							if (yap)
+							if (langFound)
 							{
 								loginLang.ItemData = new PropertyValue(lang.Name);
 								break;
@@ -404,21 +404,21 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 				IBrowsableObject langs = server.FindChild("Configuration.ConfigLanguage");
 				if (langs != null)
 				{
-					bool yap = false;
+					bool langFound = false;
 					foreach (IBrowsableObject lang in langs.ChildObjects)
 					{
-						object value1 = lang.GetProperty("langname");
+						object langValue = lang.GetProperty("langname");
 						string lanObjName = string.Empty;
-						if (value1 != null) lanObjName = value1.ToString();
+						if (langValue != null) lanObjName = langValue.ToString();
 						string lanBrwName = lang.Name;
 						if ((lanObjName != string.Empty && lanObjName == langName) ||
 							(lanBrwName != string.Empty && lanBrwName == langName))
 						{
-							yap = true;
+							langFound = true;
 							break;
 						}
 					}
-					if (!yap)
+					if (!langFound)
 					{
 						if (allowDefaults)
 						{

@@ -33,34 +33,34 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 			ChildObjects.Clear();
 			table.DefaultView.Sort = "error";
 			
-			GroupObject obj1 = null;
+			GroupObject messageObj = null;
 			foreach(DataRowView row in table.DefaultView)
 			{
 				string err = row["error"].ToString().Trim();
 				// Rows are sorted by error, so a new group starts only when the error number
 				// changes. All language rows for one error end up under a single group.
-				if(obj1 == null || obj1.Name != err)
+				if(messageObj == null || messageObj.Name != err)
 				{
-					obj1 = new GroupObject(this, err);
-					obj1.Type = "Message";
-					obj1.Caption = err;
-					obj1.IconType = BrowsableObjectIcons.Message;
-					obj1.CanCheck = true;
-					obj1.IsServerObject = true;
-					obj1.ChildObjects.SortNeed = true;
+					messageObj = new GroupObject(this, err);
+					messageObj.Type = "Message";
+					messageObj.Caption = err;
+					messageObj.IconType = BrowsableObjectIcons.Message;
+					messageObj.CanCheck = true;
+					messageObj.IsServerObject = true;
+					messageObj.ChildObjects.SortNeed = true;
 					
-					obj1.SetProperty("error", row["error"]);
-					ChildObjects.Add(obj1);
+					messageObj.SetProperty("error", row["error"]);
+					ChildObjects.Add(messageObj);
 				}
 				
-				GroupObject obj2 = new GroupObject(obj1, row["langalias"].ToString());
-				obj2.Type = "Language";
-				obj2.Caption = row["langalias"].ToString();
-				obj2.IconType = BrowsableObjectIcons.Properties;
-				obj1.ChildObjects.Add(obj2);				
+				GroupObject languageObj = new GroupObject(messageObj, row["langalias"].ToString());
+				languageObj.Type = "Language";
+				languageObj.Caption = row["langalias"].ToString();
+				languageObj.IconType = BrowsableObjectIcons.Properties;
+				messageObj.ChildObjects.Add(languageObj);				
 												 
-				obj2.AddChildProperty1("description", "Description", row);
-				obj2.AddChildProperty1("severity", "Severity", row);
+				languageObj.AddChildProperty1("description", "Description", row);
+				languageObj.AddChildProperty1("severity", "Severity", row);
 				
 				// The dlevel column is read only if the query returned it. The 0x80 bit is shown
 				// as the Logged property.
@@ -69,12 +69,12 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 					int dlevel = Convert.ToInt32(row["dlevel"]);
 					if((dlevel & 0x80) > 0)
 					{
-						obj2.AddChildProperty("with_log", "Logged", true);
+						languageObj.AddChildProperty("with_log", "Logged", true);
 					}else{
-						obj2.AddChildProperty("with_log", "Logged", false);
+						languageObj.AddChildProperty("with_log", "Logged", false);
 					}
 				}
-				obj2.SetProperty("msglangid", row["msglangid"]);					
+				languageObj.SetProperty("msglangid", row["msglangid"]);					
 			}			
 		}
 		#region IBrowsableObject Members
@@ -84,12 +84,12 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 		/// </summary>
 		public override void TestCreate(ConsolidateObject[] syncList, ServerObject srcServer, ServerObject dstServer, IBrowsableObject newObject, StateList state)
 		{
-			IBrowsableObject obj = dstServer.FindChild("Configuration.ConfigLanguage");
-			if(obj != null)
+			IBrowsableObject languages = dstServer.FindChild("Configuration.ConfigLanguage");
+			if(languages != null)
 			{
 				foreach(IBrowsableObject message in newObject.ChildObjects)
 				{
-					if(obj.ChildObjects[message.Name] == null)
+					if(languages.ChildObjects[message.Name] == null)
 					{
 						state.AddStateInfo(ObjectState.Error, "'" + message.Caption + "' is not a valid official language name.");
 					}
@@ -103,13 +103,13 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 		/// </summary>
 		public override void TestAlter(ConsolidateObject[] syncList, ServerObject srcServer, ServerObject dstServer, IBrowsableObject oldObject, IBrowsableObject newObject, StateList state)
 		{
-			IBrowsableObject obj = dstServer.FindChild("Configuration.ConfigLanguage");
+			IBrowsableObject languages = dstServer.FindChild("Configuration.ConfigLanguage");
 
-			if(obj != null)
+			if(languages != null)
 			{
 				foreach(IBrowsableObject message in newObject.ChildObjects)
 				{
-					if(oldObject.ChildObjects[message.Name] == null && obj.ChildObjects[message.Name] == null)
+					if(oldObject.ChildObjects[message.Name] == null && languages.ChildObjects[message.Name] == null)
 					{
 						state.AddStateInfo(ObjectState.Error, "'" + message.Caption + "' is not a valid official language name.");
 					}

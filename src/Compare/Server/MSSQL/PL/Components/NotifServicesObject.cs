@@ -290,27 +290,27 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 				{
 					// Names are trimmed here before quoting, so padded values from the row do not
 					// end up inside the brackets.
-					string database1 = string.Format("{0}.{1}", quoteName(row["DatabaseName"].ToString().Trim()), quoteName(row["SchemaName"].ToString().Trim()));
+					string appDatabase = string.Format("{0}.{1}", quoteName(row["DatabaseName"].ToString().Trim()), quoteName(row["SchemaName"].ToString().Trim()));
 					// Read once per application and shared by generators, distributors and
 					// providers, which all resolve the same state codes.
-					ListDictionary activationStates = getActivationStates(database1);
+					ListDictionary activationStates = getActivationStates(appDatabase);
 
-					addVersionInfo(app, database1);
-					addEventClasses(app, database1);
-					addSubscriptionClasses(app, database1);
+					addVersionInfo(app, appDatabase);
+					addEventClasses(app, appDatabase);
+					addSubscriptionClasses(app, appDatabase);
 					// Event and subscription classes must be added before addRules. addRules
 					// resolves class IDs by searching these groups in the tree, and a lookup that
 					// finds nothing shows only the bare ID.
-					addNotificationClasses(app, database1);
-					addRules(app, database1);
-					addGenerators(app, database1, activationStates);
-					addDistributors(app, database1, activationStates);
-					addProviders(app, database1, activationStates);
+					addNotificationClasses(app, appDatabase);
+					addRules(app, appDatabase);
+					addGenerators(app, appDatabase, activationStates);
+					addDistributors(app, appDatabase, activationStates);
+					addProviders(app, appDatabase, activationStates);
 
 					// The adapter was built on this command, so changing CommandText changes what
 					// the next da.Fill reads. The same reuse occurs in every helper that fills
 					// more than one table.
-					command.CommandText = "SELECT * FROM " + database1 + ".NSApplicationConfig";
+					command.CommandText = "SELECT * FROM " + appDatabase + ".NSApplicationConfig";
 					command.CommandType = CommandType.Text;
 
 					DataTable cfgValues = new DataTable();
@@ -323,7 +323,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 
 					// Vacuum schedules are read before the config rows are used, so the Vacuum
 					// group is built first and can then take RetentionAge.
-					command.CommandText = "SELECT * FROM " + database1 + ".NSVacuumSchedule";
+					command.CommandText = "SELECT * FROM " + appDatabase + ".NSVacuumSchedule";
 					command.CommandType = CommandType.Text;
 
 					DataTable vacuumSchedules = new DataTable();
@@ -469,8 +469,8 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 			dt.DefaultView.Sort = "DistributorName";
 			foreach (DataRowView row in dt.DefaultView)
 			{
-				string genName = row["DistributorName"].ToString();
-				GroupObject dist = new GroupObject(distributors, genName);
+				string distName = row["DistributorName"].ToString();
+				GroupObject dist = new GroupObject(distributors, distName);
 				dist.IconType = BrowsableObjectIcons.Properties;
 				dist.AddChildProperty1("DistributorName", "DistributorName", row);
 				dist.AddChildProperty1("SystemName", "SystemName", row);
@@ -511,8 +511,8 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 			dt.DefaultView.Sort = "ProviderName";
 			foreach (DataRowView row in dt.DefaultView)
 			{
-				string genName = row["ProviderName"].ToString();
-				GroupObject pro = new GroupObject(providers, genName);
+				string providerName = row["ProviderName"].ToString();
+				GroupObject pro = new GroupObject(providers, providerName);
 				pro.IconType = BrowsableObjectIcons.Properties;
 				int providerId = Convert.ToInt32(row["ProviderId"]);
 
@@ -811,10 +811,10 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 				DataView stateView = new DataView(eventStates, "EventClassId=" + eventClassId, string.Empty, DataViewRowState.CurrentRows);
 				foreach (DataRowView stateRow in stateView)
 				{
-					int stateId = Convert.ToInt32(stateRow["SqlStatementId"]);
+					int statementId = Convert.ToInt32(stateRow["SqlStatementId"]);
 					// Keyed by statement ID. For example ID 3 gives the key "SqlStatement3" and
 					// the caption "SqlStatement #3". The SQL viewer is used to display the text.
-					var item = states.AddChildProperty("SqlStatement" + stateId, "SqlStatement #" + stateId, stateRow["SqlStatement"].ToString());
+					var item = states.AddChildProperty("SqlStatement" + statementId, "SqlStatement #" + statementId, stateRow["SqlStatement"].ToString());
 					item.ViewerType = ViewerType.SqlViewer;
 				}
 				evClass.ChildObjects.Add(states);
@@ -839,8 +839,8 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 					DataView chronicleStateView = new DataView(eventChronicleStates, "EventChronicleId=" + eventChronicleId, "SqlStatementId", DataViewRowState.CurrentRows);
 					foreach (DataRowView chronicleStateRow in chronicleStateView)
 					{
-						int stateId = Convert.ToInt32(chronicleStateRow["SqlStatementId"]);
-						var item = chronicle.AddChildProperty("SqlStatement" + stateId, "SqlStatement #" + stateId, chronicleStateRow["SqlStatement"].ToString());
+						int statementId = Convert.ToInt32(chronicleStateRow["SqlStatementId"]);
+						var item = chronicle.AddChildProperty("SqlStatement" + statementId, "SqlStatement #" + statementId, chronicleStateRow["SqlStatement"].ToString());
 						item.ViewerType = ViewerType.SqlViewer;
 					}
 					#endregion
@@ -941,8 +941,8 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 				DataView stateView = new DataView(subscriptionStates, "SubscriptionClassId=" + subscriptionClassId, string.Empty, DataViewRowState.CurrentRows);
 				foreach (DataRowView stateRow in stateView)
 				{
-					int stateId = Convert.ToInt32(stateRow["SqlStatementId"]);
-					var item = states.AddChildProperty("SqlStatement" + stateId, "SqlStatement #" + stateId, stateRow["SqlStatement"].ToString());
+					int statementId = Convert.ToInt32(stateRow["SqlStatementId"]);
+					var item = states.AddChildProperty("SqlStatement" + statementId, "SqlStatement #" + statementId, stateRow["SqlStatement"].ToString());
 					item.ViewerType = ViewerType.SqlViewer;
 				}
 				subsClass.ChildObjects.Add(states);
@@ -965,8 +965,8 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 					DataView chronicleStateView = new DataView(subscriptionChronicleStates, "SubscriptionChronicleId=" + subscriptionChronicleId, "SqlStatementId", DataViewRowState.CurrentRows);
 					foreach (DataRowView chronicleStateRow in chronicleStateView)
 					{
-						int stateId = Convert.ToInt32(chronicleStateRow["SqlStatementId"]);
-						var item = chronicle.AddChildProperty("SqlStatement" + stateId, "SqlStatement #" + stateId, chronicleStateRow["SqlStatement"].ToString());
+						int statementId = Convert.ToInt32(chronicleStateRow["SqlStatementId"]);
+						var item = chronicle.AddChildProperty("SqlStatement" + statementId, "SqlStatement #" + statementId, chronicleStateRow["SqlStatement"].ToString());
 						item.ViewerType = ViewerType.SqlViewer;
 					}
 					#endregion
@@ -1096,8 +1096,8 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 					{
 						if (subscrClass.GetProperty("Id") != null)
 						{
-							int evId = Convert.ToInt32(subscrClass.GetProperty("ID"));
-							if (evId == subscrId)
+							int classId = Convert.ToInt32(subscrClass.GetProperty("ID"));
+							if (classId == subscrId)
 							{
 								return new PropertyValue(subscrId, subscrClass.Caption);
 							}
@@ -1145,8 +1145,8 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 			command.CommandText = "SELECT * FROM " + database + ".NSContentFormatters";
 			command.CommandType = CommandType.Text;
 
-			DataTable computedFormatters = new DataTable();
-			da.Fill(computedFormatters);
+			DataTable contentFormatters = new DataTable();
+			da.Fill(contentFormatters);
 
 			command.CommandText = "SELECT * FROM " + database + ".NSContentFormatterArguments";
 			command.CommandType = CommandType.Text;
@@ -1249,12 +1249,12 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 
 				// Formatters are keyed by class name. Their arguments are matched by
 				// ContentFormatterId, not by name.
-				DataView formattersView = new DataView(computedFormatters, "NotificationClassId=" + notificationClassId, "", DataViewRowState.CurrentRows);
+				DataView formattersView = new DataView(contentFormatters, "NotificationClassId=" + notificationClassId, "", DataViewRowState.CurrentRows);
 				foreach (DataRowView formatterRow in formattersView)
 				{
-					string className1 = formatterRow["ClassName"].ToString();
+					string formatterClassName = formatterRow["ClassName"].ToString();
 					int contentFormatterId = Convert.ToInt32(formatterRow["ContentFormatterId"]);
-					GroupObject formatter = new GroupObject(formatters, className1);
+					GroupObject formatter = new GroupObject(formatters, formatterClassName);
 					formatter.IconType = BrowsableObjectIcons.Properties;
 
 					GroupObject args = new GroupObject(formatter, "Arguments");

@@ -86,7 +86,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
         /// </summary>
         public override DependenceInfo[] GetDependences(IBrowsableObject child)
         {
-            ArrayList errors = new ArrayList();
+            ArrayList dependences = new ArrayList();
             IBrowsableObject categories = Server.FindChild("Categories.Operators");
             if (categories != null)
             {
@@ -100,11 +100,11 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                         dependence.DependenceObject = category;
                         dependence.CanIgnore = false;
                         dependence.Description = "Category '" + category.Caption + "' was not found on targer server.";
-                        errors.Add(dependence);
+                        dependences.Add(dependence);
                     }
                 }
             }
-            return (DependenceInfo[])errors.ToArray(typeof(DependenceInfo));
+            return (DependenceInfo[])dependences.ToArray(typeof(DependenceInfo));
         }
 
 

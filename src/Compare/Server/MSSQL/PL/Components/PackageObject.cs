@@ -154,26 +154,26 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 			if (Package != null)
 			{
 				#region Properties
-				GroupObject pckgShape = new GroupObject(this, "Properties");
-				pckgShape.Caption = "Properties";
-				pckgShape.IconType = BrowsableObjectIcons.Properties;
-				ChildObjects.Add(pckgShape);
+				GroupObject pckgProps = new GroupObject(this, "Properties");
+				pckgProps.Caption = "Properties";
+				pckgProps.IconType = BrowsableObjectIcons.Properties;
+				ChildObjects.Add(pckgProps);
 
 				// After a package error each section is still added, but it carries the error text
 				// and has no children, so the tree keeps the same shape.
 				if (HasPackageError)
 				{
-					pckgShape.HasError = true;
-					pckgShape.ErrorText = PackageErrorText;
+					pckgProps.HasError = true;
+					pckgProps.ErrorText = PackageErrorText;
 				}
 				else
 				{
-					loadProperties(pckgShape, Package.Properties);
+					loadProperties(pckgProps, Package.Properties);
 				}
 
 				// Reclassifies loaded properties by name so identity, version, creator and dates
 				// can be compared separately from regular values.
-				foreach (BrowsableObjectBase obj in pckgShape.ChildObjects)
+				foreach (BrowsableObjectBase obj in pckgProps.ChildObjects)
 				{
 					switch (obj.Name.ToLower())
 					{

@@ -41,7 +41,6 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                 // Lists the DTS packages stored on the server. Each returned PackageInfo becomes
                 // one child package node.
                 PackageInfos pis = ps.EnumPackageInfos("", true, "");
-                object mod = new object();
                 while (!pis.EOF)
                 {
                     PackageInfo pi = pis.Next();
@@ -93,7 +92,6 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
             try
             {
                 PackageInfos pis = ps.EnumPackageInfos("", true, "");
-                object mod = new object();
                 while (!pis.EOF)
                 {
                     PackageInfo pi = pis.Next();

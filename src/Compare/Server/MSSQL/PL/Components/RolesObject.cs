@@ -104,13 +104,13 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
             {
                 foreach(IBrowsableObject member in childsMembers.ChildObjects)
                 {
-                    IBrowsableObject l = serverLogins.ChildObjects[member.Name];
-                    if(l != null)
+                    IBrowsableObject login = serverLogins.ChildObjects[member.Name];
+                    if(login != null)
                     {
                         DependenceInfo info = new DependenceInfo();
-                        info.DependenceObject = l;
+                        info.DependenceObject = login;
                         info.CanIgnore = true;
-                        info.Description = String.Format(Settings.GetResString("loginWarningText"), l.Caption);
+                        info.Description = String.Format(Settings.GetResString("loginWarningText"), login.Caption);
                         deps.Add(info);
                     }
                 }

@@ -51,7 +51,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 			this.ChildObjects.Clear();
 			// Starts true and turns false as soon as any schedule name has to take an index above
 			// 1.
-			bool caseSensitive = true;
+			bool namesUnique = true;
 			foreach( DataRowView row in resultTable.DefaultView )
 			{
 				string name = row["schedule_name"].ToString().Trim();
@@ -60,7 +60,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 				int index = 1;
 				while( this.ChildObjects[name + ":" + index] != null )
 				{
-					caseSensitive = false;
+					namesUnique = false;
 					index++;
 				}
 				GroupObject schedule = new GroupObject(this, name + ":" + index);
@@ -92,7 +92,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 				ChildObjects.Add(schedule);
 			}
 			// The warning is raised only when at least one schedule name appeared more than once.
-			if( caseSensitive )
+			if( namesUnique )
 			{
 				HasWarnings = false;
 			}
@@ -157,43 +157,43 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 			try
 			{
 				string tmpStr = string.Empty;
-				if( ((int)value & (int)0x00000001) != 0 )
+				if( ((int)value & 0x00000001) != 0 )
 				{
 					if( tmpStr != string.Empty ) 
 						tmpStr += ", ";
 					tmpStr += "Once";
 				}
-				if( ((int)value & (int)0x00000004) != 0 )
+				if( ((int)value & 0x00000004) != 0 )
 				{
 					if( tmpStr != string.Empty ) 
 						tmpStr += ", ";
 					tmpStr += "Daily";
 				}
-				if( ((int)value & (int)0x00000008 ) != 0 )
+				if( ((int)value & 0x00000008 ) != 0 )
 				{
 					if( tmpStr != string.Empty ) 
 						tmpStr += ", ";
 					tmpStr += "Weekly";
 				}
-				if( ((int)value & (int)0x00000010) != 0 )
+				if( ((int)value & 0x00000010) != 0 )
 				{
 					if( tmpStr != string.Empty ) 
 						tmpStr += ", ";
 					tmpStr += "Monthly";
 				}
-				if( ((int)value & (int)0x00000020) != 0 )
+				if( ((int)value & 0x00000020) != 0 )
 				{
 					if( tmpStr != string.Empty ) 
 						tmpStr += ", ";
 					tmpStr += "MonthlyRelative";
 				}
-				if( ((int)value & (int)0x00000040) != 0 )
+				if( ((int)value & 0x00000040) != 0 )
 				{
 					if( tmpStr != string.Empty ) 
 						tmpStr += ", ";
 					tmpStr += "Autostart";
 				}
-				if( ((int)value & (int)0x00000080) != 0 )
+				if( ((int)value & 0x00000080) != 0 )
 				{
 					if( tmpStr != string.Empty ) 
 						tmpStr += ", ";
@@ -220,31 +220,31 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 			{
 				string tmpStr = string.Empty;
 
-				if( ((int)value & (int)0x00000001) != 0 )
+				if( ((int)value & 0x00000001) != 0 )
 				{
 					if( tmpStr != string.Empty ) 
 						tmpStr += ", ";
 					tmpStr += "First";
 				}
-				if( ((int)value & (int)0x00000002) != 0 )
+				if( ((int)value & 0x00000002) != 0 )
 				{
 					if( tmpStr != string.Empty ) 
 						tmpStr += ", ";
 					tmpStr += "Second";
 				}
-				if( ((int)value & (int)0x00000004) != 0 )
+				if( ((int)value & 0x00000004) != 0 )
 				{
 					if( tmpStr != string.Empty ) 
 						tmpStr += ", ";
 					tmpStr += "Third";
 				}
-				if( ((int)value & (int)0x00000008) != 0 )
+				if( ((int)value & 0x00000008) != 0 )
 				{
 					if( tmpStr != string.Empty ) 
 						tmpStr += ", ";
 					tmpStr += "Fourth";
 				}
-				if( ((int)value & (int)0x00000010) != 0 )
+				if( ((int)value & 0x00000010) != 0 )
 				{
 					if( tmpStr != string.Empty ) 
 						tmpStr += ", ";
@@ -270,19 +270,19 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 			{
 				string tmpStr = string.Empty;
 
-				if( ((int)value & (int)0x00000001) != 0 )
+				if( ((int)value & 0x00000001) != 0 )
 				{
 					if( tmpStr != string.Empty ) 
 						tmpStr += ", ";
 					tmpStr += "At the specified time";
 				}
-				if( ((int)value & (int)0x00000004) != 0 )
+				if( ((int)value & 0x00000004) != 0 )
 				{
 					if( tmpStr != string.Empty ) 
 						tmpStr += ", ";
 					tmpStr += "Minutes";
 				}
-				if( ((int)value & (int)0x00000008) != 0 )
+				if( ((int)value & 0x00000008) != 0 )
 				{
 					if( tmpStr != string.Empty ) 
 						tmpStr += ", ";

@@ -123,7 +123,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                 this.m_userName = string.Empty;
 
                 testLoadStep();
-                startLoadStep((GroupObject)this, "Connect to " + this.m_serverName);
+                startLoadStep(this, "Connect to " + this.m_serverName);
                 Settings.Logger.Write("Connect: " + sequrePassword(this.m_connection.ConnectionString), SeverityLevels.Information);
 
                 this.m_connection.Open();

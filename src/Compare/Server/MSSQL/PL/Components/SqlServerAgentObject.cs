@@ -160,7 +160,7 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
         /// </summary>
         public override DependenceInfo[] GetDependences(IBrowsableObject child)
         {
-            ArrayList errors = new ArrayList();
+            ArrayList dependences = new ArrayList();
             if (child.Type == "AgentAlertSystem")
             {
                 string alertFailoverOperator = GetPropertyValue(child, "AlertFailSafeOperator");
@@ -178,12 +178,12 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
                             dependence.DependenceObject = operatorObject;
                             dependence.CanIgnore = false;
                             dependence.Description = "Fail-safe operator '" + operatorObject.Caption + "' was not found on targer server.";
-                            errors.Add(dependence);
+                            dependences.Add(dependence);
                         }
                     }
                 }
             }
-            return (DependenceInfo[])errors.ToArray(typeof(DependenceInfo));
+            return (DependenceInfo[])dependences.ToArray(typeof(DependenceInfo));
         }
 
 

@@ -82,12 +82,12 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 				System.Text.StringBuilder sb = new System.Text.StringBuilder ();
 				foreach (byte b in (byte[])value)
 				{
-					byte b2 = b;
+					byte remaining = b;
 					// Each byte becomes two uppercase hex digits, high nibble first, so 0x3C gives
 					// "3C". The byte shift drops the high nibble.
-					for (int k = 0; k < 2; b2 <<= 4, ++k)
+					for (int k = 0; k < 2; remaining <<= 4, ++k)
 					{
-						switch (b2 >> 4)
+						switch (remaining >> 4)
 						{
 							case 0x0: sb.Append ('0'); break;
 							case 0x1: sb.Append ('1'); break;
@@ -220,33 +220,33 @@ namespace Quest.Compare.Server.MSSQL.PL.Components
 						for (int k = 0; k < 2; ++k)
 						{
 							char c = s[i * 2 + k];
-							byte deg = 0;
+							byte nibble = 0;
 							switch (c)
 							{
-								case '0': deg = 0; break;
-								case '1': deg = 1; break;
-								case '2': deg = 2; break;
-								case '3': deg = 3; break;
-								case '4': deg = 4; break;
-								case '5': deg = 5; break;
-								case '6': deg = 6; break;
-								case '7': deg = 7; break;
-								case '8': deg = 8; break;
-								case '9': deg = 9; break;
-								case 'A': deg = 10; break;
-								case 'B': deg = 11; break;
-								case 'C': deg = 12; break;
-								case 'D': deg = 13; break;
-								case 'E': deg = 14; break;
-								case 'F': deg = 15; break;
+								case '0': nibble = 0; break;
+								case '1': nibble = 1; break;
+								case '2': nibble = 2; break;
+								case '3': nibble = 3; break;
+								case '4': nibble = 4; break;
+								case '5': nibble = 5; break;
+								case '6': nibble = 6; break;
+								case '7': nibble = 7; break;
+								case '8': nibble = 8; break;
+								case '9': nibble = 9; break;
+								case 'A': nibble = 10; break;
+								case 'B': nibble = 11; break;
+								case 'C': nibble = 12; break;
+								case 'D': nibble = 13; break;
+								case 'E': nibble = 14; break;
+								case 'F': nibble = 15; break;
 							}
 							// The first character of each pair is the high nibble, so "3C" gives
 							// 0x3C.
 							if (k == 0)
 							{
-								deg <<= 4;
+								nibble <<= 4;
 							}
-							b |= deg;
+							b |= nibble;
 						}
 						ab[i] = b;
 					}
