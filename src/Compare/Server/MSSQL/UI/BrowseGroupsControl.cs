@@ -603,15 +603,15 @@ namespace Quest.Compare.Server.MSSQL.UI
         }
         private TreeListNode findObjectNode(ConsolidateObject obj, TreeListNodes nodes)
         {
-            TreeListNode n;
+            TreeListNode found;
             foreach (TreeListNode node in nodes)
             {
                 // Matched by reference, not by name.
                 if (node.Tag == obj)
                     return node;
-                n = findObjectNode(obj, node.Nodes);
-                if (n != null)
-                    return n;
+                found = findObjectNode(obj, node.Nodes);
+                if (found != null)
+                    return found;
             }
             return null;
         }

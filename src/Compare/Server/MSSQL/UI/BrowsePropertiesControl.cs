@@ -270,8 +270,8 @@ namespace Quest.Compare.Server.MSSQL.UI
 
                 if (obj is ConsolidateObject)
                 {
-                    IBrowsableObject obj1 = (obj as ConsolidateObject).FirstObject;
-                    IBrowsableObject obj2 = (obj as ConsolidateObject).SecondObject;
+                    IBrowsableObject firstObject = (obj as ConsolidateObject).FirstObject;
+                    IBrowsableObject secondObject = (obj as ConsolidateObject).SecondObject;
 
                     // For the root, an error inherited from its parents counts. Other rows show
                     // only their own error, so an ancestor's error is not repeated on every child.
@@ -286,25 +286,25 @@ namespace Quest.Compare.Server.MSSQL.UI
 
                         newNode.SetValue(this.m_columnValueFirst, getErrorFirst(obj as ConsolidateObject));
                     }
-                    else if (obj1 == null)
+                    else if (firstObject == null)
                     {
                         newNode.SetValue(this.m_columnValueFirst, string.Empty);
                     }
-                    else if (obj1.HasWarnings)
+                    else if (firstObject.HasWarnings)
                     {
-                        newNode.SetValue(this.m_columnValueFirst, getWarnings(obj1));
+                        newNode.SetValue(this.m_columnValueFirst, getWarnings(firstObject));
                     }
-                    else if (obj1.ItemData == null)
+                    else if (firstObject.ItemData == null)
                     {
                         newNode.SetValue(this.m_columnValueFirst, string.Empty);
                     }
-                    else if (obj1.ItemData is PropertyValue)
+                    else if (firstObject.ItemData is PropertyValue)
                     {
-                        newNode.SetValue(this.m_columnValueFirst, (obj1.ItemData as PropertyValue).Text);
+                        newNode.SetValue(this.m_columnValueFirst, (firstObject.ItemData as PropertyValue).Text);
                     }
                     else
                     {
-                        newNode.SetValue(this.m_columnValueFirst, obj1.ItemData.ToString());
+                        newNode.SetValue(this.m_columnValueFirst, firstObject.ItemData.ToString());
                     }
 
 
@@ -317,33 +317,32 @@ namespace Quest.Compare.Server.MSSQL.UI
                     {
                         newNode.SetValue(this.m_columnValueSecond, getErrorSecond(obj as ConsolidateObject));
                     }
-                    else if (obj2 == null)
+                    else if (secondObject == null)
                     {
                         newNode.SetValue(this.m_columnValueSecond, string.Empty);
                     }
-                    else if (obj2.HasError)
+                    else if (secondObject.HasError)
                     {
-                        newNode.SetValue(this.m_columnValueSecond, obj2.ErrorText);
+                        newNode.SetValue(this.m_columnValueSecond, secondObject.ErrorText);
                     }
-                    else if (obj2.HasWarnings)
+                    else if (secondObject.HasWarnings)
                     {
-                        newNode.SetValue(this.m_columnValueSecond, getWarnings(obj2));
+                        newNode.SetValue(this.m_columnValueSecond, getWarnings(secondObject));
                     }
-                    else if (obj2.ItemData == null)
+                    else if (secondObject.ItemData == null)
                     {
                         newNode.SetValue(this.m_columnValueSecond, string.Empty);
                     }
-                    else if (obj2.ItemData is PropertyValue)
+                    else if (secondObject.ItemData is PropertyValue)
                     {
-                        newNode.SetValue(this.m_columnValueSecond, (obj2.ItemData as PropertyValue).Text);
+                        newNode.SetValue(this.m_columnValueSecond, (secondObject.ItemData as PropertyValue).Text);
                     }
                     else
                     {
-                        newNode.SetValue(this.m_columnValueSecond, obj2.ItemData.ToString());
+                        newNode.SetValue(this.m_columnValueSecond, secondObject.ItemData.ToString());
                     }
 
-                    Image img = getCompareIcon(obj as ConsolidateObject);
-                    newNode.SetValue(m_columnCompareResult, img);
+                    newNode.SetValue(m_columnCompareResult, getCompareIcon(obj as ConsolidateObject));
                 }
 
                 if (obj.HasChildObjects)
@@ -377,10 +376,10 @@ namespace Quest.Compare.Server.MSSQL.UI
                     return node;
                 }
 
-                TreeListNode temp = findObjectNode(obj, node.Nodes);
-                if (temp != null)
+                TreeListNode found = findObjectNode(obj, node.Nodes);
+                if (found != null)
                 {
-                    return temp;
+                    return found;
                 }
             }
 
@@ -802,9 +801,7 @@ namespace Quest.Compare.Server.MSSQL.UI
                     form.ViewerType = obj.ViewerType;
                     // A missing side or a null ItemData is passed as an empty string.
                     form.SetText(obj.FirstObject == null || obj.FirstObject.ItemData == null ? string.Empty : obj.FirstObject.ItemData.ToString(), obj.SecondObject == null || obj.SecondObject.ItemData == null ? string.Empty : obj.SecondObject.ItemData.ToString());
-                    string title1 = m_columnValueFirst.Caption;
-                    string title2 = m_columnValueSecond.Caption;
-                    form.SetTitles(title1, title2);
+                    form.SetTitles(m_columnValueFirst.Caption, m_columnValueSecond.Caption);
                     form.Text = obj.Caption;
                     form.ShowDialog(this.FindForm());
                 }

@@ -410,40 +410,40 @@ namespace Quest.Compare.Server.MSSQL.UI
 		{
 			// The block size is the Single list's count, since every block is padded or cut to
 			// that length.
-			int delta = m_imagesObjectSingle.Images.Count;
+			int blockSize = m_imagesObjectSingle.Images.Count;
 			switch (compare)
 			{
 				case CompareResult.Error			:
-					return delta;
+					return blockSize;
 				case CompareResult.Identical		:
-					return delta * 2;
+					return blockSize * 2;
 				case CompareResult.Different		:
-					return delta * 3;
+					return blockSize * 3;
 				case CompareResult.Addition			:
-					return delta * 4;
+					return blockSize * 4;
 				case CompareResult.Missing			:
-					return delta * 5;
+					return blockSize * 5;
 				default								:
 					return 0;
 			}
 		}
         private int getCompareShift(bool isEncrypt)
         {
-            int delta = m_imagesObjectSingle.Images.Count;
+            int blockSize = m_imagesObjectSingle.Images.Count;
             if (isEncrypt)
-                return delta * 6;
+                return blockSize * 6;
             return 0;
         }
         private int getCompareShift(ObjectState state)
         {
-            int delta = m_imagesObjectSingle.Images.Count;
+            int blockSize = m_imagesObjectSingle.Images.Count;
             switch (state)
             {
                 case ObjectState.Success: { return 0; }
                 // Success and Inform use the plain block; Error reuses the compare Error block.
                 case ObjectState.Inform: { return 0; }
-                case ObjectState.Error: { return delta; }
-                case ObjectState.Warning: { return delta * 7; }
+                case ObjectState.Error: { return blockSize; }
+                case ObjectState.Warning: { return blockSize * 7; }
                 default: 
                     return 0;
             }
@@ -452,8 +452,8 @@ namespace Quest.Compare.Server.MSSQL.UI
 		/// <param name="images">images to be added</param>
 		private void addObjectImages(ImageList images)
 		{
-			int delta = m_imagesObjectSingle.Images.Count;
-			for (int i = 0; i < delta; i++)
+			int blockSize = m_imagesObjectSingle.Images.Count;
+			for (int i = 0; i < blockSize; i++)
 			{
 				// A shorter list is padded with Single icons so later blocks stay aligned. Images
 				// past the block size are ignored.

@@ -509,11 +509,11 @@ namespace Quest.Compare.Server.MSSQL.UI.Dialogs
             bool allChecked = value;
             bool allUnchecked = !value;
 
-            foreach (bool b in values)
+            foreach (bool isChecked in values)
             {
                 // Any ticked item rules out all unchecked and any clear item rules out all
                 // checked. If both flags stay false, the items are mixed.
-                if(b)
+                if(isChecked)
                     allUnchecked = false;
                 else
                     allChecked = false;    

@@ -391,7 +391,7 @@ namespace Quest.Compare.Server.MSSQL.UI.Dialogs
                         this.m_tree.Nodes.Clear();
 
                         // Перебираем записи
-                        foreach (SyncLog.SyncLogRecord sr in this.m_syncLog.Records)
+                        foreach (SyncLog.SyncLogRecord rec in this.m_syncLog.Records)
 						{
 							// Every record becomes a root node with no data, so the list is flat;
 							// column values are set one by one below.
@@ -399,7 +399,7 @@ namespace Quest.Compare.Server.MSSQL.UI.Dialogs
 
                             // Only Error and Warning get their own icon; every other result shows
                             // the success icon.
-                            switch (sr.SyncResult)
+                            switch (rec.SyncResult)
 							{
                                 case SyncResult.Error:
                                     node.SetValue( this.m_columnIcon, Settings.Images.GetStateImage( ImageListContainer.StateImages.Error));
@@ -411,13 +411,13 @@ namespace Quest.Compare.Server.MSSQL.UI.Dialogs
                                     node.SetValue( this.m_columnIcon, Settings.Images.GetStateImage( ImageListContainer.StateImages.Success));
 									break;
 							}
-                            node.SetValue( this.m_columnObject, sr.Caption);
-                            node.SetValue( this.m_columnDescr, sr.Group);
-                            node.SetValue( this.m_columnAction, sr.SyncType.ToString());
+                            node.SetValue( this.m_columnObject, rec.Caption);
+                            node.SetValue( this.m_columnDescr, rec.Group);
+                            node.SetValue( this.m_columnAction, rec.SyncType.ToString());
 
                             // loadMessage reads the record's Message through Tag, so every record
                             // node must carry its record here.
-                            node.Tag = sr;
+                            node.Tag = rec;
 						}
 					}
 					finally

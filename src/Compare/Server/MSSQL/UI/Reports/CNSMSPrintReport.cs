@@ -960,10 +960,10 @@ namespace Quest.Compare.Server.MSSQL.UI.Reports
             ArrayList folders = new ArrayList();
             folders.Add(new Descriptor("Configuration.ConfigValues", true));
             folders.Add(new Descriptor("Configuration.Assemblies"));
-            // When bit 2048 of Settings.Project.IgnoreNotExists is set, the databases row is
+            // When the RegistrationType.Databases bit of Settings.Project.IgnoreNotExists is set, the databases row is
             // diffs-only. It then shows dashes in its last three columns and leaves them out of
             // the overall totals.
-            folders.Add(new Descriptor("databases", ((int)Settings.Project.IgnoreNotExists & 2048) > 0));
+            folders.Add(new Descriptor("databases", ((int)Settings.Project.IgnoreNotExists & (int)RegistrationType.Databases) > 0));
             folders.Add(new Descriptor("meta_data_packages"));
             folders.Add(new Descriptor("local_packages"));
 
@@ -988,18 +988,18 @@ namespace Quest.Compare.Server.MSSQL.UI.Reports
             {
                 // Descriptor is a struct, so the foreach variable cannot be changed. Counting goes
                 // into this copy, and the entries in folders keep their zero counts.
-                Descriptor d = item;
+                Descriptor category = item;
                 // A category with no matching child under root gets no row and adds nothing to the
                 // totals.
-                ConsolidateObject parentfolder = root.FindChild(d.Name) as ConsolidateObject;
+                ConsolidateObject parentfolder = root.FindChild(category.Name) as ConsolidateObject;
                 if (parentfolder != null)
                 {
-                    foreach (ConsolidateObject childrenfolder in parentfolder.ChildObjects)
+                    foreach (ConsolidateObject child in parentfolder.ChildObjects)
                     {
-                        d.Add(childrenfolder.CompareResult);
+                        category.Add(child.CompareResult);
                     }
 
-                    total.Add(d);
+                    total.Add(category);
 
                     XRTableRow newrow = new XRTableRow();
                     xrTable1.Rows.Add(newrow);
@@ -1018,43 +1018,43 @@ namespace Quest.Compare.Server.MSSQL.UI.Reports
                                 break;
 
                             case 1:
-                                newcell.Text = d.NonEqual.ToString();
+                                newcell.Text = category.NonEqual.ToString();
                                 break;
 
                             case 2:
-                                newcell.Text = d.Equal.ToString();
+                                newcell.Text = category.Equal.ToString();
                                 break;
 
                             case 3:
-                                if (d.DiffsOnly)
+                                if (category.DiffsOnly)
                                 {
                                     newcell.Text = "-";
                                 }
                                 else
                                 {
-                                    newcell.Text = d.Added.ToString();
+                                    newcell.Text = category.Added.ToString();
                                 }
                                 break;
 
                             case 4:
-                                if (d.DiffsOnly)
+                                if (category.DiffsOnly)
                                 {
                                     newcell.Text = "-";
                                 }
                                 else
                                 {
-                                    newcell.Text = d.Removed.ToString();
+                                    newcell.Text = category.Removed.ToString();
                                 }
                                 break;
 
                             case 5:
-                                if (d.DiffsOnly)
+                                if (category.DiffsOnly)
                                 {
                                     newcell.Text = "-";
                                 }
                                 else
                                 {
-                                    newcell.Text = d.Total.ToString();
+                                    newcell.Text = category.Total.ToString();
                                 }
                                 break;
 

@@ -255,8 +255,7 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards
         /// </summary>
         protected void AddStep(IWizardControl step)
         {
-            int index = this.Add(step);
-            step.Index = index;
+            step.Index = this.Add(step);
         } // AddStep
 
 		private event HelpEventHandlerAdv m_helpActivated;

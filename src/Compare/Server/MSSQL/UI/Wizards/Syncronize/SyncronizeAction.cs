@@ -306,36 +306,36 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
                     wizard.Params.WriteHistory();
                 }
 
-                string command = string.Empty;
-                string commandLine = string.Empty;
+                string isqlwArguments = string.Empty;
+                string sqlWbArguments = string.Empty;
 
-                ConnectionOptions cnt = new ConnectionOptions();
-                cnt.SetConnectionString(wizard.Params.SyncServer.ConnectionString);
+                ConnectionOptions connOptions = new ConnectionOptions();
+                connOptions.SetConnectionString(wizard.Params.SyncServer.ConnectionString);
 
-                command = command + " -S [" + cnt.ServerName + "]";
-                commandLine = commandLine + " -S " + quoteArgument(cnt.ServerName);
-                if (!cnt.WindowsAuthentication)
+                isqlwArguments = isqlwArguments + " -S [" + connOptions.ServerName + "]";
+                sqlWbArguments = sqlWbArguments + " -S " + quoteArgument(connOptions.ServerName);
+                if (!connOptions.WindowsAuthentication)
                 {
-                    command = command + " -U [" + cnt.UserName + "]";
-                    commandLine = commandLine + " -U " + quoteArgument(cnt.UserName);
-                    command = command + " -P [" + cnt.Password + "]";
-                    commandLine = commandLine + " -P " + quoteArgument(cnt.Password);
+                    isqlwArguments = isqlwArguments + " -U [" + connOptions.UserName + "]";
+                    sqlWbArguments = sqlWbArguments + " -U " + quoteArgument(connOptions.UserName);
+                    isqlwArguments = isqlwArguments + " -P [" + connOptions.Password + "]";
+                    sqlWbArguments = sqlWbArguments + " -P " + quoteArgument(connOptions.Password);
 
                 }
                 else
-                    command = command + " -E";
-                command = command + " -f \"" + wizard.Params.SyncHistory.SyncFileName + "\"";
-                commandLine = commandLine + " \"" + wizard.Params.SyncHistory.SyncFileName + "\"";
+                    isqlwArguments = isqlwArguments + " -E";
+                isqlwArguments = isqlwArguments + " -f \"" + wizard.Params.SyncHistory.SyncFileName + "\"";
+                sqlWbArguments = sqlWbArguments + " \"" + wizard.Params.SyncHistory.SyncFileName + "\"";
                 try
                 {
-                    System.Diagnostics.Process.Start("SqlWb.exe", commandLine);
+                    System.Diagnostics.Process.Start("SqlWb.exe", sqlWbArguments);
                 }
                 catch
                 {
                     // 2005 tools not installed try launching isqlw
                     try
                     {
-                        System.Diagnostics.Process.Start("isqlw.exe", command);
+                        System.Diagnostics.Process.Start("isqlw.exe", isqlwArguments);
                     }
                     catch
                     {
@@ -409,8 +409,8 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 
         private void AddButton()
         {
-            Control c = FindControl(wizard, "btnHelp");
-            Control container = c.Parent;
+            Control btnHelp = FindControl(wizard, "btnHelp");
+            Control container = btnHelp.Parent;
             if (container.Contains(btnSaveScript))
             {
                 return;
@@ -421,10 +421,10 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
                 btnSaveScript.Text = Settings.GetResString("btnSaveScript");
                 btnSaveScript.FlatStyle = FlatStyle.System;
 
-                btnSaveScript.Width = c.Width;
-                btnSaveScript.Height = c.Height;
+                btnSaveScript.Width = btnHelp.Width;
+                btnSaveScript.Height = btnHelp.Height;
                 btnSaveScript.Click += new EventHandler(btnSaveScript_Click);
-                btnSaveScript.Location = new Point(11, c.Location.Y);
+                btnSaveScript.Location = new Point(11, btnHelp.Location.Y);
                 container.Controls.Add(btnSaveScript);
                 btnSaveScript.BringToFront();
             }
@@ -447,9 +447,9 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
                 {
                     return component;
                 }
-                Control c = FindControl(component, name);
-                if (c != null)
-                    return c;
+                Control found = FindControl(component, name);
+                if (found != null)
+                    return found;
             }
             return null;
         }

@@ -409,9 +409,9 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 					IBrowsableObject target = syncObject.SyncObject.MasterObject;
 					if(target != null)
 					{
-						// Direction 0 refreshes the second object of each compared pair, any other
+						// Direction FirstToSecond refreshes the second object of each compared pair, any other
 						// value refreshes the first.
-						if((int)wizard.Params.Direction == 0)
+						if(wizard.Params.Direction == SyncDirection.FirstToSecond)
 						{
 							target = (target as ConsolidateObject).SecondObject;
 						}
@@ -700,7 +700,7 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 				return;
 			// Pause execution at the worker's next step
 			m_running.Reset();
-			if(MessageBox.Show((IWin32Window)wizard,
+			if(MessageBox.Show(wizard,
 				Settings.GetResString("SynchronizeExecuteCancelQuery"), 
 				Settings.AppName, 
 				MessageBoxButtons.YesNo, 

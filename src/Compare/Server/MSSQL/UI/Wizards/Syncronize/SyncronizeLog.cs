@@ -95,7 +95,7 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 		/// </summary>
 		public override void OnSelected(Quest.Windows.UI.WizardControlEventArgs e)
 		{
-			((Form)wizard).Refresh();
+			wizard.Refresh();
 			// Reloads the log file each time the page is shown.
 			m_syncLogControl.LoadLog(this.wizard.Params.SyncHistory.LogFileName);
 		}

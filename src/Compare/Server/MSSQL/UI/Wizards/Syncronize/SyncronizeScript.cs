@@ -211,7 +211,7 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 		public override void OnSelected(Quest.Windows.UI.WizardControlEventArgs e)
 		{
 			this.inProgress = true;
-			((Form)wizard).Refresh();
+			wizard.Refresh();
 			// The thread is created here but started from WndProc via a posted message, so the
 			// page is shown and refreshed before generation begins.
 			Quest.DBAdmin.Common.Repository.BaseForm.PostMessage(Handle, 0x8001, 0, 0);

@@ -41,8 +41,8 @@ namespace Quest.Compare.Server.MSSQL.UI.Wizards.Syncronize
 			this.m_chkHideStep.Checked = false;
 			// This overrides the designer's SteelBlue on both the top panel and the caption, so
 			// the padding around the caption shows the same colour.
-			this.m_pnlTop.BackColor = Color.FromArgb((int)176, (int)196, (int)222);
-			this.m_lblBannerCaption.BackColor = Color.FromArgb((int)176, (int)196, (int)222);
+			this.m_pnlTop.BackColor = Color.FromArgb(176, 196, 222);
+			this.m_lblBannerCaption.BackColor = Color.FromArgb(176, 196, 222);
 		}
 
 		/// <summary>
