@@ -16,6 +16,11 @@ namespace Quest.DBAdmin.Common.Sys
 			DataRowVersion.Current
 		};
 		/// <summary>
+		/// Dates are written as file times: ticks in UTC counted from 1601-01-01. A date before 1601
+		/// gives a negative count, which DateTime.ToFileTime and FromFileTime would refuse.
+		/// </summary>
+		private static readonly long FileTimeOrigin = new DateTime(1601, 1, 1).Ticks;
+		/// <summary>
 		/// Indexed by TypeCode value, so the order must match the TypeCode enum. Column type codes
 		/// read from a stream are checked against this array's length before use.
 		/// </summary>
@@ -186,7 +191,7 @@ namespace Quest.DBAdmin.Common.Sys
 								bw.Write((decimal)obj);
 								continue;
 							case TypeCode.DateTime:
-								bw.Write(((DateTime)obj).ToFileTime());
+								bw.Write(((DateTime)obj).ToUniversalTime().Ticks - FileTimeOrigin);
 								continue;
 							case TypeCode.String:
 								bw.Write((string)obj);
@@ -238,7 +243,7 @@ namespace Quest.DBAdmin.Common.Sys
 								bw.Write((decimal)obj);
 								continue;
 							case TypeCode.DateTime:
-								bw.Write(((DateTime)obj).ToFileTime());
+								bw.Write(((DateTime)obj).ToUniversalTime().Ticks - FileTimeOrigin);
 								continue;
 							case TypeCode.String:
 								bw.Write((string)obj);
@@ -411,7 +416,7 @@ namespace Quest.DBAdmin.Common.Sys
 							dataRow[k] = br.ReadDecimal();
 							continue;
 						case TypeCode.DateTime:
-							dataRow[k] = DateTime.FromFileTime(br.ReadInt64());
+							dataRow[k] = new DateTime(br.ReadInt64() + FileTimeOrigin, DateTimeKind.Utc).ToLocalTime();
 							continue;
 						case TypeCode.String:
 							dataRow[k] = br.ReadString();
@@ -460,7 +465,7 @@ namespace Quest.DBAdmin.Common.Sys
 							dataRow[k] = br.ReadDecimal();
 							continue;
 						case TypeCode.DateTime:
-							dataRow[k] = DateTime.FromFileTime(br.ReadInt64());
+							dataRow[k] = new DateTime(br.ReadInt64() + FileTimeOrigin, DateTimeKind.Utc).ToLocalTime();
 							continue;
 						case TypeCode.String:
 							dataRow[k] = br.ReadString();

@@ -1,0 +1,30 @@
+using System;
+using System.Data;
+using System.IO;
+using Quest.DBAdmin.Common.Sys;
+using Xunit;
+
+namespace ServerCompare.Tests
+{
+	/// <summary>
+	/// A table written by DataSerializer and read back keeps its values.
+	/// </summary>
+	public class DataSerializerTests
+	{
+		[Fact]
+		public void DatesBefore1601RoundTrip()
+		{
+			DataTable table = new DataTable("dates");
+			table.Columns.Add("Value", typeof(DateTime));
+			table.Rows.Add(new DateTime(1500, 1, 1));
+			table.Rows.Add(new DateTime(2006, 5, 1, 10, 30, 0));
+			table.AcceptChanges();
+			MemoryStream stream = new MemoryStream();
+			DataSerializer.SerializeDataTable(stream, table);
+			stream.Position = 0;
+			DataTable read = DataSerializer.DeserializeTable(stream);
+			Assert.Equal(new DateTime(1500, 1, 1), read.Rows[0]["Value"]);
+			Assert.Equal(new DateTime(2006, 5, 1, 10, 30, 0), read.Rows[1]["Value"]);
+		}
+	}
+}
