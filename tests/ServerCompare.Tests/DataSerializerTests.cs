@@ -7,7 +7,7 @@ using Xunit;
 namespace ServerCompare.Tests
 {
 	/// <summary>
-	/// A table written by DataSerializer and read back keeps its values.
+	/// A table written by DataSerializer reads back with its values; a value it cannot write is refused.
 	/// </summary>
 	public class DataSerializerTests
 	{
@@ -25,6 +25,16 @@ namespace ServerCompare.Tests
 			DataTable read = DataSerializer.DeserializeTable(stream);
 			Assert.Equal(new DateTime(1500, 1, 1), read.Rows[0]["Value"]);
 			Assert.Equal(new DateTime(2006, 5, 1, 10, 30, 0), read.Rows[1]["Value"]);
+		}
+
+		[Fact]
+		public void ValueOfAnotherTypeIsRefusedNotLost()
+		{
+			DataTable table = new DataTable("ids");
+			table.Columns.Add("Id", typeof(Guid));
+			table.Columns.Add("Count", typeof(int));
+			table.Rows.Add(Guid.NewGuid(), 5);
+			Assert.Throws<ApplicationException>(() => DataSerializer.SerializeDataTable(new MemoryStream(), table));
 		}
 	}
 }

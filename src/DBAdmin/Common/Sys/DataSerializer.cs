@@ -249,8 +249,8 @@ namespace Quest.DBAdmin.Common.Sys
 								bw.Write((string)obj);
 								continue;
 							}
-							// Any other value is written only if it is an Array: a long length,
-							// then one byte per element. Each element must unbox as a byte.
+							// Any other value must be an Array: a long length, then one byte per
+							// element. Each element must unbox as a byte. Other values throw.
 							if (obj is Array)
 							{
 								bw.Write((long)((Array)obj).Length);
@@ -258,6 +258,10 @@ namespace Quest.DBAdmin.Common.Sys
 								{
 									bw.Write((byte)((Array)obj).GetValue(index));
 								}
+							}
+							else
+							{
+								throw new ApplicationException("Intolerable value type: " + obj.GetType());
 							}
 						}
 					}
