@@ -74,7 +74,10 @@ namespace ServerCompare.Tests
 								SyncLog.SyncLogRecord record = (SyncLog.SyncLogRecord)node.Tag;
 								seen.Add(record.SyncType + " " + record.Group + " " + record.Caption + ": " + record.Message);
 							}
-							dialog.Close();
+							// Closed from a later tick, until it is gone: a close that comes while the dialog is still being shown is lost.
+							System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 };
+							closer.Tick += delegate { if (dialog.Visible) dialog.Close(); else closer.Dispose(); };
+							closer.Start();
 							return true;
 						}
 						if (!(dialog is HistoryDialog))
